@@ -1,0 +1,19 @@
+using FaceDetectionSetup.Module;
+using GeneralModuleUi.Holders;
+using JalvinixProductModuleApi.Dtos;
+
+namespace FaceDetectionSetup.Holders
+{
+    /// <summary>
+    /// Stores one controller per electronics id via the shared holder base.
+    /// </summary>
+    public class FaceDetectionSetupControllerHolder : AbstractHolder<EntityId, IFaceDetectionSetupController>, IFaceDetectionSetupControllerHolder
+    {
+        
+        public IFaceDetectionSetupController GetController( EntityId electronicsId )
+        {
+            return Get(electronicsId);
+        }
+        
+    }
+}

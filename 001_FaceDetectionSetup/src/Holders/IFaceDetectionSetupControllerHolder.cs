@@ -1,0 +1,14 @@
+using FaceDetectionSetup.Module;
+using GeneralModuleUi.Holders;
+using JalvinixProductModuleApi.Dtos;
+
+namespace FaceDetectionSetup.Holders
+{
+    public interface IFaceDetectionSetupControllerHolder : IHolder<EntityId, IFaceDetectionSetupController>
+    {
+        /// <summary>
+        /// Looks up the controller registered under this id.
+        /// </summary>
+        IFaceDetectionSetupController GetController( EntityId electronicsId );
+    }
+}

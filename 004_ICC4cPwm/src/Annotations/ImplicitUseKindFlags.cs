@@ -1,0 +1,16 @@
+using System;
+
+namespace ICC_4c_Pwm.Annotations
+{
+    [Flags]
+    public enum ImplicitUseKindFlags {
+        /// <summary>
+        /// Default combines Access, Assign and fixed-signature instantiation: 1 | 2 | 4 = 7.
+        /// </summary>
+        Default= Access|Assign|InstantiatedWithFixedConstructorSignature,
+        Access= 1,
+        Assign= 2,
+        InstantiatedWithFixedConstructorSignature= 4,
+        InstantiatedNoFixedConstructorSignature= 8,
+    }
+}

@@ -1,0 +1,14 @@
+using ICC_4c_Pwm.Resources;
+using ICC4cPwmSdk.Device.Errors;
+using OptoProductModuleApi.Dtos;
+
+namespace ICC_4c_Pwm.Device.Errors
+{
+    public class OverCurrentFaultChannel1DeviceError: OverCurrentFaultChannel1 , IDeviceError
+    {
+        /// <summary>
+        /// Translated text for an active overcurrent fault on channel 1.
+        /// </summary>
+        public string ErrorMessage =>Localization.DeviceError_OverCurrentFaultChannel1DeviceError;
+    }
+}

@@ -1,0 +1,14 @@
+using ICC_4c_Pwm.Resources;
+using ICC4cPwmSdk.Device.Errors;
+using OptoProductModuleApi.Dtos;
+
+namespace ICC_4c_Pwm.Device.Errors
+{
+    public class OverCurrentFaultChannel2DeviceError: OverCurrentFaultChannel2 , IDeviceError
+    {
+        /// <summary>
+        /// Translated text for an active overcurrent fault on channel 2.
+        /// </summary>
+        public string ErrorMessage =>Localization.DeviceError_OverCurrentFaultChannel2DeviceError;
+    }
+}

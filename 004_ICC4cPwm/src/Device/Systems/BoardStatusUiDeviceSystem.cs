@@ -1,0 +1,16 @@
+using GeneralModuleUi.Device;
+using ICC_4c_Pwm.Mvvm.ViewModels;
+using ICC_4c_Pwm.Mvvm.Views;
+using ICC_4c_Pwm.Resources;
+using ICC4cPwmSdk.Device.Systems;
+
+namespace ICC_4c_Pwm.Device.Systems
+{
+    /// <summary>
+    /// Board status panel, shown under a translated label.
+    /// </summary>
+    public class BoardStatusUiDeviceSystem : AbstractUiModuleDeviceSystem<BoardStatusDeviceSystem, BoardStatusViewModel, BoardStatusView>
+    {
+        public override string Label => Localization.SystemName_BoardStatus;
+    }
+}

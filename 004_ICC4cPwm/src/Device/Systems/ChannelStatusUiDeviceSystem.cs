@@ -1,0 +1,17 @@
+using GeneralModuleUi.Device;
+using ICC_4c_Pwm.Mvvm.ViewModels;
+using ICC_4c_Pwm.Mvvm.Views;
+using ICC_4c_Pwm.Resources;
+using ICC4cPwmSdk.Device.Systems;
+
+namespace ICC_4c_Pwm.Device.Systems
+{
+    /// <summary>
+    /// Per-channel status panel, shown under a translated label.
+    /// </summary>
+    public class ChannelStatusUiDeviceSystem: 
+        AbstractUiModuleDeviceSystem<ChannelStatusDeviceSystem,ChannelStatusViewModel,ChannelStatusView>
+    {
+        public override string Label => Localization.SystemName_ChannelStatus;
+    }
+}

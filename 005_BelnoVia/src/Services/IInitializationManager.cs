@@ -1,0 +1,10 @@
+namespace BelnoVia.Services
+{
+    public interface IInitializationManager
+    {
+        /// <summary>
+        /// Runs startup work for a manager.
+        /// </summary>
+        void Initialize();
+    }
+}

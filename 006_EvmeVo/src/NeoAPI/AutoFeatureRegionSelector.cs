@@ -1,0 +1,11 @@
+namespace NeoAPI
+{
+	/// <summary>
+	/// Chooses which auto feature the region settings apply to.
+	/// </summary>
+	public enum AutoFeatureRegionSelector
+	{
+		BalanceWhiteAuto,
+		BrightnessAuto
+	}
+}

@@ -1,0 +1,11 @@
+namespace NeoAPI
+{
+	/// <summary>
+	/// How horizontally binned pixels are combined.
+	/// </summary>
+	public enum BinningHorizontalMode
+	{
+		Average,
+		Sum
+	}
+}

@@ -1,0 +1,13 @@
+namespace NeoAPI
+{
+	/// <summary>
+	/// Chooses the region or sensor that binning applies to.
+	/// </summary>
+	public enum BinningSelector
+	{
+		Region0,
+		Region1,
+		Region2,
+		Sensor
+	}
+}

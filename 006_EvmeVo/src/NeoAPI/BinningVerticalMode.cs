@@ -1,0 +1,11 @@
+namespace NeoAPI
+{
+	/// <summary>
+	/// How vertically binned pixels are combined.
+	/// </summary>
+	public enum BinningVerticalMode
+	{
+		Average,
+		Sum
+	}
+}

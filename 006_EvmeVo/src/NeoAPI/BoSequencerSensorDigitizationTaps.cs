@@ -1,0 +1,13 @@
+namespace NeoAPI
+{
+	/// <summary>
+	/// Sensor digitization tap layouts available to the sequencer.
+	/// </summary>
+	public enum BoSequencerSensorDigitizationTaps
+	{
+		Four,
+		One,
+		OneAndThree,
+		OneAndTwo
+	}
+}
