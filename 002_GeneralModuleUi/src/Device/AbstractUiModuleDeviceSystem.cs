@@ -3,7 +3,7 @@ using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.ViewModel;
 using OptoProductModuleApi.Device;
 using CylaTo.Module;
-using Unity.Attributes;
+using Unity;
 
 namespace GeneralModuleUi.Device {
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using GeneralModuleUi.Mvvm.Module.Model;
-using JalvinixProductModuleApi.Device;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 using Redux;
 
 namespace GeneralModuleUi.Redux

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GeneralModuleUi.Resources;
-using Unity.Attributes;
+using Unity;
 
 namespace GeneralModuleUi.Services
 {

@@ -5,7 +5,7 @@ using System.Reflection;
 using Unity;
 using Unity.AutoRegistration;
 using Unity.Injection;
-using JalvinixProductModuleApi.Holders;
+using OptoProductModuleApi.Holders;
 using Unity.Lifetime;
 using Unity.RegistrationByConvention;
 using Unity.Resolution;
@@ -99,8 +99,20 @@ namespace CylaTo.Module
             container.RegisterTypes(GetClassesFromCurrentAssemblyWithSuffix("ViewExecutor"),
                 WithMappings.FromMatchingInterface,
                 WithName.Default,
-                WithLifetime.PerResolve
+                WithLifetime.PerResolve,
+                CallPostConstructor
             );
+        }
+
+        /// <summary>
+        /// View models and view executors start (subscribe to the store, build their model) in
+        /// PostConstructor, which runs once their dependencies are injected.
+        /// </summary>
+        private static IEnumerable<InjectionMember> CallPostConstructor(Type type)
+        {
+            return type.GetMethod("PostConstructor", Type.EmptyTypes) == null
+                ? new InjectionMember[0]
+                : new InjectionMember[] {new InjectionMethod("PostConstructor")};
         }
 
         private IEnumerable<Type> GetClassesFromCurrentAssemblyWithSuffix(string suffix)
@@ -126,7 +138,8 @@ namespace CylaTo.Module
                 type => new[] {type}
                 ,
                 WithName.Default,
-                WithLifetime.PerResolve
+                WithLifetime.PerResolve,
+                CallPostConstructor
             );
         }
 

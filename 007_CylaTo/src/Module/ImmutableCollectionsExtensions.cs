@@ -1,5 +1,5 @@
 using System.Collections.Immutable;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace CylaTo.Module
 {

@@ -18,10 +18,10 @@ namespace GeneralModuleUi.Mvvm.Platform {
         protected IStore<TRootType> Store;
         protected TSelectorInterface Selector;
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public TSelectorInterface SelectorInterface { set => Selector = value; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public IStore<TRootType> Store1 { set => Store = value; }
 
         public event Action<TModel> OnModelChange;

@@ -10,10 +10,10 @@ namespace GeneralModuleUi.Mvvm.Platform{
         protected TViewExecutor ViewExecutor;
         protected IStore<TRootState> Store;
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public TViewExecutor ModelProperty{ set => ViewExecutor = value; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public IStore<TRootState> StoreProperty { set => Store = value; }
 
         /// <summary>

@@ -9,8 +9,9 @@ using GeneralModuleCore.Services;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Resources;
+using Localization = GeneralModuleUi.Resources.Localization;
 using GeneralModuleUi.Services;
-using Unity.Attributes;
+using Unity;
 using Unity.Interception.Utilities;
 
 namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
@@ -284,20 +285,19 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
             // message gives 2 messages of 49 each.
             double progressPerEepromRow = 98.0 / (Model.EepromData.Count / (((double)BytesPerMessage) / ((double) EepromRowLength)));
             byte[] eepromData = new byte[Model.EepromData.Count * EepromRowLength];
+            var firstIndex = Model.EepromData.First().Index;
             if (Model.EepromData.Count == 1)
             {
                 eepromData = Model.EepromData.First().Bytes;
             }
             else
             {
-                // Each row is copied at its own Index, so the buffer is laid out by address, not
-                // by row order.
+                // Each row is copied at its address relative to the first row, so the buffer is
+                // laid out by address, not by row order.
                 Model.EepromData.ForEach(eepromRow =>
-                    System.Array.Copy(eepromRow.Bytes, 0, eepromData, eepromRow.Index, eepromRow.Bytes.Length));
+                    System.Array.Copy(eepromRow.Bytes, 0, eepromData, eepromRow.Index - firstIndex, eepromRow.Bytes.Length));
             }
             
-
-            var firstIndex = Model.EepromData.First().Index;
             // Sends whole messages with a shorter final chunk, e.g. 100 bytes at 64 per message
             // goes as 64 then 36.
             for (int i = 0; i < eepromData.Length; i+=BytesPerMessage)

@@ -2,6 +2,7 @@ using System;
 using OptoProductModuleApi.Dtos;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.Model;
+using GeneralModuleUi.Mvvm.Platform;
 
 namespace GeneralModuleUi.Mvvm.Module.ViewExecutor {
     public interface IWidgetViewExecutor {
@@ -20,5 +21,11 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor {
         void ExecuteMenuItem(int actionItemId);
 
         void PostConstructor();
+    }
+
+    /// <summary>
+    /// A widget view executor that publishes its model of type TModel.
+    /// </summary>
+    public interface IWidgetViewExecutor<TModel> : IViewExecutor<TModel>, IWidgetViewExecutor {
     }
 }

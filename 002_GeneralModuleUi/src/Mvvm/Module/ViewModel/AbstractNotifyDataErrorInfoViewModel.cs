@@ -153,7 +153,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         /// Every property change starts a background pass over all rules, so errors may be reported
         /// after this returns.
         /// </summary>
-        protected override bool SetProperty<T>(ref T storage, T value, string propertyName = null)
+        protected override bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
         {
             var set = base.SetProperty(ref storage, value, propertyName);
             Task.Run(() => ApplyRules());

@@ -7,7 +7,6 @@ using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using Unity;
-using Unity.Attributes;
 using Unity.Interception.Utilities;
 
 
@@ -81,7 +80,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
                 viewModelFunc.Item1(this as TViewModel).ViewExecutorPlatform.WidgetId = id);
         }
 
-        public void RegisterDispatch(Action<Redux.IAction> action)
+        public void RegisterDispatch(Action<global::Redux.IAction> action)
         {
             ViewModelsFunctionEventList.ForEach(viewModelFunc =>
                 viewModelFunc.Item1(this as TViewModel).ViewExecutorPlatform.DispatchModel += action);
@@ -97,7 +96,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
         /// Must receive the same delegate instance passed to RegisterDispatch for the removal to
         /// take effect.
         /// </summary>
-        public void UnregisterDispatch(Action<Redux.IAction> action)
+        public void UnregisterDispatch(Action<global::Redux.IAction> action)
         {
             ViewModelsFunctionEventList.ForEach(viewModelFunc =>
                 viewModelFunc.Item1(this as TViewModel).ViewExecutorPlatform.DispatchModel -= action);

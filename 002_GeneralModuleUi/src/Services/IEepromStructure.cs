@@ -1,0 +1,7 @@
+namespace GeneralModuleUi.Services {
+    /// <summary>
+    /// The decoded contents of a device EEPROM.
+    /// </summary>
+    public interface IEepromStructure {
+    }
+}

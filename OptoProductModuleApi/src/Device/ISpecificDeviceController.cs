@@ -1,0 +1,9 @@
+namespace OptoProductModuleApi.Device
+{
+    /// <summary>
+    /// The controller of one kind of electronic.
+    /// </summary>
+    public interface ISpecificDeviceController
+    {
+    }
+}

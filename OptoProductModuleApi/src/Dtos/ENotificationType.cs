@@ -1,0 +1,10 @@
+namespace OptoProductModuleApi.Dtos
+{
+    public enum ENotificationType
+    {
+        Info,
+        Success,
+        Warning,
+        Error,
+    }
+}

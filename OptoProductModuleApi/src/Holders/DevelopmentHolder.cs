@@ -1,0 +1,7 @@
+namespace OptoProductModuleApi.Holders
+{
+    public class DevelopmentHolder : IDevelopmentHolder
+    {
+        public bool IsDevelopment { get; set; }
+    }
+}

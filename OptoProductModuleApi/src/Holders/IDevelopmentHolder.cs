@@ -1,0 +1,7 @@
+namespace OptoProductModuleApi.Holders
+{
+    public interface IDevelopmentHolder
+    {
+        bool IsDevelopment { get; set; }
+    }
+}
