@@ -10,5 +10,7 @@ namespace GeneralModuleCore.Services
         void PausePolling(EntityId electronicId);
 
         void RestartPolling(EntityId electronicId);
+
+        bool IsPollingPaused(EntityId electronicId);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -17,6 +18,13 @@ namespace EvmeVo.Services
         private readonly int _destinationPort;
         private readonly int _clientReceiveTimeout;
         private readonly byte[] _searchMessage;
+
+        /// <summary>
+        /// Where the search packet goes: the setting EthernetSearchAddress, by default the
+        /// broadcast address.
+        /// </summary>
+        private static IPAddress SearchAddress =>
+            IPAddress.Parse(ConfigurationManager.AppSettings["EthernetSearchAddress"] ?? IPAddress.Broadcast.ToString());
 
         protected AbstractEthernetDeviceSearcher(int sourcePort, int destinationPort, int clientReceiveTimeout, byte[] searchMessage)
         {
@@ -89,7 +97,7 @@ namespace EvmeVo.Services
             foreach (var ipAddress in GetLocalIpAddresses())
             {
                 var localEp = new IPEndPoint(IPAddress.Parse(ipAddress), _sourcePort);
-                var remoteEp = new IPEndPoint(IPAddress.Broadcast, _destinationPort);
+                var remoteEp = new IPEndPoint(SearchAddress, _destinationPort);
 
                 // This sender binds the same source port as the listening client on a specific
                 // address.

@@ -7,9 +7,9 @@ using DirectShowLib;
 using log4net;
 using EvmeVo.Dtos;
 using EvmeVo.Resources.Localization;
-using JalvinixProductModuleApi;
-using JalvinixProductModuleApi.Device;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 
 namespace EvmeVo.Services
 {

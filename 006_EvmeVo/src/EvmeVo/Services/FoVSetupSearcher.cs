@@ -4,9 +4,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvmeVo.Dtos;
 using EvmeVo.Resources.Localization;
-using JalvinixProductModuleApi;
-using JalvinixProductModuleApi.Dtos;
-using JalvinixProductModuleApi.Device;
+using OptoProductModuleApi;
+using OptoProductModuleApi.Dtos;
+using OptoProductModuleApi.Device;
 
 namespace EvmeVo.Services
 {

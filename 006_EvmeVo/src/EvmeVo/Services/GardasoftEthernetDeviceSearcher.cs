@@ -5,9 +5,9 @@ using System.Net;
 using System.Text;
 using log4net;
 using EvmeVo.Dtos;
-using JalvinixProductModuleApi;
-using JalvinixProductModuleApi.Device;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 
 namespace EvmeVo.Services
 {

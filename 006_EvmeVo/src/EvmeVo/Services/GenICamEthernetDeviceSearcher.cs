@@ -6,9 +6,9 @@ using System.Threading.Tasks;
 using BGAPI2;
 using log4net;
 using EvmeVo.Dtos;
-using JalvinixProductModuleApi;
-using JalvinixProductModuleApi.Device;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 
 namespace EvmeVo.Services
 {
@@ -51,7 +51,7 @@ namespace EvmeVo.Services
                         _interfaceWasOpen = interf.IsOpen;
                         if (!_interfaceWasOpen) { interf.Open(); }
                         interf.Devices.Refresh(200);
-                        foreach (Device device in interf.Devices.Values)
+                        foreach (BGAPI2.Device device in interf.Devices.Values)
                         {
                             // Skips devices that are already open and devices from the lighting
                             // vendor; a device that fails to open is left out without a log entry.
@@ -84,10 +84,10 @@ namespace EvmeVo.Services
                                 }
                                 if (device.TLType == "GEV")
                                 {
-                                    // Reads the IP address from the interface node and splits it
+                                    // Reads the IP address from the device node and splits it
                                     // into dotted form from high to low byte; for example
                                     // 0xC0A80001 gives 192.168.0.1.
-                                    var ipLong = (long)interf.NodeList["GevDeviceIPAddress"].Value;
+                                    var ipLong = (long)device.NodeList["GevDeviceIPAddress"].Value;
                                     pair = new IpAddressPortPair(
                                         $"{(ipLong & 0xFF000000) >> 24}.{(ipLong & 0xFF0000) >> 16}.{(ipLong & 0xFF00) >> 8}.{ipLong & 0xFF}",
                                         locationString: device.Id);

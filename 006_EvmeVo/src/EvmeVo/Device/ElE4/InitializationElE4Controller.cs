@@ -1,6 +1,6 @@
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Device.ElE4
 {

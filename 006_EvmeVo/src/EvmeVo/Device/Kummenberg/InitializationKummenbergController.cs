@@ -1,7 +1,7 @@
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using System.Collections.Generic;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Device.Kummenberg
 {

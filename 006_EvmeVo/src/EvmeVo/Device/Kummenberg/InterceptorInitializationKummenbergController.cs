@@ -1,5 +1,5 @@
 using OptoProductModuleApi.Device;
-using Unity.Attributes;
+using Unity;
 
 namespace EvmeVo.Device.Kummenberg
 {

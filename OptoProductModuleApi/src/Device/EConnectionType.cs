@@ -1,0 +1,8 @@
+namespace OptoProductModuleApi.Device
+{
+    public enum EConnectionType
+    {
+        ComPort,
+        Ethernet,
+    }
+}

@@ -1,0 +1,12 @@
+namespace OptoProductModuleApi.Dtos
+{
+    /// <summary>
+    /// An error or warning flag an electronic reports, by its code.
+    /// </summary>
+    public interface IDeviceErrorState
+    {
+        int Code { get; }
+
+        EDeviceErrorType ErrorType { get; }
+    }
+}
