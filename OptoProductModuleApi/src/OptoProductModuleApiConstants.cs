@@ -1,7 +1,15 @@
+using System.Collections.Generic;
+
 namespace OptoProductModuleApi
 {
     public static class OptoProductModuleApiConstants
     {
+        /// <summary>
+        /// By electronic type, the systems whose widgets scroll their own content, so the
+        /// dashboard does not scroll under them; no system is listed.
+        /// </summary>
+        public static readonly Dictionary<string, long[]> ScrollingDisabledSystemMap = new Dictionary<string, long[]>();
+
         /// <summary>
         /// The systems of the ElE4 driver, by id.
         /// </summary>

@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using BelnoVia.Mvvm.ViewModel;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Dto
 {

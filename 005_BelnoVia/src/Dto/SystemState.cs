@@ -1,4 +1,4 @@
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 using System;
 
 namespace BelnoVia.Dto

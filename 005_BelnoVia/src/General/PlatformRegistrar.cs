@@ -16,6 +16,7 @@ using Unity.Interception;
 using Unity.Interception.ContainerIntegration;
 using Unity.Interception.Interceptors.InstanceInterceptors.InterfaceInterception;
 using Unity.Lifetime;
+using Unity.Injection;
 using Unity.Registration;
 
 namespace BelnoVia.General

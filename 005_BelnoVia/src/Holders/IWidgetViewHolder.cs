@@ -1,7 +1,7 @@
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.ViewModel;
 using BelnoVia.Mvvm.ViewModel;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Holders
 {

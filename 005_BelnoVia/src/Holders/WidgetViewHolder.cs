@@ -7,7 +7,6 @@ using BelnoVia.Mvvm.ViewModel;
 using EvmeVo.Services;
 using CylaTo.Module;
 using Unity;
-using Unity.Attributes;
 using Unity.Resolution;
 
 namespace BelnoVia.Holders

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using log4net;
+using BelnoVia.Dto;
 using BelnoVia.General;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Properties;

@@ -7,8 +7,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using log4net;
 using BelnoVia.Resources.Localization;
+using Localization = BelnoVia.Resources.Localization.Localization;
 using BelnoVia.Services.Update;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Services
 {

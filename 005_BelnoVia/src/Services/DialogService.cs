@@ -4,7 +4,7 @@ using GeneralModuleUi.Mvvm.Platform;
 using BelnoVia.Mvvm.Views;
 using EvmeVo.Services;
 using CylaTo.Module;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Services
 {

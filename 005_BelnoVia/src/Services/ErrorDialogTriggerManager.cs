@@ -12,7 +12,7 @@ using BelnoVia.Mvvm.ViewExecutors;
 using BelnoVia.Mvvm.ViewModel;
 using Redux;
 using CylaTo.Module;
-using Unity.Attributes;
+using Unity;
 using EvmeVo;
 
 namespace BelnoVia.Services

@@ -2,7 +2,7 @@ using System.Linq;
 using EvmeVo.Services;
 using OptoProductModuleApi.Dtos;
 using BelnoVia.Resources.Localization;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Services
 {

@@ -1,6 +1,6 @@
 using System;
 using EvmeVo.Dtos;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Services
 {

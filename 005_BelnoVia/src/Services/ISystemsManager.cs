@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using GeneralModuleUi.Device;
 using BelnoVia.Systems.UiDeviceSystems;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Services
 {

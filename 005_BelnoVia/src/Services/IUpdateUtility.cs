@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using BelnoVia.Dto;
-using BelnoViaModuleApi;
-using BelnoViaModuleApi.Device;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Services
 {

@@ -7,7 +7,7 @@ using EvmeVo.Services;
 using OptoProductModuleApi.Dtos;
 using BelnoVia.Mvvm.ViewExecutors;
 using OptoProductModuleApi.Device;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Services
 {

@@ -5,7 +5,7 @@ using EvmeVo.Holders;
 using EvmeVo.Services;
 using OptoProductModuleApi.Dtos;
 using CylaTo.Module;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Services
 {

@@ -6,7 +6,7 @@ using OptoProductModuleApi.Device;
 using BelnoVia.Dto;
 using EvmeVo.Services;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Services
 {
@@ -57,7 +57,7 @@ namespace BelnoVia.Services
         {
 
             // Runs the DFU tool on the device's port with a start command to leave DFU mode.
-            var process = new Process {StartInfo = GetDfuSeDemoCommandProcessStartInfo($"-c port={device.Id} --start 0x8000008")};
+            var process = new Process {StartInfo = GetDfuSeDemoCommandProcessStartInfo($"-c port={device.Id} --start 0x8000008", false)};
             process.Start();
 
             process.WaitForExit();
@@ -95,7 +95,7 @@ namespace BelnoVia.Services
 
         protected override void RestartDeviceIfNeeded(DfuDevice device)
         {
-            var process = new Process { StartInfo = GetDfuSeDemoCommandProcessStartInfo($"-c port={device.Id} --start 0x08000123") };
+            var process = new Process { StartInfo = GetDfuSeDemoCommandProcessStartInfo($"-c port={device.Id} --start 0x08000123", false) };
             process.Start();
 
             // Blocks until the restart command finishes; its exit code is not checked.

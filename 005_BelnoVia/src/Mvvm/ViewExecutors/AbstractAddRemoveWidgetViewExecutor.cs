@@ -20,7 +20,7 @@ using EvmeVo.Dtos;
 using OptoProductModuleApi;
 using OptoProductModuleApi.Dtos;
 using GeneralModuleUi.Dto;
-using Unity.Attributes;
+using Unity;
 using WidgetId = GeneralModuleUi.Dto.WidgetId;
 
 namespace BelnoVia.Mvvm.ViewExecutors

@@ -1,13 +1,14 @@
 using System;
 using GeneralModuleUi.Mvvm.Platform;
 using GeneralModuleUi.Redux;
-using Unity.Attributes;
+using Unity;
 using BelnoVia.Mvvm.ViewModel;
 using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.State;
 using BelnoVia.Resources.Localization;
 using BelnoVia.Services;
 using EvmeVo.Services;
+using Redux;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

@@ -1,17 +1,15 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using GeneralModuleUi.Mvvm.ViewModel;
 using GeneralModuleUi.Mvvm.Platform;
 using GeneralModuleUi.Redux;
-using Unity.Attributes;
+using Unity;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.Selectors;
 using BelnoVia.Redux.State;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
-using EvmeVo.Tools;
 
 
 namespace BelnoVia.Mvvm.ViewExecutors
@@ -42,13 +40,13 @@ namespace BelnoVia.Mvvm.ViewExecutors
                 return ElectronicsManager.GetAvailablePorts();
             }).ConfigureAwait(true);
 
-            await Dispatch(new SearchComPortsAction(comPorts));
+            Dispatch(new SearchComPortsAction(comPorts));
         }
 
         public async Task SearchEthernetDevices()
         {
             var ethernetDevices = await ElectronicsManager.GetAvailableEthernetDevices();
-            await Dispatch(new SearchEthernetDevicesAction(ethernetDevices));
+            Dispatch(new SearchEthernetDevicesAction(ethernetDevices));
         }
 
         /// <summary>
@@ -59,7 +57,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
         {
             var setups = await ElectronicsManager
                     .GetAvailableSetups(Model.ComPorts.ToList(), Model.EthernetDevices.ToList());
-            await Dispatch(new SearchSetupsAction(setups));
+            Dispatch(new SearchSetupsAction(setups));
         }
 
         /// <summary>

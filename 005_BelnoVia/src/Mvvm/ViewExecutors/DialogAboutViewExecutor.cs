@@ -1,9 +1,10 @@
 using System.Diagnostics;
 using GeneralModuleUi.Mvvm.Platform;
 using GeneralModuleUi.Redux;
-using Unity.Attributes;
+using Unity;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Resources.Localization;
+using Localization = BelnoVia.Resources.Localization.Localization;
 using BelnoVia.Redux.Selectors;
 using BelnoVia.Redux.State;
 using BelnoVia.Services;

@@ -6,7 +6,7 @@ using BelnoVia.Mvvm.Models;
 using BelnoVia.Redux.Selectors;
 using BelnoVia.Redux.State;
 using EvmeVo.Services;
-using Unity.Attributes;
+using Unity;
 using BelnoVia.Redux.Actions;
 using BelnoVia.Services;
 using EvmeVo.Dtos;

@@ -12,7 +12,6 @@ using EvmeVo.Dtos;
 using GeneralModuleUi.Mvvm.Platform;
 using EvmeVo.Services;
 using OptoProductModuleApi.Dtos;
-using CylaTo.Dto;
 using ElectronicsState = BelnoVia.Redux.State.ElectronicsState;
 using IElectronicsSelector = BelnoVia.Redux.Selectors.IElectronicsSelector;
 
@@ -30,19 +29,19 @@ namespace BelnoVia.Mvvm.ViewExecutors
         private IProductViewExecutor _productViewExecutor;
         private IElectronicsManager _electronicsManager;
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public IElectronicsManager ElectronicsManager
         {
             set { _electronicsManager = value; }
         }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public IProductViewExecutor ProductViewExecutor
         {
             set { _productViewExecutor = value; }
         }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public IProductManager ProductManager
         {
             set { _productManager = value; }
@@ -52,7 +51,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
         /// Injection still needs this setter, but the value is discarded; the resolver used in this
         /// class comes from the base.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public IContextResolverManager ContextResolverManager
         {
             set { }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using GeneralModuleUi.Mvvm.Platform;
 using BelnoVia.Mvvm.Models;
 using EvmeVo.Dtos;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

@@ -3,7 +3,7 @@ using GeneralModuleUi.Mvvm.Platform;
 using BelnoVia.Dto;
 using BelnoVia.Mvvm.Models;
 using EvmeVo.Dtos;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

@@ -3,7 +3,7 @@ using BelnoVia.Dto;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Redux.State;
 using EvmeVo.Dtos;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

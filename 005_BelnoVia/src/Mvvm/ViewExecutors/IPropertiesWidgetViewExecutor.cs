@@ -1,6 +1,6 @@
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using BelnoVia.Mvvm.Models;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

@@ -1,7 +1,7 @@
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using BelnoVia.Dto;
 using BelnoVia.Mvvm.Models;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

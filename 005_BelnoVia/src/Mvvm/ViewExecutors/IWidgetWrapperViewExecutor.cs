@@ -2,7 +2,7 @@ using System.Windows;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Platform;
 using BelnoVia.Mvvm.Models;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

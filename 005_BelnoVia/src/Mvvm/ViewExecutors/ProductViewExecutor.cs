@@ -14,9 +14,9 @@ using BelnoVia.Redux.State;
 using BelnoVia.Resources.Localization;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
-using BelnoViaModuleApi.Dtos;
-using BelnoViaModuleApi.Device;
-using Unity.Attributes;
+using OptoProductModuleApi.Dtos;
+using OptoProductModuleApi.Device;
+using Unity;
 
 
 namespace BelnoVia.Mvvm.ViewExecutors

@@ -4,7 +4,7 @@ using GeneralModuleUi.Device;
 using BelnoVia.Mvvm.Models;
 using EvmeVo.Services;
 using CylaTo.Module;
-using Unity.Attributes;
+using Unity;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using OptoProductModuleApi.Dtos;
 
@@ -56,7 +56,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
                     : _productManager.GetProperties(WidgetId.ElectronicId
                                     , WidgetId.ProductId, electronicType);
 
-            Model.Image = image.GetImage(WidgetId.ElectronicId, electronicType, productType);
+            Model.Image = (System.Windows.Controls.UserControl) image.GetImage(WidgetId.ElectronicId, electronicType, productType);
             Model.Properties = properties;
             // The model is changed in place, so the change is pushed explicitly to notify the
             // view.

@@ -12,7 +12,7 @@ using BelnoVia.Services;
 using EvmeVo.Services;
 using OptoProductModuleApi.Dtos;
 using CylaTo.Module;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Mvvm.ViewExecutors {
     public class RecoveryWidgetViewExecutor : AbstractWidgetViewExecutor<RecoveryWidgetModel>, IRecoveryWidgetViewExecutor{

@@ -9,7 +9,6 @@ using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.Selectors;
 using BelnoVia.Redux.State;
 using EvmeVo.Dtos;
-using EvmeVo.Tools;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {
@@ -28,7 +27,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
         {
             return new
             {
-                state.ToolboxState.ToolboxProperties.Expanded,
+                ToolboxExpanded = state.ToolboxState.ToolboxProperties.Expanded,
                 state.ToolboxState.Systems.List,
                 state.ToolboxState.Systems.Expanded
             };

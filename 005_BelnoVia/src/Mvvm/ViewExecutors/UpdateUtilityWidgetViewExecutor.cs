@@ -10,6 +10,7 @@ using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using BelnoVia.Dto;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Resources.Localization;
+using Localization = BelnoVia.Resources.Localization.Localization;
 using BelnoVia.Services;
 using BelnoVia.Utils;
 using EvmeVo;
@@ -17,7 +18,7 @@ using EvmeVo.Services;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using CylaTo.Module;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {
@@ -119,7 +120,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
                     new ActionButtonContextMenuItem(Localization.UpdateFirmware, UpdateFirmwareId),
                     new ActionButtonContextMenuItem(Localization.InstallFwDriver, AskToInstallDriverId)
                 },
-                isEditable: false,
+                isDfuDirectUpdating: false,
                 "",
                 "",
                 true,

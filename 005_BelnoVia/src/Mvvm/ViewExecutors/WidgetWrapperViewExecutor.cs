@@ -7,7 +7,7 @@ using BelnoVia.Mvvm.Models;
 using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.Selectors;
 using BelnoVia.Redux.State;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Mvvm.ViewExecutors
 {

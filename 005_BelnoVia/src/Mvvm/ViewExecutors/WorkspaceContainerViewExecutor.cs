@@ -7,7 +7,7 @@ using BelnoVia.Redux.Selectors;
 using BelnoVia.Redux.State;
 using BelnoVia.Resources.Localization;
 using BelnoVia.Utils;
-using Unity.Attributes;
+using Unity;
 using IWorkspaceContainerSelector = BelnoVia.Redux.Selectors.IWorkspaceContainerSelector;
 
 namespace BelnoVia.Mvvm.ViewExecutors

@@ -6,6 +6,7 @@ using BelnoVia.Mvvm.Models;
 using BelnoVia.Mvvm.ViewExecutors;
 using BelnoVia.Redux.State;
 using BelnoVia.Resources.Localization;
+using Localization = BelnoVia.Resources.Localization.Localization;
 
 namespace BelnoVia.Mvvm.ViewModel
 {

@@ -11,7 +11,7 @@ using GeneralModuleUi.Mvvm.Platform;
 using BelnoVia.Resources.Localization;
 using OptoProductModuleApi.Dtos;
 using Prism.Commands;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Mvvm.ViewModel
 {

@@ -5,6 +5,7 @@ using GeneralModuleUi.Mvvm;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Mvvm.ViewExecutors;
 using BelnoVia.Resources.Localization;
+using Localization = BelnoVia.Resources.Localization.Localization;
 using EvmeVo.Dtos;
 using Prism.Commands;
 

@@ -7,7 +7,7 @@ using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Redux;
 using BelnoVia.Redux.State;
-using Unity.Attributes;
+using Unity;
 using Redux;
 
 namespace BelnoVia.Redux.Reducers
@@ -41,6 +41,29 @@ namespace BelnoVia.Redux.Reducers
         {
             IList<IWidgetReducer> electronicReducers = _contextResolver.ResolveAll<IWidgetReducer>(electronicId);
             _modulesReducers.AddRange(electronicReducers);
+        }
+
+        /// <summary>
+        /// A batch of actions is applied one after another, each to the state the one before left.
+        /// Platform reducers come first, then the modules' widget reducers; an action that changes
+        /// nothing leaves the state as it was.
+        /// </summary>
+        public ReduxState Execute(ReduxState state, IAction originalAction)
+        {
+            lock (_lockExecute)
+            {
+                switch (originalAction)
+                {
+                    case EnumerableAction actions:
+                        return actions.Actions.Aggregate(state, Execute);
+                    case EnumerableWidgetAction widgetActions:
+                        return widgetActions.Actions.Aggregate(state, (current, action) => Execute(current, action));
+                    default:
+                        return GetPlatformReduxState(state, originalAction)
+                               ?? GetModuleReduxState(state, originalAction)
+                               ?? state;
+                }
+            }
         }
 
         private ReduxState GetModuleReduxState(ReduxState state, IAction action)

@@ -3,7 +3,6 @@ using GeneralModuleUi.Dto;
 using GeneralModuleUi.Redux;
 using BelnoVia.Dto;
 using BelnoVia.Mvvm.Models;
-using BelnoVia.Mvvm.Module;
 using BelnoVia.Redux.State;
 using OptoProductModuleApi.Dtos;
 

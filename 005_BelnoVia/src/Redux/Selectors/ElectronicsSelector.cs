@@ -14,15 +14,15 @@ namespace BelnoVia.Redux.Selectors
         {
             bool isExpandedToolbox = state.ToolboxState.ToolboxProperties.Expanded;
             return new ElectronicsModel(
-                electronics: state.ToolboxState.Electronics.List,
+                list: state.ToolboxState.Electronics.List,
                 expanded: state.ToolboxState.Electronics.Expanded,
-                electronicsHeaderIcon: BooleanToCollapseIconDownRight(state.ToolboxState.Electronics.Expanded),
-                selectedElectronic: state.ToolboxState.Electronics.Selected,
-                toolboxIsExpanded: isExpandedToolbox,
-                expanderOrientation: BooleanToDoubleOrientation(isExpandedToolbox),
-                electronicsHeaderShadow: BooleanToStringHeaderShadow(isExpandedToolbox),
-                electronicsHeaderBorderThickness: BooleanToHeaderBoderThickness(isExpandedToolbox),
-                electronicsHeaderPaddingThickness: BooleanToHeaderPaddingThickness(isExpandedToolbox));
+                iconKind: BooleanToCollapseIconDownRight(state.ToolboxState.Electronics.Expanded),
+                selectedElectronics: state.ToolboxState.Electronics.Selected,
+                headerIconsVisibility: isExpandedToolbox,
+                headerOrientation: BooleanToDoubleOrientation(isExpandedToolbox),
+                headerShadow: BooleanToStringHeaderShadow(isExpandedToolbox),
+                headerBorderThickness: BooleanToHeaderBoderThickness(isExpandedToolbox),
+                headerPaddingThickness: BooleanToHeaderPaddingThickness(isExpandedToolbox));
         }
     }
 }

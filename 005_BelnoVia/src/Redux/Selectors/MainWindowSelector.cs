@@ -13,10 +13,10 @@ namespace BelnoVia.Redux.Selectors
         public MainWindowModel SelectModel(ReduxState state)
         {
             return new MainWindowModel(
-            appWindowOpacity: state.AppWindow.WindowOpacity,
-            notificationProperties: new NotificationPropertiesModel(state.AppWindow.NotificationPropertiesState.Notifications),
-            toolboxProperties: new ToolboxPropertiesModel(state.ToolboxState.ToolboxProperties.Width, state.ToolboxState.ToolboxProperties.Expanded),
-            toolboxExpanded: state.ToolboxState.ToolboxProperties.Expanded);
+            windowOpacity: state.AppWindow.WindowOpacity,
+            notificationPropertiesState: new NotificationPropertiesModel(state.AppWindow.NotificationPropertiesState.Notifications),
+            toolbox: new ToolboxPropertiesModel(state.ToolboxState.ToolboxProperties.Width, state.ToolboxState.ToolboxProperties.Expanded),
+            toolboxResizeEnabled: state.ToolboxState.ToolboxProperties.Expanded);
         }
     }
 }

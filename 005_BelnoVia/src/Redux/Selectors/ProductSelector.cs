@@ -3,7 +3,7 @@ using GeneralModuleUi.Redux;
 using BelnoVia.Redux.State;
 using BelnoVia.Dto;
 using EvmeVo.Holders;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Redux.Selectors
 {
@@ -17,16 +17,16 @@ namespace BelnoVia.Redux.Selectors
         {
             var isExpandedToolbox = state.ToolboxState.ToolboxProperties.Expanded;
             return new ProductModel( 
-                products: state.ToolboxState.Products.List,
+                list: state.ToolboxState.Products.List,
                 expanded: state.ToolboxState.Products.Expanded,
-                productsHeaderIcon: BooleanToCollapseIconDownRight(state.ToolboxState.Products.Expanded),
-                selectedProduct: state.ToolboxState.Products.Selected,
-                toolboxIsExpanded: isExpandedToolbox,
-                expanderOrientation: BooleanToDoubleOrientation(isExpandedToolbox),
-                productsHeaderShadow: BooleanToStringHeaderShadow(isExpandedToolbox),
-                productsHeaderBorderThickness: BooleanToHeaderBoderThickness(isExpandedToolbox),
-                productsHeaderPaddingThickness: BooleanToHeaderPaddingThickness(isExpandedToolbox),
-                isSafelyRemoveAvailable: state.ToolboxState.Products.IsSafelyRemoveAvailable);
+                iconKind: BooleanToCollapseIconDownRight(state.ToolboxState.Products.Expanded),
+                selected: state.ToolboxState.Products.Selected,
+                headerIconsVisibility: isExpandedToolbox,
+                headerOrientation: BooleanToDoubleOrientation(isExpandedToolbox),
+                headerShadow: BooleanToStringHeaderShadow(isExpandedToolbox),
+                headerBorderThickness: BooleanToHeaderBoderThickness(isExpandedToolbox),
+                headerPaddingThickness: BooleanToHeaderPaddingThickness(isExpandedToolbox),
+                isSafeRemovable: state.ToolboxState.Products.IsSafelyRemoveAvailable);
         }
     }
 }

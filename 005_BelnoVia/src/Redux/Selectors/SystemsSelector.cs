@@ -7,7 +7,7 @@ using BelnoVia.Mvvm.Models;
 using BelnoVia.Redux.State;
 using EvmeVo.Holders;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Redux.Selectors
 {
@@ -30,15 +30,15 @@ namespace BelnoVia.Redux.Selectors
             // duplicates, so a system listed in both appears once, in its main position.
             var filteredProductSystems = state.ToolboxState.Systems.List.IsEmpty ? ImmutableList<SystemState>.Empty : GetProductMainSystems(state.ToolboxState.Systems.List, state.ToolboxState.Products.Selected?.Properties.Type).Union(GetProductOtherSystems(state.ToolboxState.Systems.List, state.ToolboxState.Products.Selected?.Properties.Type)).ToImmutableList(); // restricting systems to only these connected with chosen product
             return new SystemsModel(
-                    systems: filteredElectronicSystems.ToImmutableList(),
-                    compatibleSystems: filteredProductSystems.ToImmutableList(),
-                    systemsAreExpanded: state.ToolboxState.Systems.Expanded,
-                    systemsHeaderIcon: BooleanToCollapseIconDownRight(state.ToolboxState.Systems.Expanded),
-                    toolboxIsExpanded: expanded,
-                    expanderOrientation: BooleanToDoubleOrientation(expanded),
-                    systemsHeaderShadow: BooleanToStringHeaderShadow(expanded),
-                    systemsHeaderBorderThickness: BooleanToHeaderBoderThickness(expanded),
-                    systemsHeaderPaddingThickness: BooleanToHeaderPaddingThickness(expanded));
+                    systemsStagesList: filteredElectronicSystems.ToImmutableList(),
+                    otherSystemsList: filteredProductSystems.ToImmutableList(),
+                    expanded: state.ToolboxState.Systems.Expanded,
+                    iconKind: BooleanToCollapseIconDownRight(state.ToolboxState.Systems.Expanded),
+                    headerIconsVisibility: expanded,
+                    headerOrientation: BooleanToDoubleOrientation(expanded),
+                    headerShadow: BooleanToStringHeaderShadow(expanded),
+                    headerBorderThickness: BooleanToHeaderBoderThickness(expanded),
+                    headerPaddingThickness: BooleanToHeaderPaddingThickness(expanded));
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using GeneralModuleUi.Redux;
 using BelnoVia.Holders;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Redux.State;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Redux.Selectors
 {

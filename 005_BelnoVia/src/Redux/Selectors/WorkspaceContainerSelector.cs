@@ -8,7 +8,7 @@ using BelnoVia.Holders;
 using BelnoVia.Mvvm.Models;
 using BelnoVia.Mvvm.ViewModel;
 using BelnoVia.Redux.State;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Redux.Selectors
 {
@@ -21,8 +21,8 @@ namespace BelnoVia.Redux.Selectors
         public WorkspaceContainerModel SelectModel(ReduxState state)
         {
             return new WorkspaceContainerModel(
-                dashboards: GetDashboardsModel(state).ToList(),
-                selectedIndex: state.WorkspaceState.SelectedDashboardIndex);
+                dashboardList: GetDashboardsModel(state).ToList(),
+                selectedDashboardIndex: state.WorkspaceState.SelectedDashboardIndex);
         }
 
         /// <summary>
@@ -34,9 +34,9 @@ namespace BelnoVia.Redux.Selectors
             foreach (DashboardState dashboard in state.WorkspaceState.Dashboards)
             {
                 yield return new DashboardModel(
-                    widgetList: new System.Collections.ObjectModel.ObservableCollection<WidgetWrapperViewModel>(
+                    widgetsList: new System.Collections.ObjectModel.ObservableCollection<WidgetWrapperViewModel>(
                         GetWidgetsModelForDashboard(dashboard.WidgetList).ToList()),
-                    name: dashboard.Name,
+                    header: dashboard.Name,
                     id: dashboard.Id,
                     width: dashboard.Width,
                     height: dashboard.Height);

@@ -1,5 +1,4 @@
 using System.Collections.Immutable;
-using BelnoVia.Mvvm.ViewModels;
 using EvmeVo.Dtos;
 using OptoProductModuleApi.Dtos;
 

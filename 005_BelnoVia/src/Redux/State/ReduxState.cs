@@ -1,10 +1,6 @@
 using System.Collections.Immutable;
 using GeneralModuleUi.Dto;
-using BelnoVia.Dto.OptoTest;
-using BelnoVia.Dto.Wizard;
-using OptoProduct.DtoTestConfiguration;
 using OptoProductModuleApi.Dtos;
-using OptoProductModuleApi.Exceptions;
 
 namespace BelnoVia.Redux.State
 {

@@ -1,9 +1,11 @@
 using GeneralModuleUi.Device;
 using BelnoVia.Mvvm.ViewModel;
 using EvmeVo.Services;
+using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Platform;
 using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 using Unity;
-using Unity.Attributes;
 
 namespace BelnoVia.Systems.UiDeviceSystems
 {
@@ -32,6 +34,18 @@ namespace BelnoVia.Systems.UiDeviceSystems
         protected override TViewModel ResolveViewModel()
         {
             return ContextResolver.Resolve<TViewModel>();
+        }
+
+        /// <summary>
+        /// The widget learns the electronic and product it serves before it is shown.
+        /// </summary>
+        public WidgetUi GetUiWidget(WidgetId widgetId, ElectronicType electronicType, ProductType productType)
+        {
+            var widget = GetUiWidget(widgetId);
+            var viewModel = (IPlatformWidgetViewModel) widget.ViewModel;
+            viewModel.RegisterElectronicProductType(electronicType, productType);
+            viewModel.PostCreatingWidget();
+            return widget;
         }
     }
 }

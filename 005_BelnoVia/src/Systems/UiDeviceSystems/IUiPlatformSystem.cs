@@ -1,7 +1,7 @@
 using GeneralModuleUi.Device;
 using GeneralModuleUi.Dto;
-using BelnoViaModuleApi.Device;
-using BelnoViaModuleApi.Dtos;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 
 namespace BelnoVia.Systems.UiDeviceSystems
 {

@@ -22,7 +22,7 @@ namespace BelnoVia.Redux.Reducers.Window
                 // The first notification sits at 10 and each new one 50 below the last, so offsets
                 // run 10, 60, 110.
                 var yNotificationOffset = lastNotification != null ? lastNotification.NotificationVerticalOffset + 50 : 10;
-                newState.AppWindow.NotificationPropertiesState.Notifications.Add(new NotificationModel(isOpened: true,
+                newState.AppWindow.NotificationPropertiesState.Notifications.Add(new NotificationModel(notificationOpened: true,
                     notificationText: action.NotificationText,
                     notificationBackground: action.NotificationBackground,
                     notificationId: action.NotificationId,

@@ -12,7 +12,7 @@ using EvmeVo.Dtos;
 using EvmeVo.Services;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace BelnoVia.Services
 {
@@ -20,7 +20,7 @@ namespace BelnoVia.Services
     /// Base for updaters that flash a .hex file through STM32_Programmer_CLI onto a board already
     /// in DFU mode; subclasses supply the restart step and the boot address arguments.
     /// </summary>
-    public abstract class AbstractUpdateUtilityZendalinDfuModeWithHexFile : IUpdateUtility
+    public abstract class AbstractUpdateUtilityKummenbergDfuModeWithHexFile : IUpdateUtility
     {
         private static readonly ILog Logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -187,7 +187,7 @@ namespace BelnoVia.Services
 
         public bool SwitchDeviceToFwUpdateMode(ISpecificDeviceController controller)
         {
-            return ((ISpecificZendalinDeviceController)controller).GoToDfuMode();
+            return ((ISpecificKummenbergDeviceController)controller).GoToDfuMode();
         }
 
         /// <summary>
@@ -195,8 +195,8 @@ namespace BelnoVia.Services
         /// </summary>
         public bool PostUpdate(ISpecificDeviceController controller)
         {
-            var isValid = ((ISpecificZendalinDeviceController)controller).ChangeModeToPro();
-            var serial = ((ISpecificZendalinDeviceController)controller).GetElectronicSerialNumber();
+            var isValid = ((ISpecificKummenbergDeviceController)controller).ChangeModeToPro();
+            var serial = ((ISpecificKummenbergDeviceController)controller).GetElectronicSerialNumber();
             return isValid && serial != null;
         }
 

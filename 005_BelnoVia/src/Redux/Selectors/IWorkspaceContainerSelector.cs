@@ -1,0 +1,10 @@
+using GeneralModuleUi.Redux;
+using BelnoVia.Mvvm.Models;
+using BelnoVia.Redux.State;
+
+namespace BelnoVia.Redux.Selectors
+{
+    public interface IWorkspaceContainerSelector : ISelector<WorkspaceContainerModel, ReduxState>
+    {
+    }
+}
