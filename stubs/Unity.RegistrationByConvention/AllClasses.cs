@@ -10,8 +10,8 @@ namespace Unity.RegistrationByConvention
     public static class AllClasses
     {
         /// <summary>
-        /// Every class of the assemblies loaded into the AppDomain whose type and bases can be
-        /// loaded; a type that fails to load (a WPF type under Mono) is skipped.
+        /// Every class of the assemblies loaded into the AppDomain whose type, bases and methods can
+        /// be loaded; a type that fails to load (a WPF type under Mono) is skipped.
         /// </summary>
         public static IEnumerable<Type> FromLoadedAssemblies()
         {
@@ -45,6 +45,7 @@ namespace Unity.RegistrationByConvention
                 if (!type.IsClass)
                     return false;
                 type.GetInterfaces();
+                type.GetMethods();
                 for (var baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
                 {
                     baseType.GetInterfaces();

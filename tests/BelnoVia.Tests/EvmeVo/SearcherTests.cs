@@ -15,6 +15,7 @@ using Xunit;
 
 namespace BelnoVia.Tests.EvmeVo
 {
+    [Collection("Core loader")]
     public class SearcherTests
     {
         private static DeviceDetailDto Com(string type, string serial) =>

@@ -13,6 +13,8 @@ namespace BelnoVia.Redux.Reducers.Electronics
         protected override State.ReduxState ExecuteReducer(State.ReduxState state, AddElectronicAction action)
         {
             var newState = state.Copy();
+            newState.ToolboxState = newState.ToolboxState.Copy();
+            newState.ToolboxState.Electronics = newState.ToolboxState.Electronics.Copy();
             var connectedElectronics  = newState.ToolboxState.Electronics.List;
             // The rename has to happen before the add so the stored item carries the unique name.
             ModifyNamesToBeUnique(action, connectedElectronics);

@@ -13,6 +13,8 @@ namespace BelnoVia.Redux.Reducers.Electronics
         protected override ReduxState ExecuteReducer(ReduxState state, ChangeElectronicError action)
         {
             var newState = state.Copy();
+            newState.ToolboxState = newState.ToolboxState.Copy();
+            newState.ToolboxState.Electronics = newState.ToolboxState.Electronics.Copy();
             var electronic = newState.ToolboxState.Electronics.List.SingleOrDefault(ele => ele.Id.Equals(action.ElectronicId));
             var newElectronic = electronic?.Copy();
 

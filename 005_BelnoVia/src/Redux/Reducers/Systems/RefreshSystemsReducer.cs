@@ -17,6 +17,8 @@ namespace BelnoVia.Redux.Reducers.Systems
         protected override ReduxState ExecuteReducer(ReduxState state, RefreshSystemsAction action)
         {
             var newState = state.Copy();
+            newState.ToolboxState = newState.ToolboxState.Copy();
+            newState.ToolboxState.Systems = newState.ToolboxState.Systems.Copy();
 
             // Each system must implement IDeviceSystem or the cast throws.
             newState.ToolboxState.Systems.List = action.Systems.Select(system => new SystemState(new EntityId(((IDeviceSystem)system).Id, system.Label))).ToImmutableList();

@@ -12,6 +12,8 @@ namespace BelnoVia.Redux.Reducers.Systems
         protected override ReduxState ExecuteReducer(ReduxState state, SystemsToggleCollapseAction action)
         {
             var newState = state.Copy();
+            newState.ToolboxState = newState.ToolboxState.Copy();
+            newState.ToolboxState.Systems = newState.ToolboxState.Systems.Copy();
 
             newState.ToolboxState.Systems.Expanded = !state.ToolboxState.Systems.Expanded;
             // An expanded section inside a collapsed toolbox would not be visible, so the toolbox

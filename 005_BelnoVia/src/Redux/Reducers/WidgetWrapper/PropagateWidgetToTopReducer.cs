@@ -1,4 +1,5 @@
 using System.Linq;
+using CylaTo.Module;
 using GeneralModuleUi.Redux;
 using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.State;
@@ -15,6 +16,7 @@ namespace BelnoVia.Redux.Reducers.WidgetWrapper
             var newState = state.Copy();
             newState.WorkspaceState = newState.WorkspaceState.Copy();
 
+            newState.WorkspaceState.Dashboards = newState.WorkspaceState.Dashboards.ReplaceWithCopy(newState.WorkspaceState.Dashboards[newState.WorkspaceState.SelectedDashboardIndex]);
             var tabState = newState.WorkspaceState.Dashboards[newState.WorkspaceState.SelectedDashboardIndex];
             var widget = tabState.WidgetList.Single(widgetL => object.Equals(widgetL.WidgetWrapperId, action.Id));
             // A widget that is already last is left in place.

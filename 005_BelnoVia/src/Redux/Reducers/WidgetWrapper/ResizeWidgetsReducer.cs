@@ -1,4 +1,5 @@
 using System.Linq;
+using CylaTo.Module;
 using GeneralModuleUi.Redux;
 using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.State;
@@ -13,7 +14,9 @@ namespace BelnoVia.Redux.Reducers.WidgetWrapper
         protected override ReduxState ExecuteReducer(ReduxState state, ResizeWidgetAction action)
         {
             var newState = state.Copy();
+            newState.WorkspaceState = newState.WorkspaceState.Copy();
 
+            newState.WorkspaceState.Dashboards = newState.WorkspaceState.Dashboards.ReplaceWithCopy(newState.WorkspaceState.Dashboards[newState.WorkspaceState.SelectedDashboardIndex]);
             var tabState = newState.WorkspaceState.Dashboards[newState.WorkspaceState.SelectedDashboardIndex];
 
             // Only the selected dashboard is searched; a widget elsewhere makes Single throw.

@@ -16,6 +16,7 @@ namespace BelnoVia.Redux.Reducers.Window
             var newState = state.Copy();
             newState.AppWindow = newState.AppWindow.Copy();
             newState.AppWindow.NotificationPropertiesState = newState.AppWindow.NotificationPropertiesState.Copy();
+            newState.AppWindow.NotificationPropertiesState.Notifications = newState.AppWindow.NotificationPropertiesState.Notifications.ToList();
             if(action.IsOpened)
             {
                 var lastNotification = newState.AppWindow.NotificationPropertiesState.Notifications.LastOrDefault();
