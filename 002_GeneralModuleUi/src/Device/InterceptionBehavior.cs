@@ -27,7 +27,7 @@ namespace GeneralModuleUi.Device {
                 return msg;
             }
 
-            Logger.Error(getNext.Method.GetType(), msg.Exception);
+            Logger.Error(input.MethodBase, msg.Exception);
 
             return msg;
         }

@@ -12,7 +12,7 @@ using Unity;
 namespace BelnoVia.Tests.BelnoVia
 {
     /// <summary>
-    /// Starts the program as ApplicationLoader does, in development mode, without what needs WPF
+    /// Starts the program as ApplicationLoader does, by default in development mode, without what needs WPF
     /// at run time: the core with the platform registrar, the Redux store and the portfolio, but
     /// not the platform services (port polling, update check). The store starts from the
     /// program's initial state but for the notification list, whose models carry WPF colours that
@@ -23,11 +23,11 @@ namespace BelnoVia.Tests.BelnoVia
         private static object InitialState(string part) =>
             typeof(ApplicationLoader).GetMethod(part, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 
-        public static UnityContainer Start()
+        public static UnityContainer Start(bool isDevelopment = true)
         {
             Directory.CreateDirectory("Modules");
             var core = new ApplicationCoreLoader();
-            core.Load(new PlatformRegistrar(), true);
+            core.Load(new PlatformRegistrar(), isDevelopment);
 
             var container = ApplicationCoreLoader.IoCContainer;
             var contextResolver = container.Resolve<IPlatformContextResolver>();

@@ -96,7 +96,8 @@ namespace BelnoVia.Tests.EvmeVo
         }
 
         /// <summary>
-        /// Answers every search that reaches the port on this machine, once each.
+        /// Answers the first search that reaches the port on this machine, a moment later as a
+        /// device would.
         /// </summary>
         private static async Task<List<EthernetDeviceDetailDto>> SearchWithResponder(IEthernetDeviceSearcher searcher, int port, string answer)
         {
@@ -104,6 +105,7 @@ namespace BelnoVia.Tests.EvmeVo
             {
                 var search = searcher.SearchDevices();
                 var request = await responder.ReceiveAsync();
+                await Task.Delay(200);
                 var reply = Encoding.ASCII.GetBytes(answer);
                 await responder.SendAsync(reply, reply.Length, request.RemoteEndPoint);
                 return await search;
