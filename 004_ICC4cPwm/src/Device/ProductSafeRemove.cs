@@ -1,7 +1,7 @@
 using GeneralModuleUi.Device;
 using ICC_4c_Pwm.Holders;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Device
 {

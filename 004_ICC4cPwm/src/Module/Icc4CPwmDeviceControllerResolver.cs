@@ -1,5 +1,4 @@
 using Unity;
-using Unity.Attributes;
 using Unity.Resolution;
 using ICC_4c_Pwm.Device;
 using ICC_4c_Pwm.Holders;

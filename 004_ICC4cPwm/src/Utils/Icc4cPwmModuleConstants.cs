@@ -1,6 +1,6 @@
 using ICC_4c_Pwm.Device.Dtos;
 using ICC_4c_Pwm.Resources;
-using OptoProductModuleApi.Dto;
+using OptoProductModuleApi.Dtos;
 using System.Collections.Generic;
 
 namespace ICC_4c_Pwm.Utils

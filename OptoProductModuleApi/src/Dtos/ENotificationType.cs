@@ -6,5 +6,7 @@ namespace OptoProductModuleApi.Dtos
         Success,
         Warning,
         Error,
+        ERROR = Error,
+        SUCCESS = Success,
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ICC_4c_Pwm.Resources;
 using ICC4cPwmSdk.Device.Properties;
 using ICC4cPwmSdk.Dtos;
-using OptoProductModuleApi.Attributes;
 using OptoProductModuleApi.Dtos;
 
 namespace ICC_4c_Pwm.Device.Properties

@@ -3,7 +3,6 @@ using ICC_4c_Pwm.Mvvm.ViewModels.Lenses;
 using ICC_4c_Pwm.Mvvm.Views.Lenses;
 using ICC_4c_Pwm.Resources;
 using ICC4cPwmSdk.Device.Systems;
-using OptoProductModuleApi.Attributes;
 
 namespace ICC_4c_Pwm.Device.Systems
 {

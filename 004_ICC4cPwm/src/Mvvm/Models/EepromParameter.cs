@@ -105,7 +105,7 @@ namespace ICC_4c_Pwm.Mvvm.Models
             return Value.Equals(other.Value) && IsReadOnly.Equals(other.IsReadOnly) && Key.Equals(other.Key) && Type.Equals(other.Type);
         }
 
-        public EepromParameter(string key, object value, bool isReadOnly, EEepromParameterType type, Action<object> setAction, string[] options = null)
+        public EepromParameter(string key, object value, bool isReadOnly, EEepromParameterType type, Action<object> setAction = null, string[] options = null)
         {
             Key = key;
             Value = value;

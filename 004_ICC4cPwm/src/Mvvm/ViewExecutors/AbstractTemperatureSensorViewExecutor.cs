@@ -1,7 +1,7 @@
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 {

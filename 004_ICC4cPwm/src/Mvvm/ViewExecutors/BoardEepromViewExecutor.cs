@@ -1,6 +1,7 @@
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
 using ICC_4c_Pwm.Resources;
+using GeneralModuleUi;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using Prism.Mvvm;
 using Prism.Regions;
@@ -10,7 +11,6 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Unity;
-using Unity.Attributes;
 using ICC4cPwmSdk.Device;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleCore.Dtos;

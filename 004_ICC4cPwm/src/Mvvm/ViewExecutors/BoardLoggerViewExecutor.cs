@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Unity;
-using Unity.Attributes;
 using GeneralModuleUi.Services;
 using ICC_4c_Pwm.Resources;
 using ICC4cPwmSdk.Device;

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
-using Unity.Attributes;
+using Unity;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GeneralModuleUi.Resources;

@@ -5,7 +5,7 @@ using GeneralLensesModule.Mvvm.ViewExecutors;
 using GeneralModuleUi.Dto;
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
-using Unity.Attributes;
+using Unity;
 using GeneralModuleUi.Resources;
 using GeneralModuleUi.Mvvm.Module.Model;
 

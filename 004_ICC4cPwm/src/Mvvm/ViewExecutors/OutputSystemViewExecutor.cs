@@ -8,7 +8,7 @@ using GeneralModuleUi.Resources;
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
 using ICC4cPwmSdk.Device;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 {

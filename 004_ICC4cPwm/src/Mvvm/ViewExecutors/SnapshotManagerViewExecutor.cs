@@ -4,7 +4,7 @@ using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
 using ICC4cPwmSdk.Device;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 using GeneralModuleUi.Resources;
 using GeneralModuleUi.Mvvm.Module.Model;
 

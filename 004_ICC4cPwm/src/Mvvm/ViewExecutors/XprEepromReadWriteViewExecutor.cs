@@ -12,7 +12,7 @@ using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
 using ICC4cPwmSdk.Device;
 using ICC4cPwmSdk.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 {

@@ -14,7 +14,7 @@ using ICC4cPwmSdk.Dtos;
 using ICC4cPwmSdk.Utils;
 using LiveCharts;
 using LiveCharts.Defaults;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 {

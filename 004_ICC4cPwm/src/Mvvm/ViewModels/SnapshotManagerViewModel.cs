@@ -27,7 +27,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
             // Slot numbers are shown from 1; subtracting 1 gives the index the executor takes, so
             // slot 1 becomes 0.
             LoadSnapshotCommand = new DelegateCommand(() => { ViewExecutorModule.LoadSnapshot(SnapshotNumber - 1); });
-            SaveSnapshotCommand = new DelegateCommand(() => { ViewExecutorModule.SaveSnapshot(SnapshotNumber - 1); });
+            SaveSnapshotCommand = new DelegateCommand(() => { ViewExecutorModule.SaveSnapshot(SnapshotNumber - 1, false); });
             SetStartUpSnapshotCommand = new DelegateCommand(() =>
             {
                 ViewExecutorModule.SetStartupSnapshot(StartupSnapshotNumber - 1);

@@ -14,8 +14,8 @@ using LiveCharts;
 using LiveCharts.Defaults;
 using GeneralModuleCore.Dtos;
 using GeneralModuleUi.Resources;
-using JalvinixProductModuleApi.Dtos;
-using Unity.Attributes;
+using OptoProductModuleApi.Dtos;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
 {

@@ -12,7 +12,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
     /// </summary>
     /// <typeparam name="TModel">Specific input system analog transition model.</typeparam>
     public interface IInputSystemAnalogTransitionViewExecutor<TModel> : IFocalSystemGridPlotViewExecutor<TModel, FocalAnalogDataRow>
-        where TModel : InputSystemAnalogTransitionModel
+        where TModel : AbstractInputSystemAnalogTransitionModel
     {
         /// <summary>
         /// Each range bound has a state-only setter and an asynchronous device write. With

@@ -3,7 +3,7 @@ using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models.Lenses;
 using ICC4cPwmSdk.Device;
 using ICC4cPwmSdk.Dtos;
-using Unity.Attributes;
+using Unity;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -14,10 +14,11 @@ using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GeneralModuleUi.Resources;
 using ICC4cPwmSdk.Device;
-using Unity.Attributes;
+using Unity;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using LocalizationResources = ICC_4c_Pwm.Resources.Localization;
+using GeneralLocalization = GeneralModuleUi.Resources.Localization;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses {
   public class InputSignalViewExecutor : AbstractChannelDependentWidgetViewExecutor<InputSignalModel>, IInputSignalViewExecutor {

@@ -1,11 +1,10 @@
-using GeneralModuleCore.Interface.Device.Controller;
 using GeneralModuleUi.Mvvm.Module.Model;
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models.Lenses;
 using ICC4cPwmSdk.Dtos;
 using System;
 using System.Threading.Tasks;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
 {

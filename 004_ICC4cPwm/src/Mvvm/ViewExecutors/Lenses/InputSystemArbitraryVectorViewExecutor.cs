@@ -13,7 +13,7 @@ using ICC4cPwmSdk.Dtos;
 using LiveCharts;
 using LiveCharts.Defaults;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 

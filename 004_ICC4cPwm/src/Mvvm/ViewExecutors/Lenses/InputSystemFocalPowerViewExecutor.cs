@@ -9,7 +9,7 @@ using ICC_4c_Pwm.Mvvm.Models.Lenses;
 using ICC4cPwmSdk.Device;
 using ICC4cPwmSdk.Dtos;
 using ICC4cPwmSdk.Helps;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
 {

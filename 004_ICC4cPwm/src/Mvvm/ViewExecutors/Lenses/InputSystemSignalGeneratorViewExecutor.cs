@@ -3,7 +3,6 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
     using System.Collections.Generic;
     using System.Threading.Tasks;
 
-    using GeneralModuleCore.Extensions;
 
     using ICC_4c_Pwm.Holders;
     using ICC_4c_Pwm.Mvvm.Models.Lenses;
@@ -30,7 +29,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         /// <value>
         /// Reference to container of ICC 4c Pwm controllers binded to their electronic ids.
         /// </value>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public IIcc4CPwmDeviceControllerHolder ControllersHolder { private get; set; }
 
         #endregion

@@ -17,7 +17,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         /// <value>
         /// Reference to container of ICC 4c Pwm controllers binded to their electronic ids.
         /// </value>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         public Holders.IIcc4CPwmDeviceControllerHolder ControllerHolder { get; set; }
 
         #endregion

@@ -1,5 +1,4 @@
 using System;
-using GeneralModuleUi.Events.UpdateEvents;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using GeneralModuleUi.Mvvm.Module.ViewModel;

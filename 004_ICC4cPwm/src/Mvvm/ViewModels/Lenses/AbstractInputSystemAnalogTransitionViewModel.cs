@@ -76,13 +76,12 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 
         /// <summary>
         /// The limits are passed by value, so the rules keep the _minimum and _maximum present at
-        /// this call (0 and 0 until set). Call this after Minimum and Maximum are known. NaN fails,
-        /// and the check is skipped while loading.
+        /// this call (0 and 0 until set). Call this after Minimum and Maximum are known. NaN fails.
         /// </summary>
         protected void AddMinMaxValidationRules(string maximumLocalizedPropertyName, string minimumLocalizedPropertyName)
         {
-            Rules.AddRange(nameof(RangeMaxText), maximumLocalizedPropertyName, _minimum, _maximum, x => x._rangeMax.Value, failOnValidationIfNan: true, ignoreWhenLoading: true);
-            Rules.AddRange(nameof(RangeMinText), minimumLocalizedPropertyName, _minimum, _maximum, x => x._rangeMin.Value, failOnValidationIfNan: true, ignoreWhenLoading: true);
+            Rules.AddRange(nameof(RangeMaxText), maximumLocalizedPropertyName, _minimum, _maximum, x => x._rangeMax.Value);
+            Rules.AddRange(nameof(RangeMinText), minimumLocalizedPropertyName, _minimum, _maximum, x => x._rangeMin.Value);
         }
 
         public override void OnViewExecutorChange(TModel model)

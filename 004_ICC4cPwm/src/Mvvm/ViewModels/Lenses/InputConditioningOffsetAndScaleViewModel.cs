@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Globalization;
 using GeneralModuleUi;
 using ICC_4c_Pwm.Resources;
+using ICC_4c_Pwm.Mvvm.Module.ViewModel.Rules;
 
 namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 {

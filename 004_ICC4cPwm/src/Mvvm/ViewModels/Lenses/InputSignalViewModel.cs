@@ -10,7 +10,7 @@ using ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 using ICC_4c_Pwm.Utils;
 using ICC4cPwmSdk.Dtos;
 using Prism.Commands;
-using Unity.Attributes;
+using Unity;
 using ICC_4c_Pwm.Mvvm.Models.Lenses;
 using System.Collections.ObjectModel;
 using ICC_4c_Pwm.Device.Dtos;
@@ -312,38 +312,34 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
         }
 
         /// <summary>
-        /// Each child's platform is post-constructed before the child itself, and its model is
-        /// attached to this model before the base call, so the base sees a complete model tree.
+        /// The container has post-constructed each child view model; each child's platform is
+        /// post-constructed again here and its model is attached to this model before the base
+        /// call, so the base sees a complete model tree.
         /// </summary>
         public override void PostConstructor()
         {
             ViewExecutorModule.SetChannel(_channel);
-            var me = ViewExecutorPlatform.MvvmModel;
+            var me = ViewExecutorModule.Model;
             InputSystemStaticInputViewModel.ViewExecutorPlatform.PostConstructor();
-            InputSystemStaticInputViewModel.PostConstructor();
-            me.InputSystemStaticInput = InputSystemStaticInputViewModel.ViewExecutorPlatform.MvvmModel;
+            me.InputSystemStaticInput = InputSystemStaticInputViewModel.ViewExecutorModule.Model;
             InputSystemStaticInputViewModel.SetChannel(_channel);
 
             InputSystemSignalGeneratorViewModel.ViewExecutorPlatform.PostConstructor();
-            InputSystemSignalGeneratorViewModel.PostConstructor();
-            me.InputSystemSignalGenerator = InputSystemSignalGeneratorViewModel.ViewExecutorPlatform.MvvmModel;
+            me.InputSystemSignalGenerator = InputSystemSignalGeneratorViewModel.ViewExecutorModule.Model;
             InputSystemSignalGeneratorViewModel.SetChannel(_channel);
 
             InputSystemAnalogInputViewModel.ViewExecutorPlatform.PostConstructor();
-            InputSystemAnalogInputViewModel.PostConstructor();
-            me.InputSystemAnalogInput = InputSystemAnalogInputViewModel.ViewExecutorPlatform.MvvmModel;
+            me.InputSystemAnalogInput = InputSystemAnalogInputViewModel.ViewExecutorModule.Model;
             InputSystemAnalogInputViewModel.SetChannel(_channel);
 
             InputSystemArbitraryVectorViewModel.ViewExecutorPlatform.PostConstructor();
-            InputSystemArbitraryVectorViewModel.PostConstructor();
-            me.InputSystemArbitraryVector = InputSystemArbitraryVectorViewModel.ViewExecutorPlatform.MvvmModel;
+            me.InputSystemArbitraryVector = InputSystemArbitraryVectorViewModel.ViewExecutorModule.Model;
             InputSystemArbitraryVectorViewModel.SetChannel(_channel);
 
             // This call comes before the XPR platform's own post-construction.
-            XprInputSignalViewModel.ViewExecutorPlatform.IsFromOtherWidget();
+            XprInputSignalViewModel.ViewExecutorModule.IsFromOtherWidget();
             XprInputSignalViewModel.ViewExecutorPlatform.PostConstructor();
-            XprInputSignalViewModel.PostConstructor();
-            me.XprInputSignal = XprInputSignalViewModel.ViewExecutorPlatform.MvvmModel;
+            me.XprInputSignal = XprInputSignalViewModel.ViewExecutorModule.Model;
 
             base.PostConstructor();
         }

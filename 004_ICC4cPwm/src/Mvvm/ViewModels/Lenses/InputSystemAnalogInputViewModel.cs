@@ -8,7 +8,7 @@ using ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 using ICC_4c_Pwm.Resources;
 using ICC4cPwmSdk.Dtos;
 using Prism.Commands;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 {
@@ -40,10 +40,10 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
         /// Each entry pairs a view model selector with the model selector it belongs to. The first
         /// entry is this widget itself, followed by the focal power and current transitions.
         /// </summary>
-        protected override IList<(Func<InputSystemAnalogInputViewModel, IWidgetViewModel> ViewModel,
-            Func<InputSystemAnalogInputModel, AbstractWidgetModel> Model)> ViewModelsFunctionEventList
-            => new List<(Func<InputSystemAnalogInputViewModel, IWidgetViewModel> ViewModel,
-                Func<InputSystemAnalogInputModel, AbstractWidgetModel> Model)>
+        protected override IList<(Func<InputSystemAnalogInputViewModel, IWidgetViewModel> view,
+            Func<InputSystemAnalogInputModel, AbstractWidgetModel> model)> ViewModelsFunctionEventList
+            => new List<(Func<InputSystemAnalogInputViewModel, IWidgetViewModel> view,
+                Func<InputSystemAnalogInputModel, AbstractWidgetModel> model)>
             {
                 (a => a, a => a),
                 (a => a.InputSystemAnalogTransitionFocalPowerViewModel,
@@ -53,24 +53,22 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 
 
         /// <summary>
-        /// For each child, its executor's PostConstructor runs before the child's own
-        /// PostConstructor, and only then is the child model attached to this model.
+        /// The container has post-constructed each child view model; its executor's
+        /// PostConstructor runs again here, and only then is the child model attached to this model.
         /// base.PostConstructor runs last, so the children's models are already in place when it
         /// runs.
         /// </summary>
         public override void PostConstructor()
         {
-            InputSystemAnalogInputModel InputSystemAnalogInputModel = ViewExecutorPlatform.MvvmModel;
+            InputSystemAnalogInputModel InputSystemAnalogInputModel = (InputSystemAnalogInputModel)ViewExecutorPlatform.MvvmModel;
 
             InputSystemAnalogTransitionFocalPowerViewModel.ViewExecutorPlatform.PostConstructor();
-            InputSystemAnalogTransitionFocalPowerViewModel.PostConstructor();
             InputSystemAnalogInputModel.InputSystemAnalogTransitionFocalPowerModel =
-                InputSystemAnalogTransitionFocalPowerViewModel.ViewExecutorPlatform.MvvmModel;
+                (InputSystemAnalogTransitionFocalPowerModel)InputSystemAnalogTransitionFocalPowerViewModel.ViewExecutorPlatform.MvvmModel;
 
             InputSystemAnalogTransitionCurrentViewModel.ViewExecutorPlatform.PostConstructor();
-            InputSystemAnalogTransitionCurrentViewModel.PostConstructor();
             InputSystemAnalogInputModel.InputSystemAnalogTransitionCurrentModel =
-                InputSystemAnalogTransitionCurrentViewModel.ViewExecutorPlatform.MvvmModel;
+                (InputSystemAnalogTransitionCurrentModel)InputSystemAnalogTransitionCurrentViewModel.ViewExecutorPlatform.MvvmModel;
 
             base.PostConstructor();
         }

@@ -9,7 +9,7 @@ using ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 using ICC_4c_Pwm.Resources;
 using ICC4cPwmSdk.Dtos;
 using Prism.Commands;
-using Unity.Attributes;
+using Unity;
 
 namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 {
@@ -238,7 +238,6 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
             var model = (InputSystemStaticInputModel)ViewExecutorPlatform.MvvmModel;
             
             InputSystemFocalPowerViewModel.ViewExecutorPlatform.PostConstructor();
-            InputSystemFocalPowerViewModel.PostConstructor();
             
             model.InputSystemFocalPowerModel = (InputSystemFocalPowerModel)InputSystemFocalPowerViewModel.ViewExecutorPlatform.MvvmModel;
 

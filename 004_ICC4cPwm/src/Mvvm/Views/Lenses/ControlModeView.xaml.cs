@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using GeneralModuleCore.LensesModule;
 
 namespace ICC_4c_Pwm.Mvvm.Views.Lenses
 {

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using GeneralModuleCore.LensesModule;
 
 namespace ICC_4c_Pwm.Mvvm.Views.Lenses
 {

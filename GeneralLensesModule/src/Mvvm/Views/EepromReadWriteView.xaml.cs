@@ -1,0 +1,10 @@
+namespace GeneralLensesModule.Mvvm.Views
+{
+    public partial class EepromReadWriteView
+    {
+        public EepromReadWriteView()
+        {
+            InitializeComponent();
+        }
+    }
+}

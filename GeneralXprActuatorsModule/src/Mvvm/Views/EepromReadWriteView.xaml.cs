@@ -1,0 +1,10 @@
+namespace GeneralXprActuatorsModule.Mvvm.Views
+{
+    public partial class EepromReadWriteView
+    {
+        public EepromReadWriteView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace OptoProductModuleApi.Dtos
+{
+    public enum EConnectionType
+    {
+        Serial,
+        Ethernet,
+    }
+}

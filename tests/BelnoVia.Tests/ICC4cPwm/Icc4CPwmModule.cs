@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using CylaTo.Module;
+using GeneralModuleCore.Services;
+using GeneralModuleUi.Dto;
+using GeneralModuleUi.Mvvm.Module.ViewExecutor;
+using ICC_4c_Pwm.Holders;
+using ICC_4c_Pwm.Module;
+using ICC4cPwmSdk.Device;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
+using Unity;
+using Unity.Resolution;
+
+namespace BelnoVia.Tests.ICC4cPwm
+{
+    /// <summary>
+    /// The module as the program loads it: its registrar fills a module container in development
+    /// mode, and a board is connected through the module's resolver.
+    /// </summary>
+    public class Icc4CPwmModule
+    {
+        private static int _boards;
+
+        public Icc4CPwmModule()
+        {
+            Container.RegisterInstance<IContextResolver>(new ContainerContextResolver(Container));
+            Container.RegisterInstance<IPollingPauseManager>(PollingPauses);
+            new Icc4CPwmRegistrar().Register(Container, true);
+            SerialNumber = "ICC4C" + System.Threading.Interlocked.Increment(ref _boards);
+            Controller = (IIcc4CPwmDeviceController) Container.Resolve<IDeviceControllerResolver>().Resolve(
+                new ElectronicProperties(new ElectronicType("ICC-4C"), SerialNumber), ElectronicId, EConnectionType.Serial);
+        }
+
+        public UnityContainer Container { get; } = new UnityContainer();
+
+        public PollingPauseRecorder PollingPauses { get; } = new PollingPauseRecorder();
+
+        public EntityId ElectronicId { get; } = new EntityId(7, "ICC-4C");
+
+        public string SerialNumber { get; }
+
+        public IIcc4CPwmDeviceController Controller { get; }
+
+        public IIcc4CPwmDeviceControllerHolder Holder => Container.Resolve<IIcc4CPwmDeviceControllerHolder>();
+
+        public void Simulate(string register, object value, object at = null) => Icc4CPwmDeviceController.Simulate(SerialNumber, register, value, at);
+
+        public object Peek(string register, object at = null) => Icc4CPwmDeviceController.Peek(SerialNumber, register, at);
+
+        /// <summary>
+        /// A view executor resolved from the module container, as the widget's view model gets it,
+        /// for a widget of a product of the given type on this board.
+        /// </summary>
+        public T Executor<T>(string productType = "EL-16-40-TC (ICC-4c)") where T : IWidgetViewExecutor
+        {
+            var executor = Container.Resolve<T>();
+            executor.WidgetId = new WidgetId(new EntityId(1, "widget"), ElectronicId, new EntityId(2, "product"),
+                new ProductProperties(new ProductType(productType), "P1"));
+            return executor;
+        }
+
+        /// <summary>
+        /// The program's polling of the electronics, which long device operations pause.
+        /// </summary>
+        public class PollingPauseRecorder : IPollingPauseManager
+        {
+            public List<string> Calls { get; } = new List<string>();
+
+            public void PausePolling(EntityId electronicId) => Calls.Add("Pause");
+
+            public void RestartPolling(EntityId electronicId) => Calls.Add("Restart");
+        }
+
+        /// <summary>
+        /// The program's context resolver resolves from the module container.
+        /// </summary>
+        private class ContainerContextResolver : IContextResolver
+        {
+            private readonly IUnityContainer _container;
+
+            public ContainerContextResolver(IUnityContainer container) => _container = container;
+
+            public T Resolve<T>(params ResolverOverride[] parameters) => _container.Resolve<T>(parameters);
+
+            public T Resolve<T>() => _container.Resolve<T>();
+
+            public IList<T> ResolveAll<T>() => _container.ResolveAll<T>().ToList();
+
+            public T Resolve<T>(string id) => _container.Resolve<T>(id);
+        }
+    }
+}
