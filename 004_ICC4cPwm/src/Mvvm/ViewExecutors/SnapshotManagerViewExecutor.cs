@@ -45,7 +45,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 				case EActionItemId.PersistentSave:
 					// Not awaited; the save and its notification finish after the menu handler has
 					// returned.
-					SaveSnapshot(Model.SnapshotNumber, true);
+					SaveSnapshot(Model.SnapshotNumber - 1, true);
 					break;
 	        }
 		}

@@ -33,7 +33,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
             SetValuesInDeviceCommand =
                 new DelegateCommand(() =>
                 {
-                    ViewExecutorModule.SetFrontEndVoltageInDevice(_frontEndVoltage.Value, IsValid());
+                    ViewExecutorModule.SetFrontEndVoltageInDevice(_frontEndVoltage.Value, IsValid(nameof(FrontEndVoltageText)));
                     ViewExecutorModule.SetDeviceDetectOverride(_deviceDetectCh0, _deviceDetectCh1, _deviceDetectCh2,
                         _deviceDetectCh3);
                 });
