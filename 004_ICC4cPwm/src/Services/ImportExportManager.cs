@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using GeneralLensesModule.Services;
@@ -34,7 +35,7 @@ namespace ICC_4c_Pwm.Services
             var sb = new StringBuilder();
             foreach (var point in vectorValues)
             {
-                sb.Append($"{point} {','}");
+                sb.Append($"{point.ToString(CultureInfo.InvariantCulture)} {','}");
                 sb.AppendLine();
             }
 
@@ -42,12 +43,12 @@ namespace ICC_4c_Pwm.Services
         }
 
         /// <summary>
-        /// Only the first field of a row is read; a non-numeric field makes float.Parse throw, and
-        /// parsing follows the current culture.
+        /// Only the first field of a row is read; a non-numeric field makes float.Parse throw.
+        /// Numbers are written and read in the invariant culture, as the comma separates fields.
         /// </summary>
         private float HandleVectorPoint(int index, string[] fields)
         {
-            return float.Parse(fields[0]);
+            return float.Parse(fields[0], CultureInfo.InvariantCulture);
         }
 
         private string CreateLoggerCsv(List<string> columnNames, List<float[]> loggedValues)

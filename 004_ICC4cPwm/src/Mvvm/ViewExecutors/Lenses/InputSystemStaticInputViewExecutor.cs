@@ -126,9 +126,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         {
             var controller = this.ControllerHolder.GetController(this.WidgetId.ElectronicId);
             var channel = controller.GetChannels(this.WidgetId.ProductProperties)[(int)this.Channel];
-            // The current is used as it is, with no milliampere scaling as in
-            // ReadValuesFromDevice.
-            this.Model.StaticValue = await Task.Run(() => controller.GetLensCompensationOutputCurrent(channel));
+            this.Model.StaticValue = await Task.Run(() => controller.GetLensCompensationOutputCurrent(channel) * 1000);
             this.PropagateModelChange(this.Model);
         }
         #endregion
