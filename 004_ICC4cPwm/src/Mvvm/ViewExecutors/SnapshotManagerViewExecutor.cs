@@ -4,7 +4,7 @@ using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Mvvm.Models;
 using ICC4cPwmSdk.Device;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 using GeneralModuleUi.Resources;
 using GeneralModuleUi.Mvvm.Module.Model;
 
@@ -45,7 +45,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 				case EActionItemId.PersistentSave:
 					// Not awaited; the save and its notification finish after the menu handler has
 					// returned.
-					SaveSnapshot(Model.SnapshotNumber, true);
+					SaveSnapshot(Model.SnapshotNumber - 1, true);
 					break;
 	        }
 		}
