@@ -60,9 +60,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
         public int McuLoad
         {
             get { return _mcuLoad; }
-            // McuLoad raises no change notification, so bound views do not refresh on a load
-            // change alone.
-            set { _mcuLoad = value; }
+            set { SetProperty(ref _mcuLoad, value); }
         }
 
         public string FrontEndVoltageText

@@ -110,7 +110,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
                 PointsDataNumberOfRows = model.StepPointsNumberOfRows;
             if (StepPoints != model.RenderedStepPoints)
                 StepPoints = model.RenderedStepPoints;
-            if (OptoProductModuleApi.OptoProductModuleApiConstants.DoubleEquals(ProgressValue, model.ProgressValue))
+            if (!OptoProductModuleApi.OptoProductModuleApiConstants.DoubleEquals(ProgressValue, model.ProgressValue))
                 ProgressValue = model.ProgressValue;
             if (SettingPointsInProgress != model.SettingPointsInProgress)
                 SettingPointsInProgress = model.SettingPointsInProgress;
@@ -122,7 +122,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 
         private bool IsChanged(float actual, float expected, TModel model)
         {
-            return OptoProductModuleApi.OptoProductModuleApiConstants.FloatEquals(actual, expected) &&
+            return !OptoProductModuleApi.OptoProductModuleApiConstants.FloatEquals(actual, expected) &&
                    model.IsRangeChangeAllowed;
         }
 
