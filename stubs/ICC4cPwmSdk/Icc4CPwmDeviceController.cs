@@ -7,6 +7,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using GeneralModuleCore.Device.Properties;
 using ICC4cPwmSdk.Dtos;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
@@ -89,9 +90,19 @@ namespace ICC4cPwmSdk.Device
 
         public void CleanUpDevice() => Write("Connected", false);
 
-        public IProperty[] GetElectronicProperties() => new IProperty[0];
+        public IProperty[] GetElectronicProperties() => new IProperty[]
+        {
+            new ElectronicTypeProperty(ElectronicsType.Type.Type),
+            new ElectronicSerialNumberProperty(ElectronicsType.SerialNumber),
+            new BoardVersionProperty(Read<string>("BoardVersion")),
+            new Properties.OccupiedChannelsProperty(ProductTypesList.SelectMany(GetChannels).Distinct().ToList())
+        };
 
-        public IProperty[] GetProductProperties(ProductProperties product) => new IProperty[0];
+        public IProperty[] GetProductProperties(ProductProperties product) => new IProperty[]
+        {
+            new ProductTypeProperty(product.Type.Type),
+            new ProductSerialNumberProperty(product.SerialNumber)
+        };
 
         public IDeviceErrorState[] GetDeviceErrorsAndWarnings() =>
             Read("ErrorCodes", null, new int[0]).Select(code => (IDeviceErrorState) new DeviceErrorState(code)).ToArray();

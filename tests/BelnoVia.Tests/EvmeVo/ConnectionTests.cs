@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BelnoVia.Tests.BelnoVia;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
 using GeneralModuleCore.Device;
+using ICC4cPwmSdk.Device;
 using log4net.Appender;
 using log4net.Config;
 using OptoProductModuleApi.Device;
@@ -53,6 +55,38 @@ namespace BelnoVia.Tests.EvmeVo
             Assert.Equal(new ElectronicType("Gardasoft-Driver", null), board.Properties.Type);
             Assert.Contains("GARD1234", manager.GetProperties(board.Id, board.Properties.Type).Select(property => property.Value));
             Assert.Null(refused);
+        }
+
+        [Fact]
+        public void AnIcc4CIsHandedToItsModuleWithItsProductsAndPropertiesAndLetGoOnDisconnect()
+        {
+            var program = Program.Start();
+            var manager = program.Resolve<IElectronicsManager>();
+            var products = program.Resolve<IProductManager>();
+            var lens = new ProductProperties(new ProductType("EL-16-40-TC (ICC-4c)"), "LENS1");
+            Icc4CPwmDeviceController.Simulate("ICC4C123", "ProductTypesList", new[] {lens});
+            var polled = new List<ElectronicItemState>();
+            var connections = program.Resolve<IConnectionManager>();
+            connections.PortAdded += polled.Add;
+            connections.PortRemoved += electronic => polled.Remove(electronic);
+
+            var board = manager.Connect(manager.GetAvailablePorts().Single(port => port.ElectronicItem.Id.Name == "ICC4C123"));
+            var controllers = program.Resolve<IPlatformContextResolver>().Resolve<IDeviceControllerResolver>(board.Properties.Type);
+
+            Assert.True(controllers.Get(board.Id).IsConnected());
+            Assert.Equal(new[] {board}, polled);
+            var product = products.GetProducts(board).Single();
+            Assert.Equal(lens, product.Properties);
+            Assert.Contains(new KeyValuePair<string, string>(global::GeneralModuleUi.Resources.Localization.SerialNumber, "ICC4C123"),
+                manager.GetProperties(board.Id, board.Properties.Type));
+            Assert.Contains(new KeyValuePair<string, string>(global::GeneralModuleUi.Resources.Localization.SerialNumber, "LENS1"),
+                products.GetProperties(board.Id, product.Id, board.Properties.Type));
+            Assert.True(manager.Reconnect(board));
+
+            manager.Disconnect(board);
+            Assert.Null(controllers.Get(board.Id));
+            Assert.Empty(polled);
+            Assert.False(manager.Reconnect(board));
         }
 
         [Fact]

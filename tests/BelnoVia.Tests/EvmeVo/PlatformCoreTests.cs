@@ -22,7 +22,7 @@ namespace BelnoVia.Tests.EvmeVo
             var ports = container.Resolve<IElectronicsManager>().GetAvailablePorts();
 
             Assert.IsType<DummyInitializationKummenbergTransporter>(container.Resolve<IInitializationKummenbergTransporter>());
-            Assert.Equal(new[] {"MR-E-2", "ICC-4C", "ECC-1C", "Gardasoft-Driver", "XPR-Driver"},
+            Assert.Equal(new[] {"MR-E-2", "ICC-4C", "ICC-4C", "Gardasoft-Driver", "XPR-Driver"},
                 ports.Select(port => port.ElectronicItem.Properties.Type.Type));
         }
 

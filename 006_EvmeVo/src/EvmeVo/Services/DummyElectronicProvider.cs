@@ -46,7 +46,7 @@ namespace EvmeVo.Services
                     new ElectronicItemState("ICC4C123", new ElectronicProperties(new ElectronicType("ICC-4C", null), "ICC4C123"), null, false)),
                 new DeviceDetailDto(
                     new ComPort(5, EvmeVoConstants.OptoVidPidList.First().Item1, EvmeVoConstants.OptoVidPidList.First().Item2),
-                    new ElectronicItemState("ECC1C123", new ElectronicProperties(new ElectronicType("ECC-1C", null), "ECC1C123"), null, false)),
+                    new ElectronicItemState("ECC1C123", new ElectronicProperties(new ElectronicType("ICC-4C", "ECC-1C"), "ECC1C123"), null, false)),
 
                 new DeviceDetailDto(
                     new ComPort(6, EvmeVoConstants.OptoVidPidList.First().Item1, EvmeVoConstants.OptoVidPidList.First().Item2),
