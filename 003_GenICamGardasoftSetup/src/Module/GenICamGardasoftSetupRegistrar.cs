@@ -20,7 +20,7 @@ using Unity.Interception.ContainerIntegration;
 using Unity.Interception.Interceptors.InstanceInterceptors.InterfaceInterception;
 using Unity.Interception.Interceptors.InstanceInterceptors.TransparentProxyInterception;
 using Unity.Lifetime;
-using Unity.Registration;
+using Unity.Injection;
 
 namespace GenICamGardasoftSetup.Module {
     /// <summary>

@@ -11,7 +11,6 @@ using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using CylaTo.Module;
 using Unity;
-using Unity.Attributes;
 using Unity.Resolution;
 
 namespace GenICamGardasoftSetup.Module

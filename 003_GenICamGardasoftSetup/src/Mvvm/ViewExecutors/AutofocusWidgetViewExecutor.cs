@@ -24,7 +24,7 @@ using OpenCvSharp;
 using OpenCvSharp.CPlusPlus;
 using OpenCvSharp.Extensions;
 using OptoProductModuleApi.Dtos;
-using Unity.Attributes;
+using Unity;
 
 namespace GenICamGardasoftSetup.Mvvm.ViewExecutors {
     /// <summary>
@@ -118,7 +118,7 @@ namespace GenICamGardasoftSetup.Mvvm.ViewExecutors {
                     // The stopwatch is stopped before the result image is saved, so the saved
                     // image's capture time is not in the reported duration.
                     stopwatch.Stop();
-                    if (savingOption == EAutofocusSavingOptions.SaveResult) {
+                    if (savingOption == EAutofocusSavingOptions.SaveResult && savePath != null) {
                         // Camera size and offset are reset first so the saved result is the full
                         // frame, not the cropped autofocus area.
                         ResetCameraProperties(controller);
@@ -151,9 +151,6 @@ namespace GenICamGardasoftSetup.Mvvm.ViewExecutors {
                     foreach (EntityId id in RequiredElectronicsHolder.GetRequiredElectronics()) PollingPauseManager.RestartPolling(id);
                 }
             });
-            // This runs right after the task is queued; if it lands after the task started, the
-            // elapsed time the task reports may be shortened.
-            stopwatch.Reset();
         }
 
         /// <summary>

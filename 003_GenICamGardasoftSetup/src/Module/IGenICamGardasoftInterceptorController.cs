@@ -1,0 +1,9 @@
+namespace GenICamGardasoftSetup.Module
+{
+    /// <summary>
+    /// The setup controller as resolved with interface interception.
+    /// </summary>
+    public interface IGenICamGardasoftInterceptorController : IGenICamGardasoftController
+    {
+    }
+}
