@@ -13,8 +13,8 @@ namespace GeneralAutofocusSetup.Services
     /// <summary>
     /// Contrast autofocus: a coarse sweep over the whole range, a fine sweep of one coarse step
     /// around the sharpest coarse point, and a parabola fitted to the top of the fine sweep, whose
-    /// vertex is the best focus. The contrast of an image is the share of its spectrum (FFT
-    /// magnitudes without the mean) above a tenth of a cycle per pixel.
+    /// vertex is the best focus. The contrast of an image is the sum of its FFT magnitudes above a
+    /// tenth of a cycle per pixel, per pixel and relative to its mean brightness.
     /// </summary>
     public class AutofocusServiceManager : IAutofocusServiceManager
     {
@@ -104,7 +104,7 @@ namespace GeneralAutofocusSetup.Services
             }
             var columnRe = new double[height];
             var columnIm = new double[height];
-            double high = 0, all = 0;
+            double high = 0;
             for (var x = 0; x < width; x++)
             {
                 for (var y = 0; y < height; y++)
@@ -117,11 +117,10 @@ namespace GeneralAutofocusSetup.Services
                 {
                     double fx = Math.Min(x, width - x) / (double)width, fy = Math.Min(y, height - y) / (double)height;
                     var magnitude = Math.Sqrt(columnRe[y] * columnRe[y] + columnIm[y] * columnIm[y]);
-                    all += magnitude;
                     if (fx * fx + fy * fy > HighFrequency * HighFrequency) high += magnitude;
                 }
             }
-            return all > 0 ? high / all : 0;
+            return mean > 0 ? high / (mean * grey.Rows * grey.Cols) : 0;
         }
 
         private static int NextPowerOfTwo(int value)
