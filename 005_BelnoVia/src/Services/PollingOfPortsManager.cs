@@ -4,6 +4,7 @@ using System.Linq;
 using EvmeVo;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
+using GeneralModuleCore.Services;
 using OptoProductModuleApi.Dtos;
 using BelnoVia.Mvvm.ViewExecutors;
 using OptoProductModuleApi.Device;
@@ -33,6 +34,13 @@ namespace BelnoVia.Services
         public IConnectionManager ConnectionManager { set => _connectionManager = value; }
         [Dependency]
         public IPlatformContextResolver ContextResolver1 { set => _contextResolver = value; }
+
+        /// <summary>
+        /// An electronic whose polling is paused (a long device operation owns its port) is
+        /// skipped.
+        /// </summary>
+        [Dependency]
+        public IPollingPauseManager PollingPauseManager { private get; set; }
 
         public void Initialize()
         {
@@ -71,7 +79,7 @@ namespace BelnoVia.Services
             {
                 lock (_lock)
                 {
-                    foreach (var device in _electronics)
+                    foreach (var device in _electronics.Where(device => !PollingPauseManager.IsPollingPaused(device.Id)))
                     {
                         var controller = _contextResolver
                             .Resolve<IDeviceControllerResolver>(device.Properties.Type)

@@ -1,25 +1,33 @@
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using BelnoVia.Dto;
+using BelnoVia.Mvvm.ViewExecutors;
 using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.State;
+using BelnoVia.Tests.EvmeVo;
 using BelnoVia.Utils;
 using GeneralModuleUi.Dto;
 using OptoProductModuleApi.Dtos;
 using Unity;
+using Unity.Resolution;
 using Xunit;
 
 namespace BelnoVia.Tests.BelnoVia
 {
     /// <summary>
-    /// The dashboard and widget jobs, as the program's reducers and store carry them out. Their
-    /// view executors build models that hold WPF types, which don't load under Mono, so each test
-    /// dispatches the actions the executor dispatches.
+    /// The models of the workspace, the widget wrappers and the toolbox sections hold views or
+    /// WPF values built by WPF's own code, so Mono does not build them: the state they would show
+    /// is read from the store.
     /// </summary>
     [Collection("Core loader")]
     public class WorkspaceTests
     {
+        /// <summary>
+        /// What AbstractAddRemoveWidgetViewExecutor dispatches once it has built the widget's view,
+        /// which needs WPF.
+        /// </summary>
         private static WidgetWrapperId AddWidget(UnityContainer program, long systemId)
         {
             var widgetId = new WidgetId(new EntityId(systemId, "System"), new EntityId(1, "Board"), null, null);
@@ -32,25 +40,25 @@ namespace BelnoVia.Tests.BelnoVia
         public void DashboardsAreAddedSwitchedDuplicatedAndRemovedButNeverAllOfThem()
         {
             var program = Program.Start();
-            var store = program.Store();
-            var first = program.State().WorkspaceState.Dashboards.Single();
+            var workspace = program.Resolve<IWorkspaceContainerViewExecutor>();
+            var first = program.State().WorkspaceState.Dashboards.Single().Name;
             AddWidget(program, 1);
 
-            // WorkspaceContainerViewExecutor.AddDashboard, SelectedDashboardChanged, DuplicateDashboard
-            store.Dispatch(new AddDashboardAction(NamingUtils.GetNewDashboardName(), NamingUtils.GetNewDashboardId()));
+            workspace.AddDashboard();
             Assert.Equal(1, program.State().WorkspaceState.SelectedDashboardIndex);
-            store.Dispatch(new SelectedDashboardChangedAction(0));
-            store.Dispatch(new DuplicateDashboardAction(NamingUtils.GetDashboardCopyName(first.Name), NamingUtils.GetNewDashboardId()));
+            workspace.SelectedDashboardChanged(0);
+            // What DuplicateDashboard dispatches for the selected dashboard.
+            program.Store().Dispatch(new DuplicateDashboardAction(NamingUtils.GetDashboardCopyName(first), NamingUtils.GetNewDashboardId()));
 
             var dashboards = program.State().WorkspaceState.Dashboards;
-            Assert.Equal(new[] {first.Name, first.Name + " (Copy)"}, dashboards.Take(2).Select(dashboard => dashboard.Name));
-            Assert.Equal(first.WidgetList.Count + 1, dashboards[1].WidgetList.Count);
+            Assert.Equal(new[] {first, first + " (Copy)"}, dashboards.Take(2).Select(dashboard => dashboard.Name));
             Assert.Equal(dashboards[1].Id, dashboards[1].WidgetList.Single().WidgetWrapperId.DashboardId);
 
-            // WorkspaceContainerViewExecutor.RemoveDashboard
+            program.Store().Dispatch(new RemoveSystemFromDashboardAction(dashboards[0].WidgetList.Single().WidgetWrapperId));
+            program.Store().Dispatch(new RemoveSystemFromDashboardAction(dashboards[1].WidgetList.Single().WidgetWrapperId));
             for (var index = dashboards.Count - 1; index >= 0; index--)
             {
-                store.Dispatch(new RemoveDashboardAction(index));
+                workspace.RemoveDashboard(index);
             }
 
             Assert.Single(program.State().WorkspaceState.Dashboards);
@@ -61,59 +69,57 @@ namespace BelnoVia.Tests.BelnoVia
         public void NewWidgetsArePlacedWhereTheDashboardIsScrolledAndCanBeMovedResizedAndBroughtToTheFront()
         {
             var program = Program.Start();
-            var store = program.Store();
 
-            // WorkspaceContainerViewExecutor.SaveScrollPosition
-            store.Dispatch(new SaveScrollPositionAction(300, 200));
+            program.Resolve<IWorkspaceContainerViewExecutor>().SaveScrollPosition(300, 200);
             var first = AddWidget(program, 1);
             var second = AddWidget(program, 2);
             var widgets = program.State().WorkspaceState.Dashboards[0].WidgetList;
             Assert.Equal((310, 210), (widgets[0].Left, widgets[0].Top));
             Assert.Equal((320, 220), (widgets[1].Left, widgets[1].Top));
 
-            // WidgetWrapperViewExecutor.PositionChanged, SizeChanged, PropagateWidgetToTop
             var before = program.State();
-            store.Dispatch(new MoveWidgetAction(40, 50, first));
-            store.Dispatch(new ResizeWidgetAction(400, 300, first));
-            store.Dispatch(new PropagateWidgetToTopAction(first));
+            var wrapper = program.Resolve<IWidgetWrapperViewExecutor>(new ParameterOverride("widgetWrapperIdId", first));
+            wrapper.PositionChanged(40.7, 50, first);
+            wrapper.SizeChanged(400, 300, first);
+            wrapper.PropagateWidgetToTop(first);
+            wrapper.ResizeDashboard(first.DashboardId, new Size(1500, 900));
 
-            var moved = program.State().WorkspaceState.Dashboards[0].WidgetList.Last();
-            Assert.Equal(first, moved.WidgetWrapperId);
-            Assert.Equal((40, 50, 400.0, 300.0), (moved.Left, moved.Top, moved.Width, moved.Height));
-            Assert.Equal(second, program.State().WorkspaceState.Dashboards[0].WidgetList.First().WidgetWrapperId);
-            // The state before the changes is left as it was.
-            Assert.Equal((310, 210), (before.WorkspaceState.Dashboards[0].WidgetList[0].Left, before.WorkspaceState.Dashboards[0].WidgetList[0].Top));
-
-            // WidgetWrapperViewExecutor.ResizeDashboard, CloseWidget
-            store.Dispatch(new ResizeDashboardAction(first.DashboardId, new Size(1500, 900)));
-            store.Dispatch(new RemoveSystemFromDashboardAction(second));
             var dashboard = program.State().WorkspaceState.Dashboards[0];
+            var moved = dashboard.WidgetList.Last();
+            Assert.Equal((40, 50, 400.0, 300.0), (moved.Left, moved.Top, moved.Width, moved.Height));
+            Assert.Equal(new[] {second, first}, dashboard.WidgetList.Select(widget => widget.WidgetWrapperId));
             Assert.Equal((1500.0, 900.0), (dashboard.Width, dashboard.Height));
-            Assert.Equal(new[] {first}, dashboard.WidgetList.Select(widget => widget.WidgetWrapperId));
+            // The state before the changes is left as it was.
+            Assert.Equal(new[] {first, second}, before.WorkspaceState.Dashboards[0].WidgetList.Select(widget => widget.WidgetWrapperId));
+            Assert.Equal(310, before.WorkspaceState.Dashboards[0].WidgetList[0].Left);
         }
 
         [Fact]
-        public void ToolboxAndSystemsCollapseAndTheWindowDimsWhileADialogIsOpen()
+        public async Task ToolboxAndSystemsCollapseTheWindowDimsBehindADialogAndNotificationsOpenAndClose()
         {
             var program = Program.Start();
-            var store = program.Store();
+            var window = program.Resolve<IMainWindowViewExecutor>();
 
-            // MainWindowViewExecutor.CollapseLeftPanel
-            store.Dispatch(new CollapseToolboxAction());
-            Assert.False(program.State().ToolboxState.ToolboxProperties.Expanded);
-            Assert.Equal(40, program.State().ToolboxState.ToolboxProperties.Width);
-
-            // SystemsViewExecutor.ToggleSystemsCollapse opens the collapsed toolbox again.
+            window.CollapseLeftPanel();
+            Assert.Equal((40.0, false), (program.State().ToolboxState.ToolboxProperties.Width, program.State().ToolboxState.ToolboxProperties.Expanded));
             var systemsExpanded = program.State().ToolboxState.Systems.Expanded;
-            store.Dispatch(new SystemsToggleCollapseAction());
+            // Expanding the systems opens the collapsed toolbox again.
+            program.Resolve<ISystemsViewExecutor>().ToggleSystemsCollapse();
             Assert.NotEqual(systemsExpanded, program.State().ToolboxState.Systems.Expanded);
             Assert.Equal((205.0, true), (program.State().ToolboxState.ToolboxProperties.Width, program.State().ToolboxState.ToolboxProperties.Expanded));
 
-            // AbstractViewExecutor.OpenDialog dispatches the shadow action before and after.
-            store.Dispatch(new ToggleShadowWindowAction());
+            // The splash screen, like every dialog, dims the main window while it is shown.
+            var splash = program.Resolve<ISplashScreenViewExecutor>();
+            splash.ToggleShadow();
             Assert.Equal(0.5, program.State().AppWindow.WindowOpacity);
-            store.Dispatch(new ToggleShadowWindowAction());
+            splash.ToggleShadow();
             Assert.Equal(1, program.State().AppWindow.WindowOpacity);
+
+            ((MainWindowViewExecutor) window).ShowNotification("Connected", ENotificationType.Info, 300);
+            await Task.Delay(150);
+            Assert.Equal("Connected", program.State().AppWindow.NotificationPropertiesState.Notifications.Single().NotificationText);
+            await Task.Delay(600);
+            Assert.Empty(program.State().AppWindow.NotificationPropertiesState.Notifications);
         }
     }
 }

@@ -60,7 +60,7 @@ namespace BelnoVia.Tests.EvmeVo
             Assert.Equal(new long[] {1001, 1002, 1003, 1007, 1005, 1006, 1004}, holder.GetAvailableSystems(new ElectronicType("ICC-4C")));
             // A board running the ECC-1C firmware offers the ECC-1C systems.
             Assert.Equal(new long[] {1001, 1002, 1005, 1006, 1004}, holder.GetAvailableSystems(new ElectronicType("ICC-4C", "ECC-1C")));
-            Assert.Null(holder.GetAvailableSystems(new ElectronicType("Unknown")));
+            Assert.Empty(holder.GetAvailableSystems(new ElectronicType("Unknown")));
         }
 
         private interface IModuleService

@@ -102,7 +102,8 @@ namespace BelnoVia.Mvvm.ViewExecutors
                     // partial connection, and nothing is dispatched to the store.
                     if (connectedElectronics == null)
                     {
-                        ShowNotification(Resources.Localization.Localization.FailedToConnectElectronic,
+                        ShowNotification(string.Format(Resources.Localization.Localization.FailedToConnectElectronic,
+                                        (selectedElectronic.ComPortDevice ?? (IConnectionInterfaceDeviceDetail) selectedElectronic.EthernetDevice).ElectronicItem.Id.Name),
                                 ENotificationType.Error, 5000);
 
                         _electronicsManager.Disconnect(selectedElectronic.ComPortDevice != null
@@ -368,7 +369,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
         {
             ElectronicsState electronicsState = Store.GetState().ToolboxState.Electronics;
             // Index 0 with a count of 2 picks item 1, and index 1 with a count of 2 picks item 0.
-            int index = electronicsState.List.IndexOf(electronicsState.Selected);
+            int index = electronicsState.List.IndexOf(selected);
             ElectronicItemState newSelected = electronicsState.List.Count == 1
                     ? null
                     : index == electronicsState.List.Count - 1

@@ -150,8 +150,8 @@ namespace BelnoVia.Mvvm.ViewExecutors
 
         private void ReloadDevices()
         {
-            // A null manager leaves DfuDevices null rather than empty.
-            Model.DfuDevices = GetSupportedUpdateManager()?.GetDfuDevices().ToList();
+            // With no manager for the electronic there are no devices to list.
+            Model.DfuDevices = GetSupportedUpdateManager()?.GetDfuDevices().ToList() ?? new List<DfuDevice>();
             PropagateModelChange(Model);
         }
 

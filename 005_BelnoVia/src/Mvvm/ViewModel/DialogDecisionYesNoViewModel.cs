@@ -57,9 +57,9 @@ namespace BelnoVia.Mvvm.ViewModel
         }
 
         /// <summary>
-        /// The title is fixed to the disconnect text whatever Text holds.
+        /// The title is the disconnect text for the electronic named, whatever Text holds.
         /// </summary>
-        public override string Title => Resources.Localization.Localization.DisconnectElectronic;
+        public override string Title => string.Format(Resources.Localization.Localization.DisconnectElectronic, Name);
 
         public bool Result
         {

@@ -83,7 +83,7 @@ namespace BelnoVia.Mvvm.ViewModel
             // throws here.
             if (name.Equals(string.Empty))
             {
-                ErrorMessage = Localization.CannotBeEmpty + "!";
+                ErrorMessage = string.Format(Localization.CannotBeEmpty, Name) + "!";
                 RaisePropertyChanged(nameof(ErrorMessage));
                 return true;
             }

@@ -23,9 +23,8 @@ namespace BelnoVia.Redux.Selectors
         public SystemsModel SelectModel(ReduxState state)
         {
             bool expanded = state.ToolboxState.ToolboxProperties.Expanded;
-            // Selected electronic is dereferenced without a null check, so a non-empty system list
-            // requires an electronic to be selected.
-            var filteredElectronicSystems = state.ToolboxState.Systems.List.IsEmpty ? ImmutableList<SystemState>.Empty : GetElectronicSystems(state.ToolboxState.Systems.List, state.ToolboxState.Electronics.Selected.Properties.Type).ToImmutableList(); // restricting systems to only these connected with chosen electronic
+            // With no electronic selected there are no systems of it to show.
+            var filteredElectronicSystems = state.ToolboxState.Systems.List.IsEmpty || state.ToolboxState.Electronics.Selected == null ? ImmutableList<SystemState>.Empty : GetElectronicSystems(state.ToolboxState.Systems.List, state.ToolboxState.Electronics.Selected.Properties.Type).ToImmutableList(); // restricting systems to only these connected with chosen electronic
             // Main systems come first in configured order. Union appends other systems and drops
             // duplicates, so a system listed in both appears once, in its main position.
             var filteredProductSystems = state.ToolboxState.Systems.List.IsEmpty ? ImmutableList<SystemState>.Empty : GetProductMainSystems(state.ToolboxState.Systems.List, state.ToolboxState.Products.Selected?.Properties.Type).Union(GetProductOtherSystems(state.ToolboxState.Systems.List, state.ToolboxState.Products.Selected?.Properties.Type)).ToImmutableList(); // restricting systems to only these connected with chosen product

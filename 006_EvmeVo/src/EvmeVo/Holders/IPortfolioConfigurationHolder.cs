@@ -15,10 +15,10 @@ namespace EvmeVo.Holders
 
         IImmutableList<long> GetOtherSystems(ProductType productType);
 
-        /// <summary>The main and other systems of the product; null for an unknown product.</summary>
+        /// <summary>The main and other systems of the product; none for an unknown product.</summary>
         IImmutableList<long> GetAvailableSystems(ProductType productType);
 
-        /// <summary>The main and other systems of the electronic; null for an unknown type.</summary>
+        /// <summary>The main and other systems of the electronic; none for an unknown type.</summary>
         IImmutableList<long> GetAvailableSystems(ElectronicType electronicType);
     }
 }

@@ -41,15 +41,18 @@ namespace EvmeVo.Holders
             return AllSystems(systems);
         }
 
+        /// <summary>No product selected, or one not in the portfolio, has no systems.</summary>
         private PortfolioConfigurationSystemsDto Get(ProductType productType)
         {
-            _configuration.ProductConfiguration.TryGetValue(productType, out var systems);
+            PortfolioConfigurationSystemsDto systems = null;
+            if (productType != null)
+                _configuration.ProductConfiguration.TryGetValue(productType, out systems);
             return systems;
         }
 
         private static IImmutableList<long> AllSystems(PortfolioConfigurationSystemsDto systems)
         {
-            return systems?.MainSystems.AddRange(systems.OtherSystems);
+            return systems?.MainSystems.AddRange(systems.OtherSystems) ?? ImmutableList<long>.Empty;
         }
     }
 }
