@@ -547,7 +547,8 @@ namespace ICC4cPwmSdk.Device
 
         public int GetMcuLoad() => Read<int>("McuLoad");
 
-        public void SafelyRemoveProduct(ProductProperties productProperties) => Write("RemovedProduct", productProperties);
+        public void SafelyRemoveProduct(ProductProperties productProperties) =>
+            Write("ProductTypesList", ProductTypesList.Where(product => !product.Equals(productProperties)).ToArray());
 
         public void SetMinMaxCurrentOnChannel(EChannel channel, float minimumCurrent, float maximumCurrent)
         {

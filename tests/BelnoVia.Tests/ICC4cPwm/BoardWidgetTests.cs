@@ -140,10 +140,12 @@ namespace BelnoVia.Tests.ICC4cPwm
         public void ProductSafeRemoveReachesTheBoardOfTheElectronic()
         {
             var product = new ProductProperties(new ProductType("EL-16-40-TC (ICC-4c)"), "P1");
+            var other = new ProductProperties(new ProductType("XPR-20 (ICC-4c)"), "P2");
+            _module.Simulate("ProductTypesList", new[] {product, other});
 
             _module.Container.Resolve<IProductSafeRemove>().SafelyRemoveProduct(_module.ElectronicId, product);
 
-            Assert.Equal(product, _module.Peek("RemovedProduct"));
+            Assert.Equal(new[] {other}, _module.Controller.ProductTypesList);
         }
     }
 }

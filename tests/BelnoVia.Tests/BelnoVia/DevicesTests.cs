@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using BelnoVia.Mvvm.ViewExecutors;
+using BelnoVia.Redux.Actions;
+using BelnoVia.Services;
+using EvmeVo.Dtos;
+using EvmeVo.Services;
+using GenICamGardasoftSetup.Holders;
+using ICC4cPwmSdk.Device;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
+using Unity;
+using Xunit;
+
+namespace BelnoVia.Tests.BelnoVia
+{
+    /// <summary>
+    /// The electronics and products jobs from the program's start in development mode. What a
+    /// dialog returns is dispatched as the executor dispatches it once the dialog has closed.
+    /// </summary>
+    [Collection("Core loader")]
+    public class DevicesTests
+    {
+        private static readonly ProductProperties Lens = new ProductProperties(new ProductType("EL-16-40-TC (ICC-4c)"), "LENS1");
+        private static readonly ProductProperties Actuator = new ProductProperties(new ProductType("XPR-20 (ICC-4c)"), "XPR1");
+
+        /// <summary>
+        /// What ElectronicsViewExecutor.AddElectronic does with the electronic chosen in its dialog.
+        /// </summary>
+        private static ElectronicItemState Add(UnityContainer program, string name, params ProductProperties[] products)
+        {
+            Icc4CPwmDeviceController.Simulate(name, "ProductTypesList", products);
+            var manager = program.Resolve<IElectronicsManager>();
+            var electronic = manager.Connect(manager.GetAvailablePorts().Single(port => port.ElectronicItem.Id.Name == name));
+            program.Store().Dispatch(new AddElectronicAction(electronic));
+            program.Store().Dispatch(new ElectronicChangedAction(electronic));
+            program.Resolve<IProductViewExecutor>().RefreshProduct();
+            return electronic;
+        }
+
+        [Fact]
+        public async Task AnElectronicIsListedWithItsProductsRenamedAndDisconnected()
+        {
+            var program = Program.Start();
+            var mrE2 = Add(program, "DVLP1234");
+            var board = Add(program, "ICC4C123", Lens);
+
+            var products = program.State().ToolboxState.Products;
+            Assert.Equal(new[] {"EL-16-40-TC (ICC-4c)"}, products.List.Select(product => product.Id.Name));
+            Assert.Equal(products.List.Single(), products.Selected);
+
+            program.Store().Dispatch(new RenameItemAction<ElectronicItemState>(board, "Bench board"));
+            program.Store().Dispatch(new RenameItemAction<ProductItemState>(products.Selected, "Left lens"));
+            Assert.Equal("Bench board", program.State().ToolboxState.Electronics.Selected.Id.Name);
+            Assert.Equal("Left lens", program.State().ToolboxState.Products.List.Single().Id.Name);
+
+            // Disconnecting the electronic that is not selected leaves the selection as it is.
+            var electronics = program.Resolve<IElectronicsViewExecutor>();
+            await electronics.Disconnect(mrE2, false);
+            Assert.Equal(new[] {board}, program.State().ToolboxState.Electronics.List);
+            Assert.Equal(board, program.State().ToolboxState.Electronics.Selected);
+
+            await electronics.Disconnect(board, false);
+            Assert.Empty(program.State().ToolboxState.Electronics.List);
+            Assert.Null(program.State().ToolboxState.Electronics.Selected);
+            Assert.Empty(program.State().ToolboxState.Products.List);
+            Assert.Null(program.Resolve<IPlatformContextResolver>().Resolve<IDeviceControllerResolver>(board.Properties.Type).Get(board.Id));
+        }
+
+        [Fact]
+        public void ProductsAreRefreshedFromTheBoardAndOneIsSafelyRemoved()
+        {
+            var program = Program.Start();
+            Add(program, "ICC4C123", Lens);
+            var products = program.Resolve<IProductViewExecutor>();
+            Assert.True(program.State().ToolboxState.Products.IsSafelyRemoveAvailable);
+
+            Icc4CPwmDeviceController.Simulate("ICC4C123", "ProductTypesList", new[] {Lens, Actuator});
+            products.RefreshProductsByButton();
+            Assert.Equal(new[] {Lens, Actuator}, program.State().ToolboxState.Products.List.Select(product => product.Properties));
+
+            program.Store().Dispatch(new ProductChangedAction(program.State().ToolboxState.Products.List[1]));
+            products.SafelyRemove();
+            Assert.Equal(new[] {Lens}, program.State().ToolboxState.Products.List.Select(product => product.Properties));
+        }
+
+        [Fact]
+        public void ASetupIsConnectedFromItsElectronicsAndHandedToItsModule()
+        {
+            var program = Program.Start();
+            var manager = program.Resolve<IElectronicsManager>();
+            var board = manager.GetAvailablePorts().Single(port => port.ElectronicItem.Id.Name == "ICC4C123");
+            var camera = new EthernetDeviceDetailDto(new IpAddressPortPair("127.0.0.1", "cam1"),
+                new ElectronicItemState("Camera", new ElectronicProperties(new ElectronicType("GenICamCamera"), "CAM1")));
+            var setup = manager.GetAvailableSetups(new List<DeviceDetailDto> {board}, new List<EthernetDeviceDetailDto> {camera}).Result
+                .Single(found => found.ElectronicItem.Properties.Type.Type == "GenICamGardasoftSetup");
+
+            // What ElectronicsViewExecutor.ConnectSetup does with the setup chosen in the dialog.
+            var required = new List<EntityId> {manager.Connect(board).Id, manager.Connect(camera).Id};
+            var connected = manager.Connect(setup, required);
+
+            Assert.True(connected.IsSetup);
+            Assert.Equal(required, connected.RequiredDevices);
+            Assert.NotNull(program.Resolve<IPlatformContextResolver>().Resolve<IGenICamGardasoftSetupControllerHolder>(connected.Properties.Type)
+                .GetController(connected.Id));
+        }
+
+        [Fact]
+        public async Task DeviceErrorsAreTranslatedAndClearedAndAPortThatStopsAnsweringIsMarkedUnlessPaused()
+        {
+            var program = Program.Start();
+            program.Resolve<IErrorDialogTriggerManager>().Initialize();
+            program.Resolve<IPollingOfPortsManager>().Initialize();
+            var board = Add(program, "ICC4C123");
+
+            Icc4CPwmDeviceController.Simulate("ICC4C123", "ErrorCodes", new[] {1});
+            var errors = program.Resolve<IDialogDeviceErrorViewExecutor>();
+            var error = errors.GetErrorList(board).Single();
+            Assert.Equal(program.Resolve<IPlatformContextResolver>().ResolveAll<IDeviceError>(board.Properties.Type).Single(e => e.Code == 1).ErrorMessage,
+                error.ErrorText);
+            errors.ClearErrorFlags(board);
+            Assert.Empty(errors.GetErrorList(board));
+            Assert.Equal(EDeviceErrorType.None, program.State().ToolboxState.Electronics.List.Single().ErrorType);
+
+            var connections = program.Resolve<IConnectionManager>();
+            connections.PausePollingPort(board.Id);
+            Icc4CPwmDeviceController.Simulate("ICC4C123", "Connected", false);
+            await Task.Delay(2500);
+            Assert.Equal(EDeviceErrorType.None, program.State().ToolboxState.Electronics.List.Single().ErrorType);
+
+            connections.RestartPollingPort(board.Id);
+            for (var wait = 0; wait < 50 && program.State().ToolboxState.Electronics.List.Single().ErrorType == EDeviceErrorType.None; wait++)
+            {
+                await Task.Delay(100);
+            }
+
+            Assert.Equal(EDeviceErrorType.PortNotResponding, program.State().ToolboxState.Electronics.List.Single().ErrorType);
+        }
+
+        [Fact]
+        public void EachElectronicIsClaimedByOneUpdaterAndReleasedAtExit()
+        {
+            var program = Program.Start();
+            var icc4C = Add(program, "ICC4C123");
+            var ecc1C = Add(program, "ECC1C123");
+            var updaters = program.Resolve<IPlatformContextResolver>().ResolveAll<IUpdateUtility>();
+
+            Assert.Contains("ICC-4C", updaters.Single(updater => updater.IsSupportedRequiredUpdateManager(icc4C.Id)).GetSupportedElectronic());
+            Assert.Contains("ECC-1C", updaters.Single(updater => updater.IsSupportedRequiredUpdateManager(ecc1C.Id)).GetSupportedElectronic());
+            // In the recovery widget and in direct mode an updater is chosen by the type alone.
+            foreach (var type in program.Resolve<IRecoveryWidgetViewExecutor>().GetElectronicTypes().Where(type => type != "NoElectronic"))
+            {
+                Assert.Single(updaters, updater => updater.IsSupportedRequiredUpdateManager(type));
+            }
+
+            new ExitCleanUpManager().CleanUpDevices();
+            var controllers = program.Resolve<IPlatformContextResolver>().Resolve<IDeviceControllerResolver>(icc4C.Properties.Type);
+            Assert.False(controllers.Get(icc4C.Id).IsConnected() || controllers.Get(ecc1C.Id).IsConnected());
+        }
+    }
+}
