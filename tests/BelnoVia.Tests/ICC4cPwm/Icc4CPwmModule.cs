@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using CylaTo.Module;
+using EvmeVo.General;
 using GeneralModuleCore.Services;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
@@ -10,7 +11,6 @@ using ICC4cPwmSdk.Device;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using Unity;
-using Unity.Resolution;
 
 namespace BelnoVia.Tests.ICC4cPwm
 {
@@ -24,7 +24,9 @@ namespace BelnoVia.Tests.ICC4cPwm
 
         public Icc4CPwmModule()
         {
-            Container.RegisterInstance<IContextResolver>(new ContainerContextResolver(Container));
+            var contextResolver = new ContextResolver();
+            contextResolver.PostConstructor(Container);
+            Container.RegisterInstance<IContextResolver>(contextResolver);
             Container.RegisterInstance<IPollingPauseManager>(PollingPauses);
             new Icc4CPwmRegistrar().Register(Container, true);
             SerialNumber = "ICC4C" + System.Threading.Interlocked.Increment(ref _boards);
@@ -72,24 +74,6 @@ namespace BelnoVia.Tests.ICC4cPwm
             public void RestartPolling(EntityId electronicId) => Calls.Add("Restart");
 
             public bool IsPollingPaused(EntityId electronicId) => Calls.LastOrDefault() == "Pause";
-        }
-
-        /// <summary>
-        /// The program's context resolver resolves from the module container.
-        /// </summary>
-        private class ContainerContextResolver : IContextResolver
-        {
-            private readonly IUnityContainer _container;
-
-            public ContainerContextResolver(IUnityContainer container) => _container = container;
-
-            public T Resolve<T>(params ResolverOverride[] parameters) => _container.Resolve<T>(parameters);
-
-            public T Resolve<T>() => _container.Resolve<T>();
-
-            public IList<T> ResolveAll<T>() => _container.ResolveAll<T>().ToList();
-
-            public T Resolve<T>(string id) => _container.Resolve<T>(id);
         }
     }
 }
