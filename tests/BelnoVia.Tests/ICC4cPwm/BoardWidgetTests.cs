@@ -85,6 +85,24 @@ namespace BelnoVia.Tests.ICC4cPwm
         }
 
         [Fact]
+        public void TemperaturesOfTheBoardAndTheLensAreMonitored()
+        {
+            _module.Simulate("BoardOutputTemperature", 41.23456f);
+            _module.Simulate("DeviceTemperature", 30f, EChannel.Channel0);
+            var output = _module.Executor<IBoardOutputTemperatureSensorViewExecutor>();
+            var device = _module.Executor<IDeviceTemperatureSensorViewExecutor>();
+
+            output.StartUpdatingModel();
+            device.StartUpdatingModel();
+            WaitFor(() => output.Model.Temperature > 0 && device.Model.Temperature > 0);
+            output.StopUpdatingModel();
+            device.StopUpdatingModel();
+
+            Assert.Equal(41.235, output.Model.Temperature, 3);
+            Assert.Equal(30, device.Model.Temperature);
+        }
+
+        [Fact]
         public void ControlModeIsWrittenAndReadBack()
         {
             var executor = _module.Executor<IControlModeViewExecutor>();

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using GeneralModuleUi.Dto;
+using GeneralXprActuatorsModule.Mvvm.ViewExecutors;
 using GeneralXprActuatorsModule.Services.EepromDecoders;
 using ICC_4c_Pwm.Mvvm.ViewExecutors;
 using ICC_4c_Pwm.Mvvm.ViewModels;
@@ -23,13 +24,6 @@ namespace BelnoVia.Tests.ICC4cPwm
         private readonly Icc4CPwmModule _module = new Icc4CPwmModule();
 
         private static void WaitFor(Func<bool> condition) => Assert.True(SpinWait.SpinUntil(condition, 5000));
-
-        private void WriteEeprom(byte[] bytes)
-        {
-            _module.Controller.UnlockDeviceEepromWriting(EChannel.Channel0);
-            _module.Controller.SetDeviceEepromBytes(EChannel.Channel0, 0, bytes);
-            _module.Controller.LockDeviceEepromWriting(EChannel.Channel0);
-        }
 
         /// <summary>
         /// An XPR EEPROM of version 14 whose axes have 2.5 µm/mA, with its checksum.
@@ -54,7 +48,7 @@ namespace BelnoVia.Tests.ICC4cPwm
             var eeprom = new byte[64];
             eeprom[0] = 16;
             BitConverter.GetBytes((ushort) 48).CopyTo(eeprom, 30);
-            WriteEeprom(eeprom);
+            _module.WriteEeprom(eeprom);
             var executor = (LensEepromReadWriteViewExecutor) _module.Executor<ILensEepromReadWriteViewExecutor>("EL-12-30-TC (ICC-4c)");
 
             executor.ExecuteMenuItem(0);
@@ -72,7 +66,7 @@ namespace BelnoVia.Tests.ICC4cPwm
         [Fact]
         public void XprEepromIsDecodedWithAValidChecksum()
         {
-            WriteEeprom(XprEeprom());
+            _module.WriteEeprom(XprEeprom());
             var executor = _module.Executor<IXprEepromReadWriteViewExecutor>("XPR-9");
             string notification = null;
             executor.ShowNotificationEvent += (text, type, time) => notification = text;
@@ -85,9 +79,57 @@ namespace BelnoVia.Tests.ICC4cPwm
         }
 
         [Fact]
+        public void LensEepromRowsAreExportedAndImportedBack()
+        {
+            var file = Path.GetTempFileName();
+            _module.ChooseFile(file);
+            var executor = _module.Executor<ILensEepromReadWriteViewExecutor>();
+            var rows = new[] {new EepromDataRow(0, new byte[] {16, 0, 255}), new EepromDataRow(3, new byte[] {1, 2, 3})};
+            executor.Model.EepromData = new ObservableCollection<EepromDataRow>(rows);
+            try
+            {
+                executor.ExecuteMenuItem(EActionItemId.Export);
+                executor.Model.EepromData = new ObservableCollection<EepromDataRow>();
+                executor.ExecuteMenuItem(EActionItemId.Import);
+                executor.ExecuteMenuItem(EActionItemId.ExportReadable);
+                Assert.Equal("0x0003: 01 02 03", File.ReadAllLines(file)[1]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            Assert.Equal(rows.SelectMany(row => row.Bytes.Prepend((byte) row.Index)), executor.Model.EepromData.SelectMany(row => row.Bytes.Prepend((byte) row.Index)));
+        }
+
+        [Fact]
+        public void XprEepromRowsAreExportedAndImportedBack()
+        {
+            var file = Path.GetTempFileName();
+            _module.ChooseFile(file);
+            var executor = _module.Executor<IXprEepromReadWriteViewExecutor>("XPR-9");
+            var row = new EepromDataRow(8, new byte[] {14, 0, 7});
+            executor.Model.EepromData = new ObservableCollection<EepromDataRow> {row};
+            try
+            {
+                executor.ExecuteMenuItem((int) EGeneralEepromContextMenu.Export);
+                executor.Model.EepromData = new ObservableCollection<EepromDataRow>();
+                executor.ExecuteMenuItem((int) EGeneralEepromContextMenu.Import);
+                executor.ExecuteMenuItem((int) EGeneralEepromContextMenu.ExportReadableForm);
+                Assert.Equal("0x0008: 0E 00 07", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            Assert.Equal(row.Bytes, executor.Model.EepromData.Single(imported => imported.Index == 8).Bytes);
+        }
+
+        [Fact]
         public void XprWaveformTakesTheActuatorFromItsEepromAndRunsOnBothAxes()
         {
-            WriteEeprom(XprEeprom());
+            _module.WriteEeprom(XprEeprom());
             var executor = _module.Executor<IXprInputSignalViewExecutor>("XPR-9");
 
             executor.GetValuesFromDevice();

@@ -3,11 +3,13 @@ using System.Linq;
 using CylaTo.Module;
 using EvmeVo.General;
 using GeneralModuleCore.Services;
+using GeneralModuleUi.Services;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Module;
 using ICC4cPwmSdk.Device;
+using ICC4cPwmSdk.Dtos;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using Unity;
@@ -51,6 +53,18 @@ namespace BelnoVia.Tests.ICC4cPwm
         public object Peek(string register, object at = null) => Icc4CPwmDeviceController.Peek(SerialNumber, register, at);
 
         /// <summary>
+        /// The user picks this file in every file dialog of the module.
+        /// </summary>
+        public void ChooseFile(string path) => Container.RegisterInstance<IFileHandlerManager>(new ChosenFile(path));
+
+        public void WriteEeprom(byte[] bytes)
+        {
+            Controller.UnlockDeviceEepromWriting(EChannel.Channel0);
+            Controller.SetDeviceEepromBytes(EChannel.Channel0, 0, bytes);
+            Controller.LockDeviceEepromWriting(EChannel.Channel0);
+        }
+
+        /// <summary>
         /// A view executor resolved from the module container, as the widget's view model gets it,
         /// for a widget of a product of the given type on this board.
         /// </summary>
@@ -74,6 +88,19 @@ namespace BelnoVia.Tests.ICC4cPwm
             public void RestartPolling(EntityId electronicId) => Calls.Add("Restart");
 
             public bool IsPollingPaused(EntityId electronicId) => Calls.LastOrDefault() == "Pause";
+        }
+
+        private class ChosenFile : IFileHandlerManager
+        {
+            private readonly string _path;
+
+            public ChosenFile(string path) => _path = path;
+
+            public string GetFilePathWithOpenFileDialog(string extension, string filter) => _path;
+
+            public string GetFilePathWithSaveFileDialog(string fileName, string extension, string filter) => _path;
+
+            public string GetFolderPath() => System.IO.Path.GetDirectoryName(_path);
         }
     }
 }

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using GeneralModuleUi.Services;
+using GeneralLensesModule.Dtos;
 using ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 using ICC_4c_Pwm.Mvvm.ViewModels.Lenses;
 using ICC4cPwmSdk.Device;
@@ -106,10 +107,124 @@ namespace BelnoVia.Tests.ICC4cPwm
         }
 
         [Fact]
+        public void FocalPowerReadsItsFlagLimitsAndTheLensDiopter()
+        {
+            _module.Simulate("MinLimitForScrollingFlag", -4f, EChannel.Channel0);
+            _module.Simulate("MaxLimitForScrollingFlag", 4f, EChannel.Channel0);
+            _module.Simulate("MaxLimitForRedFlag", 3f, EChannel.Channel0);
+            _module.Simulate("MaxLimitForYellowFlag", 2.5f, EChannel.Channel0);
+            _module.Simulate("GuaranteedTemperatureMax", 60f, EChannel.Channel0);
+            _module.Simulate("LensCompensationOutputDiopter", 1.5f, EChannel.Channel0);
+            var executor = _module.Executor<IInputSystemFocalPowerViewExecutor>();
+
+            executor.GetScrollingLimits().Wait();
+            executor.GetValuesFromDevice().Wait();
+
+            Assert.Equal(-4d, executor.Model.IMinTSoftMin);
+            Assert.Equal(4d, executor.Model.IMaxTSoftMax);
+            Assert.Equal(3d, executor.Model.IMaxTLensDrift);
+            Assert.Equal(2.5d, executor.Model.IMaxTSoftMin);
+            Assert.Equal(60f, executor.Model.TemperatureRangeMax);
+            Assert.Equal(1.5f, executor.Model.SlideValue);
+        }
+
+        [Fact]
+        public void FocalPowerGuaranteedTemperatureRangeIsBoundByTheLensEepromAndWritten()
+        {
+            var eeprom = new byte[40];
+            eeprom[0] = 6;
+            eeprom[1] = 1;
+            eeprom[18] = unchecked((byte) -10);
+            eeprom[19] = 70;
+            _module.WriteEeprom(eeprom);
+            var executor = _module.Executor<IInputSystemFocalPowerViewExecutor>();
+
+            var limits = executor.GetMinimumAndMaximumGuaranteedTemperatureLimits();
+            executor.ShowRangeChange();
+            executor.ChangeRangeMinInState(0f);
+            executor.ChangeRangeMaxInState(50f);
+            executor.SetToDevice();
+            WaitFor(() => _module.Peek("GuaranteedTemperatureMin", EChannel.Channel0) != null);
+
+            Assert.Equal((-10f, 70f), limits);
+            Assert.Equal(50f, _module.Peek("GuaranteedTemperatureMax", EChannel.Channel0));
+            Assert.Equal(0f, _module.Peek("GuaranteedTemperatureMin", EChannel.Channel0));
+            Assert.False(executor.Model.IsRangeUpdateVisible);
+        }
+
+        [Fact]
+        public void FocalPowerFollowsTheRedFlagsAndTheOutputCurrent()
+        {
+            _module.Simulate("MinLimitForRedFlag", -2f, EChannel.Channel0);
+            _module.Simulate("LensCompensationOutputCurrent", 0.1f, EChannel.Channel0);
+            var executor = _module.Executor<IInputSystemFocalPowerViewExecutor>();
+
+            executor.StartUpdatingModel();
+            WaitFor(() => executor.Model.ActualCurrent > 0);
+            executor.StopUpdatingModel();
+
+            Assert.Equal(0.1f, executor.Model.ActualCurrent);
+            Assert.Equal(-2d, executor.Model.IMinTLensDrift);
+        }
+
+        [Fact]
+        public void MultiPointAnalogTransitionWritesItsPointsInAmperes()
+        {
+            var executor = _module.Executor<IInputSystemAnalogTransitionCurrentViewExecutor>();
+            executor.IsAnalogTransitionChanged(true);
+            executor.InsertRow(null);
+            executor.InsertRow(null);
+            executor.InsertRow(null);
+            executor.UpdateStepPoints(new ObservableCollection<FocalAnalogDataRow>
+                {new FocalAnalogDataRow(0, 80, 10), new FocalAnalogDataRow(1, -50, 0), new FocalAnalogDataRow(2, 20, 4)});
+            executor.LinearExtrapolationChanged(true);
+
+            executor.WriteValuesToDevice().Wait();
+
+            Assert.Equal(new[] {0f, 4f, 10f}, _module.Peek("AnalogInputVoltagePoints", EChannel.Channel0));
+            Assert.Equal(new[] {-0.05f, 0.02f, 0.08f}, _module.Peek("AnalogInputValuePoints", EChannel.Channel0));
+            Assert.Equal(EExtrapolationType.Linear, _module.Peek("AnalogInputExtrapolation", EChannel.Channel0));
+            Assert.Equal(EInputSignalStageSystem.AnalogInput, ActiveInputSystem());
+        }
+
+        [Fact]
+        public void AnalogInputShowsItsVoltageInTheUnitOfTheControlMode()
+        {
+            _module.Simulate("AnalogIn", 4.2f, EChannel.Channel0);
+            _module.Controller.SetControlModeStageSystem(EChannel.Channel0, EIcc4cControlModeSystems.hOpticParameter);
+            var executor = _module.Executor<IInputSystemAnalogInputViewExecutor>();
+
+            executor.GetValuesFromDevice().Wait();
+
+            Assert.Equal(4.2f, executor.Model.ReadingAnalogIn);
+            Assert.Equal(EICC4cPwmUnitType.Diopter, executor.Model.SelectedUnitType);
+        }
+
+        [Fact]
+        public void ArbitraryVectorInEasyModeRepeatsEachStepForItsMillisecondsAtOneKilohertz()
+        {
+            var executor = _module.Executor<IInputSystemArbitraryVectorViewExecutor>();
+            executor.SetMinAndMaxCurrent(-200, 200);
+            executor.UnitChanged(EICC4cPwmUnitType.Current);
+            executor.InsertRow(null);
+            executor.InsertRow(null);
+            executor.UpdateStepPoints(new ObservableCollection<FocalWaveformDataRow>
+                {new FocalWaveformDataRow(0, 150, 20), new FocalWaveformDataRow(1, -100, 30)});
+            executor.Model.IsRunning = true;
+
+            executor.SetToDevice(false).Wait();
+
+            var values = _module.Controller.GetInputSignalVectorPatternValues(EChannel.Channel0);
+            Assert.Equal(Enumerable.Repeat(0.15f, 20).Concat(Enumerable.Repeat(-0.1f, 30)), values);
+            Assert.Equal(1000f, _module.Peek("InputSignalVectorPatternSamplingFrequency", EChannel.Channel0));
+            Assert.True(_module.Controller.GetInputSignalVectorPatternRunning(new[] {EChannel.Channel0}).Single());
+        }
+
+        [Fact]
         public void AnExportedVectorIsReadBackInACommaDecimalCulture()
         {
             var file = Path.GetTempFileName();
-            _module.Container.RegisterInstance<IFileHandlerManager>(new ChosenFile(file));
+            _module.ChooseFile(file);
             var executor = _module.Executor<IInputSystemArbitraryVectorViewExecutor>();
             executor.Model.VectorValues = new List<float> {1.5f, -0.25f};
             var culture = Thread.CurrentThread.CurrentCulture;
@@ -127,22 +242,6 @@ namespace BelnoVia.Tests.ICC4cPwm
             }
 
             Assert.Equal(new List<float> {1.5f, -0.25f}, executor.Model.VectorValues);
-        }
-
-        /// <summary>
-        /// The user picks this file in every file dialog.
-        /// </summary>
-        private class ChosenFile : IFileHandlerManager
-        {
-            private readonly string _path;
-
-            public ChosenFile(string path) => _path = path;
-
-            public string GetFilePathWithOpenFileDialog(string extension, string filter) => _path;
-
-            public string GetFilePathWithSaveFileDialog(string fileName, string extension, string filter) => _path;
-
-            public string GetFolderPath() => Path.GetDirectoryName(_path);
         }
     }
 }
