@@ -143,9 +143,13 @@ namespace ICC4cPwmSdk.Device
 
         public float GetLensCompensationOutputDiopter(EChannel channel) => Read<float>("LensCompensationOutputDiopter", channel);
 
+        /// <summary>
+        /// One running flag a channel, as the board keeps one running register a channel.
+        /// </summary>
         public void SetInputSignalVectorPatternRunning(EChannel[] channels, bool[] running)
         {
-            for (var i = 0; i < channels.Length; i++) Write("InputSignalVectorPatternRunning", running[Math.Min(i, running.Length - 1)], channels[i]);
+            if (running.Length != channels.Length) throw new ArgumentException("One running flag is needed for each channel.", nameof(running));
+            for (var i = 0; i < channels.Length; i++) Write("InputSignalVectorPatternRunning", running[i], channels[i]);
         }
 
         public bool[] GetInputSignalVectorPatternRunning(EChannel[] channels) => channels.Select(channel => Read<bool>("InputSignalVectorPatternRunning", channel)).ToArray();

@@ -4,6 +4,7 @@ using GeneralModuleUi.Device;
 using ICC_4c_Pwm.Mvvm.ViewExecutors;
 using ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 using ICC_4c_Pwm.Mvvm.ViewModels;
+using ICC_4c_Pwm.Mvvm.ViewModels.Lenses;
 using ICC_4c_Pwm.Resources;
 using ICC4cPwmSdk.Dtos;
 using OptoProductModuleApi.Dtos;
@@ -112,6 +113,19 @@ namespace BelnoVia.Tests.ICC4cPwm
             executor.GetValuesFromDevice().Wait();
 
             Assert.Equal(EIcc4cControlModeSystems.hOpticParameter, executor.Model.SelectedMode);
+        }
+
+        [Fact]
+        public void ControlModeIsReadIntoTheViewWhenTheWidgetOpens()
+        {
+            _module.Controller.SetControlModeStageSystem(EChannel.Channel0, EIcc4cControlModeSystems.hOpticParameter);
+            var executor = _module.Executor<IControlModeViewExecutor>();
+            EIcc4cControlModeSystems? shown = null;
+            executor.OnModelChange += model => shown = model.SelectedMode;
+
+            new ControlModeViewModel {ViewExecutor1 = executor}.PostRegistration();
+
+            WaitFor(() => shown == EIcc4cControlModeSystems.hOpticParameter);
         }
 
         [Fact]

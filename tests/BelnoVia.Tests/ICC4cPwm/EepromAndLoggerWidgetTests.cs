@@ -144,6 +144,19 @@ namespace BelnoVia.Tests.ICC4cPwm
         }
 
         [Fact]
+        public void XprWaveformOnASingleChannelLeavesTheOtherChannelAlone()
+        {
+            var executor = _module.Executor<IXprInputSignalViewExecutor>("XPR-9");
+            executor.SetSingleChannel();
+
+            executor.ChangeWaveform(0.45f, 50, GeneralXprActuatorsModule.Resources.Localization.InputSystem_WaveformType_SquareWaveform, true, true);
+            executor.ToggleWaveform(true);
+
+            Assert.Equal(new[] {true, false}, _module.Controller.GetInputSignalVectorPatternRunning(new[] {EChannel.Channel0, EChannel.Channel1}));
+            Assert.Null(_module.Peek("InputSignalVectorPatternValues", EChannel.Channel1));
+        }
+
+        [Fact]
         public void ChannelStatusShowsTheOutputCurrentsInMilliamperes()
         {
             _module.Simulate("ChannelsIout", new[] {0.1f, 0.2f, 0f, 0f});

@@ -32,6 +32,23 @@ namespace BelnoVia.Tests.ICC4cPwm
         private EInputSignalStageSystem ActiveInputSystem() => _module.Controller.GetInputSignalStageSystem(EChannel.Channel0);
 
         [Fact]
+        public void TheNewlySelectedInputSystemTakesTheRealTimeInput()
+        {
+            var executor = _module.Executor<IInputSignalViewExecutor>();
+            executor.Model.InputSystemStaticInput = _module.Executor<IInputSystemStaticInputViewExecutor>().Model;
+            executor.Model.InputSystemStaticInput.InputSystemFocalPowerModel = _module.Executor<IInputSystemFocalPowerViewExecutor>().Model;
+            executor.Model.InputSystemSignalGenerator = _module.Executor<IInputSystemSignalGeneratorViewExecutor>().Model;
+            executor.Model.InputSystemAnalogInput = _module.Executor<IInputSystemAnalogInputViewExecutor>().Model;
+            executor.Model.InputSystemArbitraryVector = _module.Executor<IInputSystemArbitraryVectorViewExecutor>().Model;
+            executor.ToggleRealTime(true);
+
+            executor.SelectionChanged(ICC_4c_Pwm.Resources.Localization.InputSystemType_SignalGenerator);
+
+            Assert.True(executor.Model.InputSystemSignalGenerator.IsRealTime);
+            Assert.False(executor.Model.InputSystemStaticInput.IsRealTime);
+        }
+
+        [Fact]
         public void StaticInputCurrentIsWrittenInAmperesAndShownAsTheActiveSystem()
         {
             _module.Controller.SetInputSignalStageSystem(EChannel.Channel0, EInputSignalStageSystem.ArbitraryVector);

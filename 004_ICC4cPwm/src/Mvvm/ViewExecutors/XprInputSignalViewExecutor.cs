@@ -152,8 +152,8 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
             }
 
             // The running flags array is one flag per channel, so its length must match the number
-            // of channels passed.
-            controller.SetInputSignalVectorPatternRunning(channels.ToArray(),
+            // of channels passed: only the first channel in single-channel mode.
+            controller.SetInputSignalVectorPatternRunning(channels.Take(Model.IsSingleChannel ? 1 : 2).ToArray(),
                 Model.IsSingleChannel
                     ? new[] {Model.IsAxis0Running}
                     : new[] {Model.IsAxis0Running, Model.IsAxis1Running});
@@ -248,7 +248,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
             var needToStop = Model.IsSingleChannel
                 ? new[] {false}
                 : new[] {false, false};
-            controller.SetInputSignalVectorPatternRunning(channels.ToArray(), needToStop);
+            controller.SetInputSignalVectorPatternRunning(channels.Take(needToStop.Length).ToArray(), needToStop);
 
             StopWaveformToZero(controller, channels, false, false);
         }

@@ -37,8 +37,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         }
 
         /// <summary>
-        /// Sets the mode without propagating, so the view updates only if the model notifies on its
-        /// own.
+        /// Reads the mode of the first channel into the view.
         /// </summary>
         public async Task GetValuesFromDevice()
         {
@@ -47,6 +46,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
             EIcc4cControlModeSystems system =  await Task.Run(() =>controller.GetControlModeStageSystem(channel));
           
             Model.SelectedMode = system;
+            PropagateModelChange(Model);
         }
 
         /// <summary>

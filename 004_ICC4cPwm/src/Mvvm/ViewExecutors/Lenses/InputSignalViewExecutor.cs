@@ -133,13 +133,12 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses {
 
 
     /// <summary>
-    /// Live updates are re-applied before the new mode is stored, so they are toggled against the
-    /// previously selected mode, not selectedMode.
+    /// The new mode is stored before live updates are re-applied, so the selected mode is the one
+    /// that goes live.
     /// </summary>
     public void SelectionChanged(string selectedMode) {
-      ToggleRealTime(Model.IsRealTime);
       Model.SelectedInputSystem = selectedMode;
-      PropagateModelChange(Model);
+      ToggleRealTime(Model.IsRealTime);
     }
 
     public void ToggleRealTime(bool isRealTime) {

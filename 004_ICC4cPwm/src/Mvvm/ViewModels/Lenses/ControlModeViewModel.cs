@@ -73,6 +73,12 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
         }
 
         #endregion Framework
+
+        public override void PostRegistration()
+        {
+            ViewExecutorModule.GetValuesFromDevice();
+        }
+
         /// <summary>
         /// Handles the view executor change.
         /// </summary>
