@@ -68,14 +68,14 @@ namespace GeneralModuleUi
 
         /// <summary>
         /// Round-trips a double string through float, so precision beyond float is dropped. Parsing
-        /// uses the current culture but output is invariant, so "1,5" under a comma culture comes
-        /// back as "1.5". Unparsable input is returned unchanged.
+        /// and output use the current culture, as the view models that parse the result do.
+        /// Unparsable input is returned unchanged.
         /// </summary>
         public static string DoubleStringToFloatString(string value)
         {
             if (double.TryParse(value, out double result))
             {
-                return ((float)result).ToString(CultureInfo.InvariantCulture);
+                return ((float)result).ToString(CultureInfo.CurrentCulture);
             }
 
             return value;

@@ -252,7 +252,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
             {
                 // Goes through the rounding setter, so the device value is shown to three
                 // decimals.
-                SampleFrequency = model.SampleFrequency.ToString(CultureInfo.InvariantCulture);
+                SampleFrequency = model.SampleFrequency.ToString(CultureInfo.CurrentCulture);
             }
 
             if (IsLoggerRunning != model.IsLoggerRunning)
@@ -301,7 +301,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
             {
                 // Rounds to three decimals, e.g. 12.34567 becomes 12.346; the text must parse as a
                 // number or Parse throws.
-                value = Math.Round(double.Parse(value), 3).ToString(CultureInfo.InvariantCulture);
+                value = Math.Round(double.Parse(value), 3).ToString(CultureInfo.CurrentCulture);
                 base.SetProperty(ref _sampleFrequency, value);
             }
         }

@@ -149,9 +149,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
             // enabled, so a user's pending edit is not lost.
             if (model.IsEditingSlidersEnabled)
             {
-                // Invariant culture is used here, unlike the output system widget, which formats
-                // with the current culture.
-                FrontEndVoltage = model.FrontEndVoltage.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                FrontEndVoltage = model.FrontEndVoltage.ToString(System.Globalization.CultureInfo.CurrentCulture);
             }
 
             /* Update DeviceDetect checkbox values */

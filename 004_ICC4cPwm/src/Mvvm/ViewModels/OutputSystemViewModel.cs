@@ -271,20 +271,18 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
             if (model == null)
                 return;
 
-            // Assigning through the property triggers ToggleOutputDisabled when the model differs.
+            // The model's values are shown without being written back to the device.
             if (OutputDisabled != model.OutputDisabled)
-                OutputDisabled = model.OutputDisabled;
+                SetProperty(ref _outputDisabled, model.OutputDisabled, nameof(OutputDisabled));
 
-            // The 0.0001 tolerance keeps float round-off from re-sending the same value; a real
-            // difference goes through the CurrentLimit setter and may reach the device.
             if (Math.Abs(_currentLimit.Value - model.CurrentLimit) > 0.0001)
-                CurrentLimit = model.CurrentLimit.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                CurrentLimitText = model.CurrentLimit.ToString(System.Globalization.CultureInfo.CurrentCulture);
             if (Math.Abs(_averageLimitPeriod.Value - model.AverageLimitPeriod) > 0.0001)
-                AverageLimitPeriod = model.AverageLimitPeriod.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                AverageLimitPeriodText = model.AverageLimitPeriod.ToString(System.Globalization.CultureInfo.CurrentCulture);
             if (Math.Abs(_averageLimitSum.Value - model.AverageLimitSum) > 0.0001)
-                AverageLimitSum = model.AverageLimitSum.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                AverageLimitSumText = model.AverageLimitSum.ToString(System.Globalization.CultureInfo.CurrentCulture);
             if (Math.Abs(_cooldownPeriod.Value - model.CooldownPeriod) > 0.0001)
-                CooldownPeriod = model.CooldownPeriod.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                CooldownPeriodText = model.CooldownPeriod.ToString(System.Globalization.CultureInfo.CurrentCulture);
 
             if (_isRealTime != model.IsRealTimeInputEnabled)
                 IsRealTimeInputEnabled = model.IsRealTimeInputEnabled;

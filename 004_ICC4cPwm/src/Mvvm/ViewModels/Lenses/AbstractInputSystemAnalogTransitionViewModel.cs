@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Input;
 using ICC4cPwmSdk.Dtos;
 using ICC_4c_Pwm.Mvvm.Models.InformationExchange;
@@ -76,10 +77,12 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 
         /// <summary>
         /// The limits are passed by value, so the rules keep the _minimum and _maximum present at
-        /// this call (0 and 0 until set). Call this after Minimum and Maximum are known. NaN fails.
+        /// this call (0 and 0 until set); the rules of an earlier call are replaced. Call this after
+        /// Minimum and Maximum are known. NaN fails.
         /// </summary>
         protected void AddMinMaxValidationRules(string maximumLocalizedPropertyName, string minimumLocalizedPropertyName)
         {
+            Rules.Where(rule => rule.PropertyName == nameof(RangeMaxText) || rule.PropertyName == nameof(RangeMinText)).ToList().ForEach(rule => Rules.Remove(rule));
             Rules.AddRange(nameof(RangeMaxText), maximumLocalizedPropertyName, _minimum, _maximum, x => x._rangeMax.Value);
             Rules.AddRange(nameof(RangeMinText), minimumLocalizedPropertyName, _minimum, _maximum, x => x._rangeMin.Value);
         }
@@ -91,11 +94,11 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
                 return;
 
             // The range fields are only overwritten when IsChanged allows it, which also requires
-            // model.IsRangeChangeAllowed. They are formatted with the invariant culture.
+            // model.IsRangeChangeAllowed. They are formatted with the current culture.
             if (IsChanged(_rangeMax.Value, model.RangeMax, model))
-                RangeMax = model.RangeMax.ToString(CultureInfo.InvariantCulture);
+                RangeMax = model.RangeMax.ToString(CultureInfo.CurrentCulture);
             if (IsChanged(_rangeMin.Value, model.RangeMin, model))
-                RangeMin = model.RangeMin.ToString(CultureInfo.InvariantCulture);
+                RangeMin = model.RangeMin.ToString(CultureInfo.CurrentCulture);
             if (IsChanged(_maximum, model.MaxValue, model))
                 Maximum = model.MaxValue;
             if (IsChanged(_minimum, model.MinValue, model))

@@ -112,6 +112,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
             set
             {
                 SetProperty(ref _isRealTimeInputEnabled, value);
+                ViewExecutorModule.Model.IsRealTimeInputEnabled = value;
             }
         }
 
@@ -234,13 +235,14 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 
             if (System.Math.Abs(_offset.Value - model.Offset) > 0.0001)
             {
-                // Current culture keeps the decimal separator consistent with what the user types.
-                Offset = model.Offset.ToString(CultureInfo.CurrentCulture);
+                // Current culture keeps the decimal separator consistent with what the user types;
+                // the text property shows the value read without writing it back.
+                OffsetText = model.Offset.ToString(CultureInfo.CurrentCulture);
             }
 
             if (System.Math.Abs(_scale.Value - model.Scale) > 0.0001)
             {
-                Scale = model.Scale.ToString(CultureInfo.CurrentCulture);
+                ScaleText = model.Scale.ToString(CultureInfo.CurrentCulture);
             }
 
             if (_isRealTimeInputEnabled != model.IsRealTimeInputEnabled)

@@ -52,12 +52,12 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
         {
             // Steps down by 0.001 from the stored value; going through SlideValue applies the
             // rounding, the colour update and the device write in one path.
-            SlideValue = (_iLensTLens.Value - 0.001f).ToString(CultureInfo.InvariantCulture);
+            SlideValue = (_iLensTLens.Value - 0.001f).ToString(CultureInfo.CurrentCulture);
         }
 
         public void IncreaseStaticValue()
         {
-            SlideValue = (_iLensTLens.Value + 0.001f).ToString(CultureInfo.InvariantCulture);
+            SlideValue = (_iLensTLens.Value + 0.001f).ToString(CultureInfo.CurrentCulture);
         }
         
         #region Commands

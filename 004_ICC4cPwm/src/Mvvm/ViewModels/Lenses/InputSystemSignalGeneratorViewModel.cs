@@ -397,9 +397,7 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
             // is never stored inverted.
             if (_upperLimit.Value < Convert.ToSingle(value1)) { return; }
 
-            // The value is stored in invariant form so the snapped number is kept no matter how
-            // the user typed it.
-            if (SetProperty(ref _lowerLimit, value1.ToString(CultureInfo.InvariantCulture)))
+            if (SetProperty(ref _lowerLimit, value1.ToString(CultureInfo.CurrentCulture)))
             {
                 // A NaN value is kept for display but never sent to the device.
                 if (float.IsNaN(_lowerLimit.Value)) { return; }
@@ -525,7 +523,7 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
             // This mirrors the lower-limit check: an upper limit below the lower limit is dropped.
             if (_lowerLimit.Value > Convert.ToSingle(value1)) { return; }
 
-            if (SetProperty(ref _upperLimit, value1.ToString(CultureInfo.InvariantCulture)))
+            if (SetProperty(ref _upperLimit, value1.ToString(CultureInfo.CurrentCulture)))
             {
                 if (float.IsNaN(_upperLimit.Value)) { return; }
 

@@ -162,7 +162,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
                 // separator; unparsable text throws here. Example: step 0.5, input "1.3" becomes
                 // 1.5 if within limits.
                 float roundedValue = RoundToStepSize((float)double.Parse(value, CultureInfo.InvariantCulture), CurrentStepSize, _minCurrent, _maxCurrent);
-                if (SetProperty(ref _staticValue, roundedValue.ToString(CultureInfo.InvariantCulture)))
+                if (SetProperty(ref _staticValue, roundedValue.ToString(CultureInfo.CurrentCulture)))
                 {
                     // A NaN value is stored but never sent to the device.
                     if (!double.IsNaN(_staticValue.Value))
@@ -210,11 +210,10 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
                 return;
             }
             
-            // The 0.0001 tolerance keeps float/double round-off from triggering a device write
-            // that only echoes the model back.
+            // The value is shown without being written back to the device.
             if (Math.Abs(_staticValue.Value - model.StaticValue) > 0.0001)
             {
-                StaticValue = model.StaticValue.ToString(CultureInfo.InvariantCulture);
+                StaticValueText = model.StaticValue.ToString(CultureInfo.CurrentCulture);
             }
             
             if (SelectedOption != (int)model.SelectedOption)
