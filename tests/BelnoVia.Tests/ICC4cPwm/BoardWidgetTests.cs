@@ -4,6 +4,7 @@ using GeneralModuleUi.Device;
 using ICC_4c_Pwm.Mvvm.ViewExecutors;
 using ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 using ICC_4c_Pwm.Mvvm.ViewModels;
+using ICC_4c_Pwm.Mvvm.ViewModels.Lenses;
 using ICC_4c_Pwm.Resources;
 using ICC4cPwmSdk.Dtos;
 using OptoProductModuleApi.Dtos;
@@ -85,6 +86,24 @@ namespace BelnoVia.Tests.ICC4cPwm
         }
 
         [Fact]
+        public void TemperaturesOfTheBoardAndTheLensAreMonitored()
+        {
+            _module.Simulate("BoardOutputTemperature", 41.23456f);
+            _module.Simulate("DeviceTemperature", 30f, EChannel.Channel0);
+            var output = _module.Executor<IBoardOutputTemperatureSensorViewExecutor>();
+            var device = _module.Executor<IDeviceTemperatureSensorViewExecutor>();
+
+            output.StartUpdatingModel();
+            device.StartUpdatingModel();
+            WaitFor(() => output.Model.Temperature > 0 && device.Model.Temperature > 0);
+            output.StopUpdatingModel();
+            device.StopUpdatingModel();
+
+            Assert.Equal(41.235, output.Model.Temperature, 3);
+            Assert.Equal(30, device.Model.Temperature);
+        }
+
+        [Fact]
         public void ControlModeIsWrittenAndReadBack()
         {
             var executor = _module.Executor<IControlModeViewExecutor>();
@@ -94,6 +113,19 @@ namespace BelnoVia.Tests.ICC4cPwm
             executor.GetValuesFromDevice().Wait();
 
             Assert.Equal(EIcc4cControlModeSystems.hOpticParameter, executor.Model.SelectedMode);
+        }
+
+        [Fact]
+        public void ControlModeIsReadIntoTheViewWhenTheWidgetOpens()
+        {
+            _module.Controller.SetControlModeStageSystem(EChannel.Channel0, EIcc4cControlModeSystems.hOpticParameter);
+            var executor = _module.Executor<IControlModeViewExecutor>();
+            EIcc4cControlModeSystems? shown = null;
+            executor.OnModelChange += model => shown = model.SelectedMode;
+
+            new ControlModeViewModel {ViewExecutor1 = executor}.PostRegistration();
+
+            WaitFor(() => shown == EIcc4cControlModeSystems.hOpticParameter);
         }
 
         [Fact]

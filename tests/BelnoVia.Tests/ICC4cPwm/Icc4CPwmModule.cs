@@ -1,16 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
 using CylaTo.Module;
+using EvmeVo.General;
 using GeneralModuleCore.Services;
+using GeneralModuleUi.Services;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
 using ICC_4c_Pwm.Holders;
 using ICC_4c_Pwm.Module;
 using ICC4cPwmSdk.Device;
+using ICC4cPwmSdk.Dtos;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using Unity;
-using Unity.Resolution;
 
 namespace BelnoVia.Tests.ICC4cPwm
 {
@@ -24,7 +26,9 @@ namespace BelnoVia.Tests.ICC4cPwm
 
         public Icc4CPwmModule()
         {
-            Container.RegisterInstance<IContextResolver>(new ContainerContextResolver(Container));
+            var contextResolver = new ContextResolver();
+            contextResolver.PostConstructor(Container);
+            Container.RegisterInstance<IContextResolver>(contextResolver);
             Container.RegisterInstance<IPollingPauseManager>(PollingPauses);
             new Icc4CPwmRegistrar().Register(Container, true);
             SerialNumber = "ICC4C" + System.Threading.Interlocked.Increment(ref _boards);
@@ -47,6 +51,18 @@ namespace BelnoVia.Tests.ICC4cPwm
         public void Simulate(string register, object value, object at = null) => Icc4CPwmDeviceController.Simulate(SerialNumber, register, value, at);
 
         public object Peek(string register, object at = null) => Icc4CPwmDeviceController.Peek(SerialNumber, register, at);
+
+        /// <summary>
+        /// The user picks this file in every file dialog of the module.
+        /// </summary>
+        public void ChooseFile(string path) => Container.RegisterInstance<IFileHandlerManager>(new ChosenFile(path));
+
+        public void WriteEeprom(byte[] bytes)
+        {
+            Controller.UnlockDeviceEepromWriting(EChannel.Channel0);
+            Controller.SetDeviceEepromBytes(EChannel.Channel0, 0, bytes);
+            Controller.LockDeviceEepromWriting(EChannel.Channel0);
+        }
 
         /// <summary>
         /// A view executor resolved from the module container, as the widget's view model gets it,
@@ -74,22 +90,17 @@ namespace BelnoVia.Tests.ICC4cPwm
             public bool IsPollingPaused(EntityId electronicId) => Calls.LastOrDefault() == "Pause";
         }
 
-        /// <summary>
-        /// The program's context resolver resolves from the module container.
-        /// </summary>
-        private class ContainerContextResolver : IContextResolver
+        private class ChosenFile : IFileHandlerManager
         {
-            private readonly IUnityContainer _container;
+            private readonly string _path;
 
-            public ContainerContextResolver(IUnityContainer container) => _container = container;
+            public ChosenFile(string path) => _path = path;
 
-            public T Resolve<T>(params ResolverOverride[] parameters) => _container.Resolve<T>(parameters);
+            public string GetFilePathWithOpenFileDialog(string extension, string filter) => _path;
 
-            public T Resolve<T>() => _container.Resolve<T>();
+            public string GetFilePathWithSaveFileDialog(string fileName, string extension, string filter) => _path;
 
-            public IList<T> ResolveAll<T>() => _container.ResolveAll<T>().ToList();
-
-            public T Resolve<T>(string id) => _container.Resolve<T>(id);
+            public string GetFolderPath() => System.IO.Path.GetDirectoryName(_path);
         }
     }
 }
