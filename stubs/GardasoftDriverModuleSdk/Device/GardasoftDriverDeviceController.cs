@@ -23,21 +23,8 @@ namespace GardasoftDriverModuleSdk.Device
         void SetCurrent(float current);
     }
 
-    /// <summary>Simulated board: the ranges are what a test writes, and it keeps the last value set.</summary>
-    public class GardasoftDriverDeviceController : SimulatedDeviceController, IGardasoftDriverDeviceController
+    /// <summary>Simulated board.</summary>
+    public class GardasoftDriverDeviceController : SimulatedLensDriver, IGardasoftDriverDeviceController
     {
-        public float MinimumFocalPower { get; set; } = -2;
-        public float MaximumFocalPower { get; set; } = 3;
-        public float MinimumCurrent { get; set; } = -250;
-        public float MaximumCurrent { get; set; } = 250;
-        public float FocalPower { get; private set; }
-        public float Current { get; private set; }
-
-        public float ReadMinimumFocalPower() => MinimumFocalPower;
-        public float ReadMaximumFocalPower() => MaximumFocalPower;
-        public void SetFocalPower(float focalPower) => FocalPower = focalPower;
-        public float ReadMinimumCurrent() => MinimumCurrent;
-        public float ReadMaximumCurrent() => MaximumCurrent;
-        public void SetCurrent(float current) => Current = current;
     }
 }
