@@ -8,3 +8,20 @@ namespace OpenCvSharp
         BgrToGray,
     }
 }
+
+namespace OpenCvSharp
+{
+    /// <summary>Axes of Cv2.Flip: X flips rows (around the x axis), Y flips columns, XY both.</summary>
+    public enum FlipMode
+    {
+        XY = -1,
+        X = 0,
+        Y = 1,
+    }
+
+    /// <summary>Interpolations of Cv2.WarpAffine.</summary>
+    public enum Interpolation
+    {
+        Linear,
+    }
+}
