@@ -13,8 +13,9 @@ namespace GeneralAutofocusSetup.Services
     /// <summary>
     /// Contrast autofocus: a coarse sweep over the whole range, a fine sweep of one coarse step
     /// around the sharpest coarse point, and a parabola fitted to the top of the fine sweep, whose
-    /// vertex is the best focus. The contrast of an image is the sum of its FFT magnitudes above a
-    /// tenth of a cycle per pixel, per pixel and relative to its mean brightness.
+    /// vertex is the best focus, where the lens is left. The contrast of an image is the sum of
+    /// its FFT magnitudes above a tenth of a cycle per pixel, per pixel and relative to its mean
+    /// brightness.
     /// </summary>
     public class AutofocusServiceManager : IAutofocusServiceManager
     {
@@ -34,6 +35,7 @@ namespace GeneralAutofocusSetup.Services
             var fine = Sweep(parameters, Math.Max(parameters.MinFocalPower, bestCoarse - parameters.CoarseSweepDelta),
                 Math.Min(parameters.MaxFocalPower, bestCoarse + parameters.CoarseSweepDelta), parameters.FineSweepDelta, "Fine", measured);
             var fitted = FitPeak(fine, parameters.FineSweepDelta / 10, out var bestFocus);
+            parameters.SetFocus(bestFocus);
             return new AutofocusResults(bestFocus, fine, measured, fitted);
         }
 

@@ -12,7 +12,7 @@ namespace BelnoVia.Tests.FaceDetectionSetup
     {
         /// <summary>
         /// The region (columns 64-127) is sharpest at 2.2 dpt, the rest of the frame at -1 dpt:
-        /// the basic camera's autofocus must measure the region only.
+        /// the basic camera's autofocus must measure the region only, and leave the lens at its best focus.
         /// </summary>
         [Fact]
         public void AutofocusOnABasicCameraMeasuresTheRegionOfTheWholeFrame()
@@ -32,6 +32,7 @@ namespace BelnoVia.Tests.FaceDetectionSetup
                 lens, Frame, 64, 0, 64, 64, lens.SetDiopter, 0, -2, 3, 0.04f, 0.4f));
 
             Assert.InRange(results.BestFocus, 2.16, 2.24);
+            Assert.Equal(results.BestFocus, board.FocalPower);
         }
     }
 }
