@@ -1,6 +1,6 @@
 using FaceDetectionSetup.Module;
 using GeneralModuleUi.Holders;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace FaceDetectionSetup.Holders
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GeneralModuleUi.Holders;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace FaceDetectionSetup.Holders
 {

@@ -3,7 +3,7 @@ using FaceDetectionSetup.Device;
 using GeneralAutofocusSetup.Device;
 using GenICamModuleSdk.Device;
 using MrE2ModuleSdk.Device;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi.Dtos;
 
 namespace FaceDetectionSetup.Module
 {

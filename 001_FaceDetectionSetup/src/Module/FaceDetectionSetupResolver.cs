@@ -9,11 +9,10 @@ using GeneralAutofocusSetup.Device;
 using GeneralModuleUi.Holders;
 using GenICamModuleSdk.Device;
 using MrE2ModuleSdk.Device;
-using JalvinixProductModuleApi.Device;
-using JalvinixProductModuleApi.Dtos;
+using OptoProductModuleApi.Device;
+using OptoProductModuleApi.Dtos;
 using CylaTo.Module;
 using Unity;
-using Unity.Attributes;
 using Unity.Resolution;
 
 namespace FaceDetectionSetup.Module

@@ -3,6 +3,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -29,7 +30,6 @@ using OpenTK;
 using OptoProductModuleApi.Dtos;
 using UltraFaceDotNet;
 using Unity;
-using Unity.Attributes;
 using Point = OpenCvSharp.CPlusPlus.Point;
 
 #endregion
@@ -125,7 +125,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
         public IFaceDetectionSetupControllerHolder ControllerHolder { private get; set; }
 
         [Dependency]
-        public IAutofocusBasicCamServiceManager AutofocusServiceManager { private get; set; }
+        public IAutofocusBasicCamServiceManager AutofocusBasicCamServiceManager { private get; set; }
 
         [Dependency]
         public IAutofocusServiceManager AutofocusGenICamServiceManager { private get; set; }
@@ -155,7 +155,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
                 new ActionButtonContextMenuItem(Resources.Localization.LoadCameraMatrix, 99),
                 new ActionButtonContextMenuItem(Resources.Localization.LoadAutofocusCalibration, 98),
                 new ActionButtonContextMenuItem(Resources.Localization.OpenSettings, 97)
-            });
+            }, null, null, false, false);
 
             // A one-shot 5 s timer, used to pause face following after a manual click.
             _userTimer = new Timer(5000);
@@ -231,6 +231,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
         {
             var file = FileHandlerManager.GetFilePathWithOpenFileDialog(".csv",
                 "Comma-separated values (.csv)|*.csv");
+            if (file == null) return;
             var success = TryToLoadAutofocusParameters(file);
             if (success)
             {
@@ -259,7 +260,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
             else
             {
                 ShowNotification(Resources.Localization.AutofocusParamtersFailed,
-                    ENotificationType.Failure, 5000);
+                    ENotificationType.Error, 5000);
             }
         }
 
@@ -281,11 +282,11 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
                 // the catch block restores the defaults.
                 if (split != null && split.Length == 5)
                 {
-                    _autofocusParameters.focusRange = int.Parse(split[0].Trim(' '));
-                    _autofocusParameters.score = float.Parse(split[1].Trim(' '));
-                    _autofocusParameters.lambda = float.Parse(split[2].Trim(' '));
-                    _autofocusParameters.tolerance = float.Parse(split[3].Trim(' '));
-                    _autofocusParameters.calibValue = float.Parse(split[4].Trim(' '));
+                    _autofocusParameters.focusRange = int.Parse(split[0].Trim(' '), CultureInfo.InvariantCulture);
+                    _autofocusParameters.score = float.Parse(split[1].Trim(' '), CultureInfo.InvariantCulture);
+                    _autofocusParameters.lambda = float.Parse(split[2].Trim(' '), CultureInfo.InvariantCulture);
+                    _autofocusParameters.tolerance = float.Parse(split[3].Trim(' '), CultureInfo.InvariantCulture);
+                    _autofocusParameters.calibValue = float.Parse(split[4].Trim(' '), CultureInfo.InvariantCulture);
 
                     return true;
                 }
@@ -305,6 +306,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
         {
             var file = FileHandlerManager.GetFilePathWithOpenFileDialog(".csv",
                 "Comma-separated values (.csv)|*.csv");
+            if (file == null) return;
             var success = TryToLoadMatrix(file);
             if (success)
             {
@@ -333,7 +335,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
             else
             {
                 ShowNotification(Resources.Localization.CalibrationLoadedFailed,
-                    ENotificationType.Failure, 5000);
+                    ENotificationType.Error, 5000);
             }
         }
 
@@ -400,8 +402,8 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
 
                 if (split1 != null && split2 != null)
                 {
-                    var mtx = split1.Select(value => double.Parse(value.Trim(' '))).ToArray();
-                    var dist = split2.Select(value => double.Parse(value.Trim(' '))).ToArray();
+                    var mtx = split1.Select(value => double.Parse(value.Trim(' '), CultureInfo.InvariantCulture)).ToArray();
+                    var dist = split2.Select(value => double.Parse(value.Trim(' '), CultureInfo.InvariantCulture)).ToArray();
 
                     if (mtx.Count() == 9 && dist.Count() == 5)
                     {
@@ -480,7 +482,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
             else
             {
                 ShowNotification(Resources.Localization.OutisedeOfAccessibleRegionError,
-                    ENotificationType.Failure, 5000);
+                    ENotificationType.Error, 5000);
             }
         }
 
@@ -647,7 +649,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
             {
                 try
                 {
-                    var bestFocusDist = AutofocusServiceManager.Autofocus(
+                    var bestFocusDist = AutofocusBasicCamServiceManager.Autofocus(
                 new AutofocusBasicCamParameters(controller.LensDriver,
                     () => controller.MirrorCamera.GetImage(),
                     (int)(Model.LiveViewImageMirror.Width / 4 -
@@ -702,9 +704,8 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
         }
 
         /// <summary>
-        /// Returns the exposure time in effect before the change, so RemoveBinningIfAllowed can
-        /// restore it. binX and binY receive the wide camera's binning, and RemoveBinningIfAllowed
-        /// then writes those values to the mirror camera.
+        /// Returns the exposure time in effect before the change, and binX and binY receive the
+        /// mirror camera's binning, so RemoveBinningIfAllowed can restore them.
         /// </summary>
         private static double? SetBinningIfAllowed(IFaceDetectionSetupController controller,
             ref int binX,
@@ -715,9 +716,9 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
 
             if (controller.MirrorCamera.GetGenICamDeviceController().GetBinningAllowed())
             {
-                binX = controller.WideCamera.GetGenICamDeviceController()
+                binX = controller.MirrorCamera.GetGenICamDeviceController()
                     .GetBinning(ECameraDiagonals.Horizontal);
-                binY = controller.WideCamera.GetGenICamDeviceController()
+                binY = controller.MirrorCamera.GetGenICamDeviceController()
                     .GetBinning(ECameraDiagonals.Vertical);
 
                 // Acquisition must stop before binning changes and restart after. 2×2 summed
