@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
+
+// Mono loads the program's classes, some of which fail to load, more reliably one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace System.Runtime.CompilerServices
 {
@@ -22,25 +26,38 @@ namespace BelnoVia.Tests
     /// </summary>
     internal static class WpfMetadata
     {
+        private static readonly Dictionary<string, Assembly> Loaded = new Dictionary<string, Assembly>();
+
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Resolve()
         {
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
+                var name = new AssemblyName(args.Name).Name;
                 var path = Path.Combine(Path.GetDirectoryName(new Uri(typeof(WpfMetadata).Assembly.CodeBase).LocalPath),
-                    "WpfMetadata", new AssemblyName(args.Name).Name + ".dll");
+                    "WpfMetadata", name + ".dll");
                 if (!File.Exists(path))
                     return null;
-                var bytes = File.ReadAllBytes(path);
-                var mark = Encoding.ASCII.GetBytes("ReferenceAssemblyAttribute");
-                for (var i = 0; i + mark.Length <= bytes.Length; i++)
+                // Tests run in parallel: each assembly is loaded once, whichever thread asks first.
+                lock (Loaded)
                 {
-                    var j = 0;
-                    while (j < mark.Length && bytes[i + j] == mark[j]) j++;
-                    if (j == mark.Length) bytes[i] = (byte) 'X';
-                }
+                    if (!Loaded.TryGetValue(name, out var assembly))
+                    {
+                        var bytes = File.ReadAllBytes(path);
+                        var mark = Encoding.ASCII.GetBytes("ReferenceAssemblyAttribute");
+                        for (var i = 0; i + mark.Length <= bytes.Length; i++)
+                        {
+                            var j = 0;
+                            while (j < mark.Length && bytes[i + j] == mark[j]) j++;
+                            if (j == mark.Length) bytes[i] = (byte) 'X';
+                        }
 
-                return Assembly.Load(bytes);
+                        assembly = Assembly.Load(bytes);
+                        Loaded[name] = assembly;
+                    }
+
+                    return assembly;
+                }
             };
         }
     }

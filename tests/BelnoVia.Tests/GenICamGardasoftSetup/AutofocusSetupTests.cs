@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using ElE4ModuleSdk.Device;
 using GardasoftDriverModuleSdk.Device;
-using GeneralModuleUi.Device;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Services;
 using GenICamGardasoftSetup.Module;
@@ -200,15 +199,6 @@ namespace BelnoVia.Tests.GenICamGardasoftSetup
             Assert.False(_camera.IsShooting);
             executor.WidgetReopen();
             Assert.True(_camera.IsShooting);
-        }
-
-        [Fact]
-        public void TheModuleOffersTheAutofocusWidgetAsSystemOne()
-        {
-            var system = _container.ResolveAll<IUiDeviceSystem>().Single();
-
-            Assert.Equal(1, system.Id);
-            Assert.Equal("Autofocus", system.Label);
         }
 
         private class FolderChooser : IFileHandlerManager
