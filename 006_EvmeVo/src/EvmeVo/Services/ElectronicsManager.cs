@@ -65,24 +65,30 @@ namespace EvmeVo.Services
 		/// </summary>
 		public DeviceDetailDto TryToConnect(IDevicePort devicePort)
 		{
-			foreach (var controller in ContextResolver.ResolveAll<IInterceptorInitializationController>())
+			foreach (var controller in ControllersConnectedTo(devicePort))
 			{
-				if (controller.IsSupportedController(devicePort) && controller.Connect(devicePort))
-				{
-					var properties = controller.ElectronicsType;
-					controller.Disconnect(true);
-					if (properties != null)
-						return new DeviceDetailDto(devicePort, new ElectronicItemState(properties.SerialNumber, properties));
-				}
+				var properties = controller.ElectronicsType;
+				controller.Disconnect(true);
+				if (properties != null)
+					return new DeviceDetailDto(devicePort, new ElectronicItemState(properties.SerialNumber, properties));
 			}
 
 			return null;
 		}
 
+		/// <summary>
+		/// The initialization controllers that support the port and connect to it, tried one by
+		/// one as they are asked for.
+		/// </summary>
+		private IEnumerable<IInterceptorInitializationController> ControllersConnectedTo(IDevicePort port)
+		{
+			return ContextResolver.ResolveAll<IInterceptorInitializationController>()
+				.Where(controller => controller.IsSupportedController(port) && controller.Connect(port));
+		}
+
 		public ElectronicItemState Connect(DeviceDetailDto device)
 		{
-			var controller = ContextResolver.ResolveAll<IInterceptorInitializationController>()
-				.FirstOrDefault(candidate => candidate.IsSupportedController(device.Port) && candidate.Connect(device.Port));
+			var controller = ControllersConnectedTo(device.Port).FirstOrDefault();
 			if (controller == null)
 				return null;
 			var properties = device.ElectronicItem.Properties ?? controller.ElectronicsType;
