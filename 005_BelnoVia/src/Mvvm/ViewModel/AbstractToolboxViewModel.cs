@@ -41,10 +41,25 @@ namespace BelnoVia.Mvvm.ViewModel
             }
         }
 
+        /// <summary>
+        /// The expander's own arrow sets this; the change goes to the store as CollapseCommand
+        /// does, and comes back through ShowExpanded, so the two never disagree.
+        /// </summary>
         public bool Expanded
         {
             get => _expanded;
-            set => SetProperty(ref _expanded, value);
+            set
+            {
+                if (_expanded != value)
+                {
+                    CollapseCommand.Execute(null);
+                }
+            }
+        }
+
+        protected void ShowExpanded(bool expanded)
+        {
+            SetProperty(ref _expanded, expanded, nameof(Expanded));
         }
 
         public string CollapsePackIconKind

@@ -62,7 +62,7 @@ namespace BelnoVia.Mvvm.ViewModel
                 List = model.List;
             }
 
-            Expanded = model.Expanded;
+            ShowExpanded(model.Expanded);
             CollapsePackIconKind = model.IconKind;
 
             // Store-driven selection updates the view without calling back into the executor,

@@ -78,7 +78,7 @@ namespace BelnoVia.Mvvm.ViewModel
                 List = model.List;
             }
             
-            Expanded = model.Expanded;
+            ShowExpanded(model.Expanded);
             CollapsePackIconKind = model.IconKind;
 
             // The selection is synced from the store without notifying the executor, avoiding a

@@ -43,7 +43,7 @@ namespace BelnoVia.Mvvm.ViewModel
         {
             SystemsStagesList = model.SystemsStagesList;
             OtherSystemsList = model.OtherSystemsList;
-            Expanded = model.Expanded;
+            ShowExpanded(model.Expanded);
             CollapsePackIconKind = model.IconKind;
             HeaderIconsVisibility = model.HeaderIconsVisibility;
             HeaderOrientation = model.HeaderOrientation;
