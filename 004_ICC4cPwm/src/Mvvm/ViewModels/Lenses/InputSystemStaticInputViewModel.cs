@@ -20,7 +20,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
     public class InputSystemStaticInputViewModel : AbstractCurrentStepViewModel<IInputSystemStaticInputViewExecutor, InputSystemStaticInputModel, InputSystemStaticInputViewModel>
     {
         [Dependency]
-        public InputSystemFocalPowerViewModel InputSystemFocalPowerViewModel { protected get; set; }
+        public InputSystemFocalPowerViewModel InputSystemFocalPowerViewModel { get; set; }
         
         /// <summary>
         /// Default current limits until the device reports its own; SetMinAndMaxCurrent replaces
