@@ -123,7 +123,22 @@ namespace ICC4cPwmSdk.Device
 
         public string GetElectronicSerialNumber() => ElectronicsType.SerialNumber;
 
-        public List<EChannel> GetChannels(ProductProperties product) => Read("Channels", null, new List<EChannel> {EChannel.Channel0, EChannel.Channel1});
+        /// <summary>
+        /// The fitted products hold the board's channels in the order they are listed: an XPR two
+        /// of them, one an axis, any other product one. A product not fitted has none.
+        /// </summary>
+        public List<EChannel> GetChannels(ProductProperties product)
+        {
+            var first = 0;
+            foreach (var fitted in ProductTypesList)
+            {
+                var count = fitted.Type.Type.StartsWith("XPR") ? 2 : 1;
+                if (fitted.Equals(product)) return Enumerable.Range(first, count).Select(channel => (EChannel) channel).ToList();
+                first += count;
+            }
+
+            return new List<EChannel>();
+        }
 
         public List<EConnectedDeviceType> GetProductType(EChannel channel) => new List<EConnectedDeviceType> {Read<EConnectedDeviceType>("DeviceType", channel)};
 

@@ -37,13 +37,13 @@ namespace GeneralLensesModule.Services
         }
 
         /// <summary>
-        /// One value a line from a file the user chooses; empty when none is chosen or it cannot be
+        /// One value a line from a file the user chooses; null when none is chosen or it cannot be
         /// read.
         /// </summary>
         protected ImmutableList<float> ImportFromFile(FileLineFunc<int, string[], float> handleLine, string filter, string extension, char delimiter)
         {
             var filePath = HandleFilePath(extension, filter);
-            return HandleParsingExceptions(() => ReadFileLines(filePath, handleLine, delimiter).ToImmutableList()) ?? ImmutableList<float>.Empty;
+            return filePath == null ? null : HandleParsingExceptions(() => ReadFileLines(filePath, handleLine, delimiter).ToImmutableList());
         }
     }
 }

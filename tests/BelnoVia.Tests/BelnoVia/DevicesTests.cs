@@ -29,7 +29,7 @@ namespace BelnoVia.Tests.BelnoVia
         /// <summary>
         /// What ElectronicsViewExecutor.AddElectronic does with the electronic chosen in its dialog.
         /// </summary>
-        private static ElectronicItemState Add(UnityContainer program, string name, params ProductProperties[] products)
+        internal static ElectronicItemState Add(UnityContainer program, string name, params ProductProperties[] products)
         {
             Icc4CPwmDeviceController.Simulate(name, "ProductTypesList", products);
             var manager = program.Resolve<IElectronicsManager>();

@@ -142,7 +142,7 @@ namespace BelnoVia.Tests.ICC4cPwm
         [Fact]
         public void OutputSystemWritesTheCurrentLimitInAmperesToEveryChannelAndReadsItBackInMilliamperes()
         {
-            var executor = _module.Executor<IOutputSystemViewExecutor>();
+            var executor = _module.Executor<IOutputSystemViewExecutor>("XPR-20 (ICC-4c)");
 
             executor.ChangeValueInDeviceAndState(EOutputSignalLinearOutputStage.CurrentLimit, 250);
             WaitFor(() => _module.Peek("LinearOutputStageCurrentLimit", EChannel.Channel1) != null);

@@ -66,13 +66,14 @@ namespace BelnoVia.Tests.ICC4cPwm
 
         /// <summary>
         /// A view executor resolved from the module container, as the widget's view model gets it,
-        /// for a widget of a product of the given type on this board.
+        /// for a widget of a product of the given type fitted on this board.
         /// </summary>
         public T Executor<T>(string productType = "EL-16-40-TC (ICC-4c)") where T : IWidgetViewExecutor
         {
+            var product = new ProductProperties(new ProductType(productType), "P1");
+            if (!Controller.ProductTypesList.Contains(product)) Simulate("ProductTypesList", Controller.ProductTypesList.Concat(new[] {product}).ToArray());
             var executor = Container.Resolve<T>();
-            executor.WidgetId = new WidgetId(new EntityId(1, "widget"), ElectronicId, new EntityId(2, "product"),
-                new ProductProperties(new ProductType(productType), "P1"));
+            executor.WidgetId = new WidgetId(new EntityId(1, "widget"), ElectronicId, new EntityId(2, "product"), product);
             return executor;
         }
 
@@ -90,7 +91,7 @@ namespace BelnoVia.Tests.ICC4cPwm
             public bool IsPollingPaused(EntityId electronicId) => Calls.LastOrDefault() == "Pause";
         }
 
-        private class ChosenFile : IFileHandlerManager
+        internal class ChosenFile : IFileHandlerManager
         {
             private readonly string _path;
 

@@ -111,7 +111,7 @@ namespace BelnoVia.Tests.ICC4cPwm
         public void ArbitraryVectorInProModeUploadsTheValuesAndStartsThem()
         {
             var executor = _module.Executor<IInputSystemArbitraryVectorViewExecutor>();
-            executor.SetMinAndMaxCurrent(-0.2, 0.2);
+            executor.SetMinAndMaxCurrent(-200, 200);
             executor.UnitChanged(EICC4cPwmUnitType.Current);
             executor.Model.VectorValues = new List<float> {0.1f, -0.1f};
             executor.Model.IsRunning = true;

@@ -105,10 +105,10 @@ public class InputSystemArbitraryVectorViewExecutor :
         switch (isProMode)
         {
             case true:
-                // In pro mode the raw vector values are compared with the limits as they are; Max
-                // and Min throw if VectorValues is empty.
-                if (Model.SelectedUnitOption == EICC4cPwmUnitType.AMP && (Model.VectorValues.Max() > Model.MaximumCurrent
-                        || Model.VectorValues.Min() < Model.MinimumCurrent)
+                // In pro mode the vector values are in A and the current limits in mA, so the
+                // values are compared in mA; Max and Min throw if VectorValues is empty.
+                if (Model.SelectedUnitOption == EICC4cPwmUnitType.AMP && (Model.VectorValues.Max() * 1000 > Model.MaximumCurrent
+                        || Model.VectorValues.Min() * 1000 < Model.MinimumCurrent)
                     || Model.SelectedUnitOption == EICC4cPwmUnitType.DIOP && (Model.VectorValues.Max() > Model.MaxDiopter
                         || Model.VectorValues.Min() < Model.MinDiopter))
                 {

@@ -312,27 +312,25 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
         }
 
         /// <summary>
-        /// The container has post-constructed each child view model; each child's platform is
-        /// post-constructed again here and its model is attached to this model before the base
-        /// call, so the base sees a complete model tree.
+        /// The container has post-constructed each child as the first commit did here: its
+        /// platform, then the child view model, which attaches its own children's models. Each
+        /// child's model is attached to this model before the base call, so the base sees a
+        /// complete model tree. Only the XPR platform is post-constructed again, once it knows it
+        /// is shown inside this widget.
         /// </summary>
         public override void PostConstructor()
         {
             ViewExecutorModule.SetChannel(_channel);
             var me = ViewExecutorModule.Model;
-            InputSystemStaticInputViewModel.ViewExecutorPlatform.PostConstructor();
             me.InputSystemStaticInput = InputSystemStaticInputViewModel.ViewExecutorModule.Model;
             InputSystemStaticInputViewModel.SetChannel(_channel);
 
-            InputSystemSignalGeneratorViewModel.ViewExecutorPlatform.PostConstructor();
             me.InputSystemSignalGenerator = InputSystemSignalGeneratorViewModel.ViewExecutorModule.Model;
             InputSystemSignalGeneratorViewModel.SetChannel(_channel);
 
-            InputSystemAnalogInputViewModel.ViewExecutorPlatform.PostConstructor();
             me.InputSystemAnalogInput = InputSystemAnalogInputViewModel.ViewExecutorModule.Model;
             InputSystemAnalogInputViewModel.SetChannel(_channel);
 
-            InputSystemArbitraryVectorViewModel.ViewExecutorPlatform.PostConstructor();
             me.InputSystemArbitraryVector = InputSystemArbitraryVectorViewModel.ViewExecutorModule.Model;
             InputSystemArbitraryVectorViewModel.SetChannel(_channel);
 

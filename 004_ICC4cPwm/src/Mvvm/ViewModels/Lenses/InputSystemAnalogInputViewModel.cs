@@ -53,8 +53,8 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 
 
         /// <summary>
-        /// The container has post-constructed each child view model; its executor's
-        /// PostConstructor runs again here, and only then is the child model attached to this model.
+        /// The container has post-constructed each child's executor and then the child view model,
+        /// which sets up the child's model; only then is the child model attached to this model.
         /// base.PostConstructor runs last, so the children's models are already in place when it
         /// runs.
         /// </summary>
@@ -62,11 +62,9 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
         {
             InputSystemAnalogInputModel InputSystemAnalogInputModel = (InputSystemAnalogInputModel)ViewExecutorPlatform.MvvmModel;
 
-            InputSystemAnalogTransitionFocalPowerViewModel.ViewExecutorPlatform.PostConstructor();
             InputSystemAnalogInputModel.InputSystemAnalogTransitionFocalPowerModel =
                 (InputSystemAnalogTransitionFocalPowerModel)InputSystemAnalogTransitionFocalPowerViewModel.ViewExecutorPlatform.MvvmModel;
 
-            InputSystemAnalogTransitionCurrentViewModel.ViewExecutorPlatform.PostConstructor();
             InputSystemAnalogInputModel.InputSystemAnalogTransitionCurrentModel =
                 (InputSystemAnalogTransitionCurrentModel)InputSystemAnalogTransitionCurrentViewModel.ViewExecutorPlatform.MvvmModel;
 

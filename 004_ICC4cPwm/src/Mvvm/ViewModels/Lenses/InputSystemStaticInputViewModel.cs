@@ -232,11 +232,9 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels.Lenses
 
         public override void PostConstructor()
         {
-            // The focal power view model is set up first so its model exists before it is linked
-            // into this model and the base setup runs.
+            // The container has set up the focal power executor and view model first, so its model
+            // exists before it is linked into this model and the base setup runs.
             var model = (InputSystemStaticInputModel)ViewExecutorPlatform.MvvmModel;
-            
-            InputSystemFocalPowerViewModel.ViewExecutorPlatform.PostConstructor();
             
             model.InputSystemFocalPowerModel = (InputSystemFocalPowerModel)InputSystemFocalPowerViewModel.ViewExecutorPlatform.MvvmModel;
 
