@@ -67,10 +67,10 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
                 roundDecimals
             );
             var storageValue = storage.Value;
-            // Goes through the generic override so PropertyChanged fires and the rules run again.
-            var set = SetProperty(ref storageValue, newValue, null);
-            storage.Value = storageValue;
-            return set;
+            // Stored first, as the rules read it; then through the generic override so
+            // PropertyChanged fires and the rules run again.
+            storage.Value = newValue;
+            return SetProperty(ref storageValue, newValue, null);
         }
 
         /// <summary>
