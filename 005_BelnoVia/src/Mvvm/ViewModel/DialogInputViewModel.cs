@@ -83,7 +83,7 @@ namespace BelnoVia.Mvvm.ViewModel
             // throws here.
             if (name.Equals(string.Empty))
             {
-                ErrorMessage = string.Format(Localization.CannotBeEmpty, Name) + "!";
+                ErrorMessage = string.Format(Localization.CannotBeEmpty, Text) + "!";
                 RaisePropertyChanged(nameof(ErrorMessage));
                 return true;
             }
