@@ -7,7 +7,9 @@ using BelnoVia.Redux.Actions;
 using BelnoVia.Services;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
+using GeneralModuleUi.Device;
 using GenICamGardasoftSetup.Holders;
+using ICC_4c_Pwm.Device;
 using ICC4cPwmSdk.Device;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
@@ -158,6 +160,40 @@ namespace BelnoVia.Tests.BelnoVia
             new ExitCleanUpManager().CleanUpDevices();
             var controllers = program.Resolve<IPlatformContextResolver>().Resolve<IDeviceControllerResolver>(icc4C.Properties.Type);
             Assert.False(controllers.Get(icc4C.Id).IsConnected() || controllers.Get(ecc1C.Id).IsConnected());
+        }
+
+        [Fact]
+        public void ThePropertiesWidgetOfAConnectedBoardGetsItsModulesImage()
+        {
+            var program = Program.Start();
+            var board = Add(program, "ICC4C123", Lens);
+
+            // What PropertiesWidgetViewExecutor.LoadProperties resolves; the image it gives is a WPF view.
+            Assert.IsType<Icc4CPwmModuleImage>(program.Resolve<IPlatformContextResolver>().Resolve<IModuleImage>(board.Properties.Type));
+        }
+
+        [Fact]
+        public async Task AReconnectedPortIsPolledAgainForAProductFittedLater()
+        {
+            var program = Program.Start();
+            program.Resolve<IErrorDialogTriggerManager>().Initialize();
+            program.Resolve<IPollingOfPortsManager>().Initialize();
+            var board = Add(program, "ICC4C123");
+            Icc4CPwmDeviceController.Simulate("ICC4C123", "Connected", false);
+            for (var wait = 0; wait < 50 && program.State().ToolboxState.Electronics.List.Single().ErrorType != EDeviceErrorType.PortNotResponding; wait++)
+            {
+                await Task.Delay(100);
+            }
+
+            // What the port-not-responding dialog does when the user picks Reconnect.
+            Assert.True(program.Resolve<IElectronicsManager>().Reconnect(board));
+            Icc4CPwmDeviceController.Simulate("ICC4C123", "ProductTypesList", new[] {Lens});
+            for (var wait = 0; wait < 50 && program.State().ToolboxState.Products.List.Count == 0; wait++)
+            {
+                await Task.Delay(100);
+            }
+
+            Assert.Equal(new[] {Lens}, program.State().ToolboxState.Products.List.Select(product => product.Properties));
         }
     }
 }

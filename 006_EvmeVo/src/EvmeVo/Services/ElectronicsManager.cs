@@ -152,7 +152,14 @@ namespace EvmeVo.Services
 
 		public bool Reconnect(ElectronicItemState device)
 		{
-			return GetController(device)?.Reconnect() ?? false;
+			var controller = GetController(device);
+			// The polling drops a port that stops answering; once reconnected, it is polled again.
+			var dropped = controller != null && !controller.IsConnected();
+			if (!(controller?.Reconnect() ?? false))
+				return false;
+			if (dropped)
+				PortAdded?.Invoke(device);
+			return true;
 		}
 
 		public ImmutableList<KeyValuePair<string, string>> GetProperties(EntityId electronicId, ElectronicType electronicType)
