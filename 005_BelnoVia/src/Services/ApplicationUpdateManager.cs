@@ -91,8 +91,8 @@ namespace BelnoVia.Services
                             {
                                 // Recreated here because it was deleted at the start of the check.
                                 Directory.CreateDirectory(DownloadFolderFullPath);
-                                var downloadLink = new UpdateProgressWindow(latestLink);
-                                downloadLink.ShowDialog();
+                                // WPF creates windows only on the UI thread, not on this pool thread.
+                                Application.Current.Dispatcher.Invoke(() => new UpdateProgressWindow(latestLink).ShowDialog());
                             }
                         }
                     }
