@@ -1,6 +1,7 @@
 // Stand-in for the device side of a board SDK's controller: what every simulated controller of
 // the stand-in SDKs shares. It is connected once connected and until disconnected, and reports the
-// products and error flags a test gives it, as the board would.
+// electronic its module made it for and the products and error flags a test gives it, as the board
+// would.
 using System.Collections.Generic;
 using GeneralModuleCore.Device.Properties;
 using OptoProductModuleApi.Device;
@@ -11,6 +12,8 @@ namespace GeneralModuleCore.Device
     public abstract class SimulatedDeviceController : ISpecificDeviceController
     {
         private bool _connected;
+
+        public ElectronicProperties ElectronicsType { get; set; }
 
         public ProductProperties[] ProductTypesList { get; set; } = new ProductProperties[0];
 
@@ -34,7 +37,8 @@ namespace GeneralModuleCore.Device
         {
         }
 
-        public IProperty[] GetElectronicProperties() => new IProperty[0];
+        public IProperty[] GetElectronicProperties() =>
+            new IProperty[] {new ElectronicTypeProperty(ElectronicsType.Type.Type), new ElectronicSerialNumberProperty(ElectronicsType.SerialNumber)};
 
         public IProperty[] GetProductProperties(ProductProperties product) =>
             new IProperty[] {new ProductTypeProperty(product.Type.Type), new ProductSerialNumberProperty(product.SerialNumber)};

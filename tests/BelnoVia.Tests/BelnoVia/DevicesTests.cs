@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BelnoVia.Mvvm.ViewExecutors;
@@ -7,7 +6,6 @@ using BelnoVia.Redux.Actions;
 using BelnoVia.Services;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
-using GenICamGardasoftSetup.Holders;
 using ICC4cPwmSdk.Device;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
@@ -84,27 +82,6 @@ namespace BelnoVia.Tests.BelnoVia
             program.Store().Dispatch(new ProductChangedAction(program.State().ToolboxState.Products.List[1]));
             products.SafelyRemove();
             Assert.Equal(new[] {Lens}, program.State().ToolboxState.Products.List.Select(product => product.Properties));
-        }
-
-        [Fact]
-        public void ASetupIsConnectedFromItsElectronicsAndHandedToItsModule()
-        {
-            var program = Program.Start();
-            var manager = program.Resolve<IElectronicsManager>();
-            var board = manager.GetAvailablePorts().Single(port => port.ElectronicItem.Id.Name == "ICC4C123");
-            var camera = new EthernetDeviceDetailDto(new IpAddressPortPair("127.0.0.1", "cam1"),
-                new ElectronicItemState("Camera", new ElectronicProperties(new ElectronicType("GenICamCamera"), "CAM1")));
-            var setup = manager.GetAvailableSetups(new List<DeviceDetailDto> {board}, new List<EthernetDeviceDetailDto> {camera}).Result
-                .Single(found => found.ElectronicItem.Properties.Type.Type == "GenICamGardasoftSetup");
-
-            // What ElectronicsViewExecutor.ConnectSetup does with the setup chosen in the dialog.
-            var required = new List<EntityId> {manager.Connect(board).Id, manager.Connect(camera).Id};
-            var connected = manager.Connect(setup, required);
-
-            Assert.True(connected.IsSetup);
-            Assert.Equal(required, connected.RequiredDevices);
-            Assert.NotNull(program.Resolve<IPlatformContextResolver>().Resolve<IGenICamGardasoftSetupControllerHolder>(connected.Properties.Type)
-                .GetController(connected.Id));
         }
 
         [Fact]

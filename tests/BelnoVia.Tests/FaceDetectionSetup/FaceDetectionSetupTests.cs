@@ -4,7 +4,9 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using BasicCameraModuleSdk.Device;
+using BelnoVia.Tests.BelnoVia;
 using BelnoVia.Tests.GenICamGardasoftSetup;
 using DirectShowLib;
 using EvmeVo.Dtos;
@@ -37,8 +39,8 @@ namespace BelnoVia.Tests.FaceDetectionSetup
         private const string Calibration = "1000, 0, 800, 0, 1000, 500, 0, 0, 1\n0, 0, 0, 0, 0\n";
         private readonly UnityContainer _container;
         private readonly GardasoftDriverDeviceController _lens = new GardasoftDriverDeviceController();
-        private readonly MrE2ForMr15Dash30DeviceController _board = new MrE2ForMr15Dash30DeviceController();
-        private readonly BasicCameraDeviceController _wide = new BasicCameraDeviceController { Sensor = () => new Mat(1080, 1920, MatType.CV_8UC3) };
+        private MrE2ForMr15Dash30DeviceController _board = new MrE2ForMr15Dash30DeviceController();
+        private BasicCameraDeviceController _wide = new BasicCameraDeviceController { Sensor = () => new Mat(1080, 1920, MatType.CV_8UC3) };
         private readonly BasicCameraDeviceController _mirror = new BasicCameraDeviceController();
         private readonly List<(string text, ENotificationType type)> _notifications = new List<(string, ENotificationType)>();
         private readonly FileChooser _files = new FileChooser();
@@ -55,22 +57,31 @@ namespace BelnoVia.Tests.FaceDetectionSetup
 
         private static string Saved => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/Velrolio/Velrolio Cockpit/FaceDetection/";
 
-        private IFaceDetectionWidgetViewExecutor OpenWidget()
+        /// <summary>The demo's two video inputs, which the demo searcher finds.</summary>
+        private static void PlugInTheDemoCameras()
         {
             DsDevice.Devices[FilterCategory.VideoInputDevice] = new List<DsDevice>
             {
                 new DsDevice("Novatek UVC Cam A", @"\\?\usb#vid_0002#camA#{guid}"),
                 new DsDevice("Novatek UVC Cam B", @"\\?\usb#vid_0002#camB#{guid}"),
             };
+        }
+
+        private IFaceDetectionWidgetViewExecutor OpenWidget()
+        {
+            PlugInTheDemoCameras();
             var setup = new FaceDetectionDemoSearcher().GetSetups(new[] { ("Gardasoft-Driver", "G1"), ("MR-E-2", "B1") }
                 .Select(board => new DeviceDetailDto(new ComPort(1), new ElectronicItemState(board.Item2, new ElectronicProperties(new ElectronicType(board.Item1), board.Item2))))
                 .ToList(), new List<EthernetDeviceDetailDto>(), 0).Result.First();
             // The program hands over the boards' controllers, then the setup's other devices (wide camera first).
             _container.Resolve<ISetupControllerResolver>().Resolve(setup.ElectronicItem.Id, setup.ElectronicItem.Properties,
                 setup.ComDevices.Select(device => device.ElectronicItem.Id).ToList(), _lens, _board, _wide, _mirror);
+            return OpenWidget(_container.Resolve<IFaceDetectionWidgetViewExecutor>(), setup.ElectronicItem.Id);
+        }
 
-            var executor = _container.Resolve<IFaceDetectionWidgetViewExecutor>();
-            executor.WidgetId = new WidgetId(new EntityId(100, "Widget"), setup.ElectronicItem.Id, null, null);
+        private IFaceDetectionWidgetViewExecutor OpenWidget(IFaceDetectionWidgetViewExecutor executor, EntityId setupId)
+        {
+            executor.WidgetId = new WidgetId(new EntityId(100, "Widget"), setupId, null, null);
             executor.ShowNotificationEvent += (text, type, time) => _notifications.Add((text, type));
             executor.WidgetOpen();
             return executor;
@@ -115,10 +126,21 @@ namespace BelnoVia.Tests.FaceDetectionSetup
             AssertMirrorAt(0, 0);
         }
 
+        /// <summary>
+        /// The setup of the Gardasoft board, the MR-E-2 and the demo cameras, connected as the program
+        /// connects the dialog's choice, follows a face through the controllers the program made.
+        /// </summary>
         [Fact]
-        public void ADetectedFaceMovesTheMirrorToItsCentre()
+        public async Task ADetectedFaceMovesTheMirrorOfASetupConnectedFromTheDialogToItsCentre()
         {
-            var executor = OpenWidget();
+            PlugInTheDemoCameras();
+            var program = Program.Start();
+            var setup = await program.ConnectSetup(found => found.ElectronicItem.Properties.Type.Type == "FaceDetectionSetup");
+            _board = program.Controller<MrE2ForMr15Dash30DeviceController>(setup.ComDevices[1].ElectronicItem);
+            _wide = program.Controller<BasicCameraDeviceController>(setup.OtherSetupDevices[0].ElectronicItem);
+            _wide.Sensor = () => new Mat(1080, 1920, MatType.CV_8UC3);
+            var executor = OpenWidget(program.Resolve<IPlatformContextResolver>().Resolve<IFaceDetectionWidgetViewExecutor>(setup.ElectronicItem.Properties.Type),
+                setup.ElectronicItem.Id);
             executor.SetFaceDetectionEnabled(true);
 
             // The face's centre (1100, 700) is target (0.3, -0.2): the mirror at 45° about y sends

@@ -3,8 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using BelnoVia.Tests.BelnoVia;
+using BGAPI2;
 using ElE4ModuleSdk.Device;
+using EvmeVo.Dtos;
+using EvmeVo.Services;
 using GardasoftDriverModuleSdk.Device;
+using GeneralModuleCore.Services;
 using GeneralModuleUi.Dto;
 using GeneralModuleUi.Services;
 using GenICamGardasoftSetup.Module;
@@ -39,22 +45,31 @@ namespace BelnoVia.Tests.GenICamGardasoftSetup
             _container = SetupTestSupport.Load(new GenICamGardasoftSetupRegistrar(), _polling);
         }
 
-        private IAutoFocusWidgetViewExecutor OpenWidget(ISpecificDeviceController lens, Func<float> lensValue, float target)
+        private static Func<Mat> Sensor(Func<float> lensValue, float target)
         {
             var random = new Random(1);
             var sharp = Enumerable.Range(0, Width * Height).Select(_ => (double)random.Next(256)).ToArray();
             var blurred = sharp.Select((_, i) => Enumerable.Range(-2, 5).SelectMany(dy => Enumerable.Range(-2, 5).Select(dx =>
                 sharp[Math.Min(Height - 1, Math.Max(0, i / Width + dy)) * Width + Math.Min(Width - 1, Math.Max(0, i % Width + dx))])).Average()).ToArray();
-            _camera.Sensor = () =>
+            return () =>
             {
                 var weight = Math.Exp(-Math.Pow((lensValue() - target) / (0.75 * Math.Abs(target)), 2));
                 var pixels = sharp.Select((s, i) => (byte)Math.Min(200, weight * s + (1 - weight) * blurred[i])).ToArray();
                 return new Mat(Height, Width, MatType.CV_8UC1, pixels);
             };
+        }
+
+        private IAutoFocusWidgetViewExecutor OpenWidget(ISpecificDeviceController lens, Func<float> lensValue, float target)
+        {
+            _camera.Sensor = Sensor(lensValue, target);
             var setupId = new EntityId(7, "Autofocus setup");
             _container.Resolve<ISetupControllerResolver>().Resolve(setupId, new ElectronicProperties(new ElectronicType("GenICamGardasoftSetup"), "GenICamGardasoftSetup1"),
                 new List<EntityId> { _cameraId, _lensId }, _camera, lens);
-            var executor = _container.Resolve<IAutoFocusWidgetViewExecutor>();
+            return OpenWidget(_container.Resolve<IAutoFocusWidgetViewExecutor>(), setupId);
+        }
+
+        private IAutoFocusWidgetViewExecutor OpenWidget(IAutoFocusWidgetViewExecutor executor, EntityId setupId)
+        {
             executor.WidgetId = new WidgetId(new EntityId(100, "Widget"), setupId, null, null);
             executor.ShowNotificationEvent += (text, type, time) => _notifications.Add((text, type));
             executor.SetPixelSizeLimits();
@@ -72,20 +87,40 @@ namespace BelnoVia.Tests.GenICamGardasoftSetup
             return executor.Model;
         }
 
+        /// <summary>
+        /// The setup of the found camera and Gardasoft board, connected as the program connects the
+        /// dialog's choice, focuses through the controllers the program made for them.
+        /// </summary>
         [Fact]
-        public void AutofocusInFocalPowerFindsTheSharpestFocalPowerAndFillsThePlots()
+        public async Task AutofocusOfASetupConnectedFromTheDialogLeavesTheLensAtTheSharpestFocalPower()
         {
-            var lens = new GardasoftDriverDeviceController();
-            var executor = OpenWidget(lens, () => lens.FocalPower, 1.13f);
+            var camera = new BGAPI2.Device { Id = "cam1", Vendor = "Vendor", Model = "M", SerialNumber = "CAM1", TLType = "USB3" };
+            var system = new BGAPI2.System { DisplayName = "Producer" };
+            system.Interfaces["usb"] = new Interface { Devices = { ["cam1"] = camera } };
+            SystemList.Instance["Producer"] = system;
+            var program = Program.Start();
+            try
+            {
+                var setup = await program.ConnectSetup(found => found.ElectronicItem.Properties.Type.Type == "GenICamGardasoftSetup"
+                    && found.ComDevices.Single().ElectronicItem.Properties.Type.Type == "Gardasoft-Driver");
+                var lens = program.Controller<GardasoftDriverDeviceController>(setup.ComDevices.Single().ElectronicItem);
+                program.Controller<GenICamDeviceController>(setup.EthernetDevices.Single().ElectronicItem).Sensor = Sensor(() => lens.FocalPower, 1.13f);
+                program.Resolve<ModuleContextDto>(setup.ElectronicItem.Properties.Type.Type).Context.RegisterInstance<IPollingPauseManager>(_polling);
+                var executor = OpenWidget(program.Resolve<IPlatformContextResolver>().Resolve<IAutoFocusWidgetViewExecutor>(setup.ElectronicItem.Properties.Type),
+                    setup.ElectronicItem.Id);
 
-            var model = Run(executor, -1, 2, 0.04f, 0.4f);
+                var model = Run(executor, -1, 2, 0.04f, 0.4f);
 
-            Assert.Empty(_notifications);
-            Assert.InRange(model.BestFocus, 1.09, 1.17);
-            Assert.NotEmpty(model.PlotPoints);
-            Assert.Equal(21, model.FineSweepPlotValues.Count);
-            Assert.Equal(8 + 21, model.RealPlotValues.Count);
-            Assert.Equal(new[] { _cameraId, _lensId }, _polling.Paused);
+                Assert.Empty(_notifications);
+                Assert.InRange(lens.FocalPower, 1.09, 1.17);
+                Assert.Equal(21, model.FineSweepPlotValues.Count);
+                Assert.Equal(8 + 21, model.RealPlotValues.Count);
+                Assert.Equal(new[] { setup.ComDevices.Single().ElectronicItem.Id, setup.EthernetDevices.Single().ElectronicItem.Id }, _polling.Paused);
+            }
+            finally
+            {
+                SystemList.Instance.Clear();
+            }
         }
 
         [Fact]
