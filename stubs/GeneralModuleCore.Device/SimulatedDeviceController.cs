@@ -27,7 +27,7 @@ namespace GeneralModuleCore.Device
 
         public bool IsConnected() => _connected;
 
-        public bool Reconnect() => _connected = true;
+        public virtual bool Reconnect() => _connected = true;
 
         public void CleanUpDevice()
         {

@@ -1,5 +1,6 @@
 // Stand-in for the MR-E-2 mirror board SDK (MrE2ModuleSdk), written from its callers: a simulated
-// board driving an MR-15-30 mirror, which keeps what is written to it per axis.
+// board driving an MR-15-30 mirror, which keeps what is written to it per axis and the mode it was
+// put in for firmware updates.
 using System.Collections.Concurrent;
 using GeneralModuleCore.Device;
 using MrE2ModuleSdk.Dto;
@@ -21,6 +22,13 @@ namespace MrE2ModuleSdk.Dto
     public enum EmrE2InputStageSystems
     {
         Software,
+    }
+
+    public enum EBoardMode
+    {
+        Simple,
+        Pro,
+        Dfu,
     }
 }
 
@@ -45,9 +53,15 @@ namespace MrE2ModuleSdk.Device
         void WriteControlModeAnglePidDGain(EAxis axis, float gain);
     }
 
-    /// <summary>Simulated board: what was last written, per axis.</summary>
-    public class MrE2ForMr15Dash30DeviceController : SimulatedDeviceController, IMrE2ForMr15Dash30DeviceController
+    /// <summary>
+    /// Simulated board: what was last written, per axis, and its mode. It starts in simple mode;
+    /// in DFU mode it answers nothing until it is reconnected, when it starts in simple mode again.
+    /// </summary>
+    public class MrE2ForMr15Dash30DeviceController : SimulatedDeviceController, IMrE2ForMr15Dash30DeviceController,
+        ISpecificKummenbergDeviceController
     {
+        public EBoardMode Mode { get; private set; } = EBoardMode.Simple;
+
         public ConcurrentDictionary<EAxis, EMrE2ControlModeSystems> ControlMode { get; } = new ConcurrentDictionary<EAxis, EMrE2ControlModeSystems>();
         public ConcurrentDictionary<EAxis, EmrE2InputStageSystems> InputStage { get; } = new ConcurrentDictionary<EAxis, EmrE2InputStageSystems>();
         public ConcurrentDictionary<EAxis, float> InputSignalAngle { get; } = new ConcurrentDictionary<EAxis, float>();
@@ -59,6 +73,21 @@ namespace MrE2ModuleSdk.Device
         public void WriteControlModeAnglePidPGain(EAxis axis, float gain) => AnglePid[axis] = (gain, Pid(axis).I, Pid(axis).D);
         public void WriteControlModeAnglePidIGain(EAxis axis, float gain) => AnglePid[axis] = (Pid(axis).P, gain, Pid(axis).D);
         public void WriteControlModeAnglePidDGain(EAxis axis, float gain) => AnglePid[axis] = (Pid(axis).P, Pid(axis).I, gain);
+
+        public bool GoToDfuMode() => ChangeMode(EBoardMode.Dfu);
+        public bool ChangeModeToPro() => ChangeMode(EBoardMode.Pro);
+        public bool ChangeModeToSimple() => ChangeMode(EBoardMode.Simple);
+        public string GetElectronicSerialNumber() => IsAnswering ? ElectronicsType.SerialNumber : null;
+
+        public override bool Reconnect()
+        {
+            Mode = Mode == EBoardMode.Dfu ? EBoardMode.Simple : Mode;
+            return base.Reconnect();
+        }
+
+        private bool IsAnswering => IsConnected() && Mode != EBoardMode.Dfu;
+
+        private bool ChangeMode(EBoardMode mode) => IsAnswering && (Mode = mode) == mode;
 
         private (float P, float I, float D) Pid(EAxis axis) => AnglePid.TryGetValue(axis, out var pid) ? pid : default;
     }

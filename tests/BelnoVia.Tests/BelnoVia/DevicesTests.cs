@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using BelnoVia.Mvvm.ViewExecutors;
 using BelnoVia.Redux.Actions;
@@ -7,8 +10,11 @@ using BelnoVia.Services;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
 using GeneralModuleUi.Device;
+using GeneralModuleUi.Dto;
 using ICC_4c_Pwm.Device;
 using ICC4cPwmSdk.Device;
+using MrE2ModuleSdk.Device;
+using MrE2ModuleSdk.Dto;
 using OptoProductModuleApi.Device;
 using OptoProductModuleApi.Dtos;
 using Unity;
@@ -137,6 +143,33 @@ namespace BelnoVia.Tests.BelnoVia
             new ExitCleanUpManager().CleanUpDevices();
             var controllers = program.Resolve<IPlatformContextResolver>().Resolve<IDeviceControllerResolver>(icc4C.Properties.Type);
             Assert.False(controllers.Get(icc4C.Id).IsConnected() || controllers.Get(ecc1C.Id).IsConnected());
+        }
+
+        [Fact]
+        public void AnMrE2BoardIsUpdatedFromTheFirmwareWidgetAndReconnectedInProMode()
+        {
+            var program = Program.Start();
+            var board = Add(program, "DVLP1234");
+            var widget = (UpdateUtilityWidgetViewExecutor) program.Resolve<IUpdateUtilityWidgetViewExecutor>();
+            widget.WidgetId = new WidgetId(new EntityId(3002, "Firmware"), board.Id, null, null);
+            // SetElectronicType, but for its check for the direct-update widget, whose constants hold WPF colours.
+            widget.ElectronicType = board.Properties.Type;
+            widget.Model.Path = Path.GetFullPath("firmware.hex");
+            File.WriteAllLines(widget.Model.Path, new[] {":0400000001020304F2", ":00000001FF"});
+            var notifications = new List<string>();
+            widget.ShowNotificationEvent += (text, type, time) => notifications.Add(text);
+
+            // UpdateFirmware once the file and the Windows DFU driver are found: polling paused,
+            // then the update worker's work and its completion.
+            program.Resolve<IConnectionManager>().PausePollingPort(board.Id);
+            foreach (var step in new[] {"DoUpdate", "FinishUpdating"})
+            {
+                typeof(UpdateUtilityWidgetViewExecutor).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(widget, new object[] {null, null});
+            }
+
+            Assert.Equal(new[] {Resources.Localization.Localization.UpdateSuccess}, notifications);
+            Assert.Equal(EBoardMode.Pro, program.Controller<MrE2ForMr15Dash30DeviceController>(board).Mode);
+            Assert.True(widget.Model.IsUpdateNotInProgress);
         }
 
         [Fact]

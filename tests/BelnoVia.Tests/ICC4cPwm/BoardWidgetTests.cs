@@ -34,11 +34,13 @@ namespace BelnoVia.Tests.ICC4cPwm
 
             executor.GetValuesFromDevice().Wait();
             var address = executor.Model.EepromPairs.Single(pair => pair.Key == Localization.BoardEeprom_I2CSlaveAddress);
-            address.SetValue("0x21");
+            address.SetValue("0x0A");
+            Assert.Equal((byte) 10, address.Value);
+            address.SetValue("0x00");
             executor.SetNewValues(executor.Model.EepromPairs).Wait();
 
             Assert.Equal(9, executor.Model.EepromPairs.Count);
-            Assert.Equal((byte) 0x21, _module.Peek("BoardI2CSlaveAddress"));
+            Assert.Equal((byte) 0, _module.Peek("BoardI2CSlaveAddress"));
             Assert.Null(_module.Peek("InputInterface"));
             Assert.Equal(string.Format(Localization.BoardEeprom_ValuesUpdated, 1), notification);
         }

@@ -52,9 +52,9 @@ namespace ICC_4c_Pwm.Mvvm.Models
             switch (Type)
             {
                 case EEepromParameterType.Byte:
-                    // Strips every leading '0', 'x' and 'X', so "0x0A" becomes "A" and "00"
-                    // becomes empty, and the parse below then throws.
-                    value = value.TrimStart('0', 'x', 'X');
+                    // Strips every leading '0', 'x' and 'X' but a last '0', so "0x0A" becomes "A"
+                    // and "0x00" becomes "0".
+                    value = value.TrimStart('0', 'x', 'X').PadLeft(value.EndsWith("0") ? 1 : 0, '0');
 
                     // More than two hex digits would not fit in a byte, so longer input is
                     // rejected rather than truncated.
