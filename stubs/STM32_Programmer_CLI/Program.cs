@@ -64,7 +64,7 @@ namespace STM32_Programmer_CLI
         {
             try
             {
-                var records = File.ReadAllLines(path).Where(line => line.Trim().Length > 0).Select(line => line.Trim()).ToList();
+                var records = File.ReadAllLines(path).Select(line => line.Trim()).Where(line => line.Length > 0).ToList();
                 foreach (var record in records)
                 {
                     var bytes = Enumerable.Range(0, (record.Length - 1) / 2)

@@ -87,7 +87,16 @@ namespace MrE2ModuleSdk.Device
 
         private bool IsAnswering => IsConnected() && Mode != EBoardMode.Dfu;
 
-        private bool ChangeMode(EBoardMode mode) => IsAnswering && (Mode = mode) == mode;
+        private bool ChangeMode(EBoardMode mode)
+        {
+            if (!IsAnswering)
+            {
+                return false;
+            }
+
+            Mode = mode;
+            return true;
+        }
 
         private (float P, float I, float D) Pid(EAxis axis) => AnglePid.TryGetValue(axis, out var pid) ? pid : default;
     }
