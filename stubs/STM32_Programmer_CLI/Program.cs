@@ -1,11 +1,13 @@
 // Stand-in for STM32_Programmer_CLI, the programmer that the firmware updaters run, written from
-// their calls: one simulated board in DFU mode on port USB1. It lists that board (-l usb), flashes
-// an Intel HEX file onto it once every record of the file checks out (-c port=USB1 -d <file> -v),
-// and sets its boot address or starts it (-ob, --start). Exit code 0 on success, 1 otherwise.
+// their calls: one simulated board in DFU mode on port USB1, and a board's serial bootloader on
+// any port COM<n>. It lists the USB1 board alone (-l usb), flashes an Intel HEX file onto a board
+// once every record of the file checks out (-c port=USB1 -d <file> -v), and sets a board's boot
+// address or starts it (-ob, --start). Exit code 0 on success, 1 otherwise.
 using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace STM32_Programmer_CLI
 {
@@ -21,7 +23,8 @@ namespace STM32_Programmer_CLI
                 return 0;
             }
 
-            if (args.FirstOrDefault(arg => arg.StartsWith("port="))?.Substring(5).Trim('"') != Port)
+            var port = args.FirstOrDefault(arg => arg.StartsWith("port="))?.Substring(5).Trim('"');
+            if (port != Port && !Regex.IsMatch(port ?? "", @"^COM\d+$"))
             {
                 Console.WriteLine("Error: no device on the given port");
                 return 1;

@@ -9,6 +9,7 @@ using BelnoVia.Redux.Actions;
 using BelnoVia.Services;
 using EvmeVo.Dtos;
 using EvmeVo.Services;
+using GeneralModuleCore.Services;
 using GeneralModuleUi.Device;
 using GeneralModuleUi.Dto;
 using ICC_4c_Pwm.Device;
@@ -145,12 +146,14 @@ namespace BelnoVia.Tests.BelnoVia
             Assert.False(controllers.Get(icc4C.Id).IsConnected() || controllers.Get(ecc1C.Id).IsConnected());
         }
 
-        [Fact]
-        public void AnMrE2BoardIsUpdatedFromTheFirmwareWidgetAndReconnectedInProMode()
+        /// <summary>
+        /// UpdateFirmware from the board's firmware widget once the file and the Windows DFU driver
+        /// are found: polling paused, then the update worker's work and its completion. Gives the
+        /// notifications shown.
+        /// </summary>
+        private static List<string> UpdateFromTheFirmwareWidget(UnityContainer program, ElectronicItemState board, out UpdateUtilityWidgetViewExecutor widget)
         {
-            var program = Program.Start();
-            var board = Add(program, "DVLP1234");
-            var widget = (UpdateUtilityWidgetViewExecutor) program.Resolve<IUpdateUtilityWidgetViewExecutor>();
+            widget = (UpdateUtilityWidgetViewExecutor) program.Resolve<IUpdateUtilityWidgetViewExecutor>();
             widget.WidgetId = new WidgetId(new EntityId(3002, "Firmware"), board.Id, null, null);
             // SetElectronicType, but for its check for the direct-update widget, whose constants hold WPF colours.
             widget.ElectronicType = board.Properties.Type;
@@ -159,17 +162,34 @@ namespace BelnoVia.Tests.BelnoVia
             var notifications = new List<string>();
             widget.ShowNotificationEvent += (text, type, time) => notifications.Add(text);
 
-            // UpdateFirmware once the file and the Windows DFU driver are found: polling paused,
-            // then the update worker's work and its completion.
             program.Resolve<IConnectionManager>().PausePollingPort(board.Id);
             foreach (var step in new[] {"DoUpdate", "FinishUpdating"})
             {
                 typeof(UpdateUtilityWidgetViewExecutor).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(widget, new object[] {null, null});
             }
 
-            Assert.Equal(new[] {Resources.Localization.Localization.UpdateSuccess}, notifications);
+            return notifications;
+        }
+
+        [Fact]
+        public void AnMrE2BoardIsUpdatedFromTheFirmwareWidgetAndReconnectedInProMode()
+        {
+            var program = Program.Start();
+            var board = Add(program, "DVLP1234");
+
+            Assert.Equal(new[] {Resources.Localization.Localization.UpdateSuccess}, UpdateFromTheFirmwareWidget(program, board, out var widget));
             Assert.Equal(EBoardMode.Pro, program.Controller<MrE2ForMr15Dash30DeviceController>(board).Mode);
             Assert.True(widget.Model.IsUpdateNotInProgress);
+        }
+
+        [Fact]
+        public void AnEcc1CBoardIsUpdatedOnItsSerialPortAndPolledAgain()
+        {
+            var program = Program.Start();
+            var board = Add(program, "ECC1C123");
+
+            Assert.Equal(new[] {Resources.Localization.Localization.UpdateSuccess}, UpdateFromTheFirmwareWidget(program, board, out _));
+            Assert.False(program.Resolve<IPollingPauseManager>().IsPollingPaused(board.Id));
         }
 
         [Fact]
