@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
@@ -17,13 +18,21 @@ namespace GeneralModuleUi.Device {
 
         private BitmapSource ConvertBitmapToBitmapSource(Bitmap bitmap) {
             // Turns a GDI bitmap into a WPF BitmapSource at full size with default options.
-            return Imaging.CreateBitmapSourceFromHBitmap(
-                bitmap.GetHbitmap(),
-                IntPtr.Zero,
-                Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions()
-            );
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            try {
+                return Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap,
+                    IntPtr.Zero,
+                    Int32Rect.Empty,
+                    BitmapSizeOptions.FromEmptyOptions()
+                );
+            } finally {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         protected abstract Bitmap GetBitmap(EntityId electronicId, ElectronicType electronicType, ProductType productType);
     }
