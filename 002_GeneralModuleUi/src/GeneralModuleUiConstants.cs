@@ -51,12 +51,16 @@ namespace GeneralModuleUi
 
         /// <summary>
         /// Returns the first Description attribute's text, or the enum member name when none is
-        /// declared. A value not defined in the enum yields no field, so GetCustomAttributes is
-        /// called on null.
+        /// declared. A value not defined in the enum yields no field, so its string form is
+        /// returned.
         /// </summary>
         public static string ToDescriptionString(this Enum value)
         {
             FieldInfo fieldInfo = value.GetType().GetField(value.ToString());
+            if (fieldInfo == null)
+            {
+                return value.ToString();
+            }
             DescriptionAttribute[] attributes = (DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
             return attributes.Length > 0 ? attributes[0].Description : value.ToString();
         }
