@@ -22,19 +22,20 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
         public void StartUpdatingModel()
         {
             // Each start makes a new token source, so a stopped loop can be started again.
-            _cancellationTokenSource = new CancellationTokenSource();
-            Task.Run(() => UpdateModel(), _cancellationTokenSource.Token);
+            var cancellationTokenSource = new CancellationTokenSource();
+            _cancellationTokenSource = cancellationTokenSource;
+            Task.Run(() => UpdateModel(cancellationTokenSource.Token), cancellationTokenSource.Token);
         }
 
-        private void UpdateModel()
+        private void UpdateModel(CancellationToken token)
         {
-            while (!_cancellationTokenSource.Token.IsCancellationRequested)
+            while (!token.IsCancellationRequested)
             {
                 PeriodicUpdateModel();
                 PropagateModelChange(Model);
                 // Waiting on the token handle lets Stop end the pause at once instead of sleeping
                 // the full interval.
-                _cancellationTokenSource.Token.WaitHandle.WaitOne(_sleepInterval);
+                token.WaitHandle.WaitOne(_sleepInterval);
             }
         }
 
@@ -45,6 +46,7 @@ namespace GeneralModuleUi.Mvvm.Module.ViewExecutor
 
         public void RestartUpdatingModel()
         {
+            StopUpdatingModel();
             StartUpdatingModel();
         }
         
