@@ -29,13 +29,17 @@ namespace GeneralModuleUi.Mvvm.Module.ViewModel
                 }
             }
 
-            // IsSet is restored only when the task completes; if setTask throws, it stays false
-            // and later calls are ignored.
-            await Task.Factory.StartNew(setTask);
-            
-            lock (data)
+            // IsSet is restored when the task finishes, whether or not setTask throws.
+            try
             {
-                data.IsSet = true;
+                await Task.Factory.StartNew(setTask);
+            }
+            finally
+            {
+                lock (data)
+                {
+                    data.IsSet = true;
+                }
             }
         }
     }
