@@ -20,10 +20,9 @@ namespace GeneralModuleUi.Resources
                 {
                     if (series.MeasurementSeriesPoints.Count > 0)
                     {
-                        // Unlike the chart converter, this assumes every point has at least two
-                        // values, since it indexes point[1] without a count check.
-                        var seriesMax = series.MeasurementSeriesPoints.Max(point => (float)point[1].GetValue());
-                        var seriesMin = series.MeasurementSeriesPoints.Min(point => (float)point[1].GetValue());
+                        // Like the chart converter, points with fewer than two values are skipped.
+                        var seriesMax = series.MeasurementSeriesPoints.Max(point => point.Count() > 1 ? (float)point[1].GetValue() : float.MinValue);
+                        var seriesMin = series.MeasurementSeriesPoints.Min(point => point.Count() > 1 ? (float)point[1].GetValue() : float.MaxValue);
 
                         if (maximum < seriesMax)
                         {
@@ -37,12 +36,12 @@ namespace GeneralModuleUi.Resources
                     }
                 }
 
-                // The sentinels are untouched only when no series had points; then the default
-                // separator is used. Example: values from 2 to 12 give a step of (12 - 2) / 5 = 2,
-                // about five gridlines.
-                if (Math.Abs(maximum - float.MinValue) > 0 && Math.Abs(minimum - float.MaxValue) > 0)
+                // The sentinels are untouched only when no series had usable points; then, or when
+                // all values are equal, the default separator is used. Example: values from 2 to 12
+                // give a step of (12 - 2) / 5 = 2, about five gridlines.
+                if (Math.Abs(maximum - float.MinValue) > 0 && Math.Abs(minimum - float.MaxValue) > 0 && maximum > minimum)
                 {
-                    // When all values are equal the step is 0.
+                    // The step is positive because maximum exceeds minimum.
                     return new Separator
                     {
                         Step = (maximum - minimum) / 5,
