@@ -43,10 +43,14 @@ namespace GeneralModuleUi.ValueConverters
                 targetTypes,
                 targetType =>
                 {
-                    // The "or" means a double value is always formatted as a current-culture
-                    // string, even when the target is string. A non-double value with a double
-                    // target throws on the cast.
-                    if (targetType == typeof(double) || value is double)
+                    // A double target receives the parsed value, with unparsable text becoming
+                    // NaN. A double value for any other target is formatted as a current-culture
+                    // string.
+                    if (targetType == typeof(double))
+                    {
+                        return (object)(double.TryParse(value.ToString(), out double doubleValue) ? doubleValue : double.NaN);
+                    }
+                    if (value is double)
                     {
                         return ((double)value).ToString(CultureInfo.CurrentCulture);
                     }
