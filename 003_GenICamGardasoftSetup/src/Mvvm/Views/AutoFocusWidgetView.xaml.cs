@@ -190,8 +190,8 @@ namespace GenICamGardasoftSetup.Mvvm.Views
 
                 // Both deltas must parse before anything starts; invalid input notifies and aborts
                 // without touching the rectangle.
-                if (!float.TryParse(FineSweepDeltaFp.Text, out var deltaFpFine) ||
-                    !float.TryParse(CoarseSweepDeltaFp.Text, out var deltaFpCoarse))
+                if (!float.TryParse(FineSweepDeltaFp.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var deltaFpFine) ||
+                    !float.TryParse(CoarseSweepDeltaFp.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var deltaFpCoarse))
                 {
                     viewModel.ShowNotification(
                         GenICamGardasoftSetup.Resources.Localization.AutofocusWidgetView_Error_DeltaValuesInvalid,
@@ -332,13 +332,13 @@ namespace GenICamGardasoftSetup.Mvvm.Views
                 // is derived from a known magnification.
                 if (viewModel.MagLengthIsChecked)
                 {
-                    if (double.TryParse(LengthTextBox.Text, out var length))
+                    if (double.TryParse(LengthTextBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var length))
                         MagTextBox.Text = viewModel.CalculateMag(vl, hl, length).ToString(CultureInfo.InvariantCulture);
                     else viewModel.InvalidLengthInput();
                 }
                 else
                 {
-                    if (double.TryParse(MagTextBox.Text, out var mag))
+                    if (double.TryParse(MagTextBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var mag))
                         LengthTextBox.Text = viewModel.CalculateLengthOfObject(vl, hl, mag).ToString(CultureInfo.InvariantCulture);
                     else viewModel.InvalidMagInput();
                 }
