@@ -193,9 +193,18 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 
             if (tasks.Count > 0)
             {
-                // If any write throws, WhenAll rethrows here, and the notification, progress reset
-                // and baseline refresh below do not run.
-                await Task.WhenAll(tasks);
+                // If any write throws, WhenAll rethrows here after the progress indicator is hidden,
+                // and the notification and baseline refresh below do not run.
+                try
+                {
+                    await Task.WhenAll(tasks);
+                }
+                catch
+                {
+                    Model.IsProgressVisible = false;
+                    PropagateModelChange(Model);
+                    throw;
+                }
                 ShowNotification(string.Format(Localization.BoardEeprom_ValuesUpdated, tasks.Count), ENotificationType.Success);
             }
             else
@@ -209,13 +218,22 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
             PropagateModelChange(Model);
         }
 
-        public override void ExecuteMenuItem(int actionItemId)
+        public override async void ExecuteMenuItem(int actionItemId)
         {
             if (actionItemId == 0)
             {
-                // The returned task is not awaited, so the menu handler returns before the read
-                // completes.
-                GetValuesFromDevice();
+                // The read is awaited here so that a failure hides the progress indicator and is
+                // reported to the user.
+                try
+                {
+                    await GetValuesFromDevice();
+                }
+                catch (System.Exception ex)
+                {
+                    Model.IsProgressVisible = false;
+                    PropagateModelChange(Model);
+                    ShowNotification(ex.Message, ENotificationType.Error);
+                }
             }
         }
 
