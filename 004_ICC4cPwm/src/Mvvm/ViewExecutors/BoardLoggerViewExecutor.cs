@@ -124,44 +124,54 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
             // sampling; IsLoggerRunning marks the busy state.
             Task.Run(() =>
             {
-                controller.StartLogger();
-                // Expected run time in milliseconds, for example 1000 / 50 Hz * 500 values = 10000
-                // ms.
-                int loggerRunTimeInMs = (int)(1000 / sampleFrequency * numberOfLoggedValues);
-                // For runs over 100 ms, the wait is split into 100 steps of 1% each, and the
-                // remainder after integer division is slept at the end. For example, 10050 ms
-                // gives 100 steps of 100 ms and then 50 ms.
-                if (((double)loggerRunTimeInMs / 100) > 1)
+                try
                 {
-                    for (int i = 0; i < 100; i++)
+                    controller.StartLogger();
+                    // Expected run time in milliseconds, for example 1000 / 50 Hz * 500 values = 10000
+                    // ms.
+                    int loggerRunTimeInMs = (int)(1000 / sampleFrequency * numberOfLoggedValues);
+                    // For runs over 100 ms, the wait is split into 100 steps of 1% each, and the
+                    // remainder after integer division is slept at the end. For example, 10050 ms
+                    // gives 100 steps of 100 ms and then 50 ms.
+                    if (((double)loggerRunTimeInMs / 100) > 1)
                     {
-                        System.Threading.Thread.Sleep(loggerRunTimeInMs / 100);
-                        Model.Progress += 1;
-                        PropagateModelChange(Model);
+                        for (int i = 0; i < 100; i++)
+                        {
+                            System.Threading.Thread.Sleep(loggerRunTimeInMs / 100);
+                            Model.Progress += 1;
+                            PropagateModelChange(Model);
+                        }
+
+                        System.Threading.Thread.Sleep(loggerRunTimeInMs % 100);
+                    }
+                    else
+                    {
+                        System.Threading.Thread.Sleep(loggerRunTimeInMs);
                     }
 
-                    System.Threading.Thread.Sleep(loggerRunTimeInMs % 100);
-                }
-                else
-                {
-                    System.Threading.Thread.Sleep(loggerRunTimeInMs);
-                }
+                    controller.StopLogger();
 
-                controller.StopLogger();
-
-                List<float[]> loggedValues = new List<float[]>();
-                for (int i = 0; i < loggerRegisters; i++)
+                    List<float[]> loggedValues = new List<float[]>();
+                    for (int i = 0; i < loggerRegisters; i++)
+                    {
+                        // Readback adds a further 10 spread across the registers, so progress ends
+                        // near 110 when the wait was stepped and near 10 when it was not.
+                        float[] registerValues = controller.ReadLoggerRegisterLog(i, 0, numberOfLoggedValues);
+                        loggedValues.Add(registerValues);
+                        Model.Progress += 10d / loggerRegisters;
+                        PropagateModelChange(Model);
+                    }
+                    ExportToFile(columnNames, loggedValues, filePath);
+                }
+                catch (Exception ex)
                 {
-                    // Readback adds a further 10 spread across the registers, so progress ends
-                    // near 110 when the wait was stepped and near 10 when it was not.
-                    float[] registerValues = controller.ReadLoggerRegisterLog(i, 0, numberOfLoggedValues);
-                    loggedValues.Add(registerValues);
-                    Model.Progress += 10d / loggerRegisters;
+                    ShowNotification(ex.Message, ENotificationType.Warning);
+                }
+                finally
+                {
+                    Model.IsLoggerRunning = false;
                     PropagateModelChange(Model);
                 }
-                ExportToFile(columnNames, loggedValues, filePath);
-                Model.IsLoggerRunning = false;
-                PropagateModelChange(Model);
             });
         }
 
