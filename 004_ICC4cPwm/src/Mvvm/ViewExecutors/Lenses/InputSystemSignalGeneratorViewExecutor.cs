@@ -98,6 +98,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
             // into a magnitude and a flag; zero counts as the positive direction.
             this.Model.StairsNumber = Math.Abs(tmpModel.StairsNubmer);
             this.Model.StairDirection = tmpModel.StairsNubmer >= 0;
+            this.UpdatePlot();
             // Propagate only after every field is set, so the view never sees a half-updated
             // model.
             this.PropagateModelChange(this.Model);
