@@ -44,7 +44,13 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
         public double Temperature
         {
             get => _temperature;
-            set => SetProperty(ref _temperature, value);
+            set
+            {
+                if (SetProperty(ref _temperature, value))
+                {
+                    RaisePropertyChanged(nameof(GaugeTemperature));
+                }
+            }
         }
 
         public double GaugeTemperature => GetGaugeTemperature();
@@ -74,7 +80,15 @@ namespace ICC_4c_Pwm.Mvvm.ViewModels
         public double ErrorValue
         {
             get => _errorValue;
-            set => SetProperty(ref _errorValue, value);
+            set
+            {
+                if (SetProperty(ref _errorValue, value))
+                {
+                    RaisePropertyChanged(nameof(WarningValue));
+                    RaisePropertyChanged(nameof(MaxValue));
+                    RaisePropertyChanged(nameof(GaugeTemperature));
+                }
+            }
         }
 
         /// <summary>
