@@ -7,6 +7,7 @@ using ICC_4c_Pwm.Mvvm.ViewModels;
 using ICC_4c_Pwm.Mvvm.ViewExecutors;
 using ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses;
 using ICC_4c_Pwm.Mvvm.ViewModels.Lenses;
+using ICC4cPwmSdk.Device;
 using ICC4cPwmSdk.Dtos;
 using Unity;
 using Xunit;
@@ -118,6 +119,22 @@ namespace BelnoVia.Tests.ICC4cPwm
 
             Assert.Equal("50,5", viewModel.StaticValueText);
             Assert.Null(_module.Peek("InputSignalStaticInputCurrent", EChannel.Channel0));
+        }
+
+        [Fact]
+        public void SignalGeneratorShowsTheLimitsItReadsInFocalPowerAsRead()
+        {
+            _module.Controller.SetSignalGeneratorParameters(EChannel.Channel0,
+                new SignalGeneratorParametersDto(0.5f, 10, 1.5f, 0, ESignalGeneratorShape.Sine, false, EICC4cPwmUnitType.FocalPower, 0.5f, 0));
+            var executor = _module.Executor<IInputSystemSignalGeneratorViewExecutor>();
+            var viewModel = new InputSystemSignalGeneratorViewModel {ViewExecutor1 = executor};
+            viewModel.OnViewExecutorChange(executor.Model);
+
+            executor.ReadValuesFromDevice().Wait();
+            viewModel.OnViewExecutorChange(executor.Model);
+
+            Assert.Equal((1f, 2f), (executor.Model.LowerLimit, executor.Model.UpperLimit));
+            Assert.Equal(("1", "2"), (viewModel.LowerLimit, viewModel.UpperLimit));
         }
 
         [Fact]

@@ -584,13 +584,29 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
             IsRunning = model.IsRunning;
         }
 
+        // The unit comes first, so the limits below are snapped and validated in it. A unit that
+        // comes with the model keeps the model's limits: only a unit the user picks resets them to
+        // the quarter-range defaults, so the field is set before SetSelectedOption applies the
+        // unit's bounds.
+        if (SelectedOption != (int)model.SelectedUnitOption)
+        {
+            _selectedOption = (int)model.SelectedUnitOption;
+            SetSelectedOption(_selectedOption);
+            RaisePropertyChanged(nameof(SelectedOption));
+        }
+
         // Small float differences are ignored, so values the view sets do not start another device
         // write when they come back from the model.
         if (Math.Abs(_lowerLimit.Value - model.LowerLimit) > 0.0001)
         {
             // Setting through the public setter runs the same parsing, snapping and order checks
-            // as user input. While the lower limit is above the old upper limit it can be
-            // rejected, because the upper limit is applied after it.
+            // as user input. When the new lower limit is above the old upper limit, the upper
+            // limit is applied first so the lower limit is not rejected.
+            if (model.LowerLimit > _upperLimit.Value)
+            {
+                UpperLimit = model.UpperLimit.ToString(CultureInfo.CurrentCulture);
+            }
+
             LowerLimit = model.LowerLimit.ToString(CultureInfo.CurrentCulture);
         }
 
@@ -612,13 +628,6 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
         if (_shape != (int)model.Shape)
         {
             Shape = (int)model.Shape;
-        }
-
-        // The unit is applied after the limits. A unit change then overwrites the limits in state
-        // with the quarter-range defaults.
-        if (SelectedOption != (int)model.SelectedUnitOption)
-        {
-            SelectedOption = (int)model.SelectedUnitOption;
         }
 
         if (Math.Abs(_dutyCycle.Value - model.DutyCycle) > 0.0001)
