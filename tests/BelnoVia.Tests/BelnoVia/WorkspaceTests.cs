@@ -8,6 +8,7 @@ using BelnoVia.Redux.Actions;
 using BelnoVia.Redux.State;
 using BelnoVia.Tests.EvmeVo;
 using BelnoVia.Utils;
+using EvmeVo.Dtos;
 using GeneralModuleUi.Dto;
 using OptoProductModuleApi.Dtos;
 using Unity;
@@ -28,9 +29,9 @@ namespace BelnoVia.Tests.BelnoVia
         /// What AbstractAddRemoveWidgetViewExecutor dispatches once it has built the widget's view,
         /// which needs WPF.
         /// </summary>
-        private static WidgetWrapperId AddWidget(UnityContainer program, long systemId)
+        private static WidgetWrapperId AddWidget(UnityContainer program, long systemId, ProductItemState product = null)
         {
-            var widgetId = new WidgetId(new EntityId(systemId, "System"), new EntityId(1, "Board"), null, null);
+            var widgetId = new WidgetId(new EntityId(systemId, "System"), new EntityId(1, "Board"), product?.Id, product?.Properties);
             program.Store().Dispatch(new AddSystemToDashboardAction(widgetId, new SystemState(new EntityId(systemId, "System")),
                 new WidgetContentState(null, new CancellationTokenSource()), -1, false));
             return program.State().WorkspaceState.Dashboards[0].WidgetList.Last().WidgetWrapperId;
@@ -92,6 +93,20 @@ namespace BelnoVia.Tests.BelnoVia
             // The state before the changes is left as it was.
             Assert.Equal(new[] {first, second}, before.WorkspaceState.Dashboards[0].WidgetList.Select(widget => widget.WidgetWrapperId));
             Assert.Equal(310, before.WorkspaceState.Dashboards[0].WidgetList[0].Left);
+        }
+
+        [Fact]
+        public void AWidgetOfALensIsOpenedAgainBesideTheSameWidgetOfTheBoardAlone()
+        {
+            var program = Program.Start();
+            var board = new ElectronicItemState(new EntityId(1, "Board"), new ElectronicProperties(new ElectronicType("ICC-4C"), "ICC4C123"));
+            var lens = new ProductItemState(new EntityId(5, "Lens"), board.Id, new ProductProperties(new ProductType("EL-16-40-TC"), "P1"));
+            AddWidget(program, 1);
+            AddWidget(program, 1, lens);
+
+            program.Resolve<IElectronicsViewExecutor>().AddWidgetToDashboard(new SystemState(new EntityId(1, "System")), board, lens);
+
+            Assert.Equal(lens.Id, program.State().WorkspaceState.Dashboards[0].WidgetList.Last().WidgetWrapperId.WidgetId.ProductId);
         }
 
         [Fact]

@@ -200,7 +200,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
                 return Store.GetState().WorkspaceState.AllWidgetList
                     .SingleOrDefault(widget => widget.Id.Id.Equals(widgetId.Id) &&
                                                widget.Id.ElectronicId.Equals(widgetId.ElectronicId) &&
-                                               !widget.Id.ProductId.Equals(null) &&
+                                               widget.Id.ProductId != null &&
                                                widget.Id.ProductId.Equals(widgetId.ProductId));
             }
 
