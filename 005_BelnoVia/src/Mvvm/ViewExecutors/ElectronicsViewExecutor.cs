@@ -193,6 +193,12 @@ namespace BelnoVia.Mvvm.ViewExecutors
                     devicePort,
                     requiredElectronics);
 
+            if (connectedElectronics == null)
+            {
+                ShowNotification(Resources.Localization.Localization.FailedToConnect, ENotificationType.Error, 5000);
+                return;
+            }
+
             await UpdateElectronicUi(connectedElectronics);
         }
 
