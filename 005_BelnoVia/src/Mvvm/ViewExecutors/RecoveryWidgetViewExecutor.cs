@@ -89,21 +89,27 @@ namespace BelnoVia.Mvvm.ViewExecutors {
                 Model.RecoverEnabled = false;
                 PropagateModelChange(Model);
                 Task.Run(() => {
-                    // Port and DFU counts are taken before and after so the result can be judged
-                    // by how they change.
-                    var portsBeforeRecover = GetDevicesStatus(out var dfuDevicesBeforeRecover);
-                    if (GetSupportedUpdateManager().GetDeviceFromDfuMode(selectedDfuDevice)) {
-                        // Gives the device time to leave DFU mode and show up as a port before
-                        // counting again.
-                        Thread.Sleep(1500);
-                        var portsAfterRecover = GetDevicesStatus(out var dfuDevicesAfterRecover);
-                        CheckRecoveryResults(portsBeforeRecover, portsAfterRecover, dfuDevicesBeforeRecover, dfuDevicesAfterRecover);
-                    } else {
+                    try {
+                        // Port and DFU counts are taken before and after so the result can be judged
+                        // by how they change.
+                        var portsBeforeRecover = GetDevicesStatus(out var dfuDevicesBeforeRecover);
+                        var updateManager = GetSupportedUpdateManager();
+                        if (updateManager != null && updateManager.GetDeviceFromDfuMode(selectedDfuDevice)) {
+                            // Gives the device time to leave DFU mode and show up as a port before
+                            // counting again.
+                            Thread.Sleep(1500);
+                            var portsAfterRecover = GetDevicesStatus(out var dfuDevicesAfterRecover);
+                            CheckRecoveryResults(portsBeforeRecover, portsAfterRecover, dfuDevicesBeforeRecover, dfuDevicesAfterRecover);
+                        } else {
+                            ShowNotification(Localization.FailedDeviceRecovery, ENotificationType.Error, 5000);
+                        }
+                        LoadDfuDevices();
+                    } catch {
                         ShowNotification(Localization.FailedDeviceRecovery, ENotificationType.Error, 5000);
+                    } finally {
+                        Model.RecoverEnabled = true;
+                        PropagateModelChange(Model);
                     }
-                    LoadDfuDevices();
-                    Model.RecoverEnabled = true;
-                    PropagateModelChange(Model);
                 });
             }
         }
@@ -128,7 +134,7 @@ namespace BelnoVia.Mvvm.ViewExecutors {
         /// </summary>
         private int GetDevicesStatus(out int dfuDevicesBeforeRecover) {
             var cnt = _electronicsManager.GetAvailablePorts().Count();
-            dfuDevicesBeforeRecover = GetSupportedUpdateManager().GetDfuDevices().Count();
+            dfuDevicesBeforeRecover = GetSupportedUpdateManager()?.GetDfuDevices()?.Count() ?? 0;
             return cnt;
         }
     }
