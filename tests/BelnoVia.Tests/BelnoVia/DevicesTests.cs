@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -163,9 +164,9 @@ namespace BelnoVia.Tests.BelnoVia
             widget.ShowNotificationEvent += (text, type, time) => notifications.Add(text);
 
             program.Resolve<IConnectionManager>().PausePollingPort(board.Id);
-            foreach (var step in new[] {"DoUpdate", "FinishUpdating"})
+            foreach (var (step, args) in new (string, EventArgs)[] {("DoUpdate", new DoWorkEventArgs(null)), ("FinishUpdating", new RunWorkerCompletedEventArgs(null, null, false))})
             {
-                typeof(UpdateUtilityWidgetViewExecutor).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(widget, new object[] {null, null});
+                typeof(UpdateUtilityWidgetViewExecutor).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(widget, new object[] {null, args});
             }
 
             return notifications;

@@ -300,6 +300,16 @@ namespace BelnoVia.Mvvm.ViewExecutors
         /// </summary>
         private void FinishUpdating(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                ShowNotification(Localization.UpdateFailed, ENotificationType.Error);
+            }
+
+            if (!_reconnect && !Model.IsDfuDirectUpdating)
+            {
+                _connectionManager.RestartPollingPort(WidgetId.ElectronicId);
+            }
+
             if (_reconnect && !ReconnectToPort(false))
             {
                 ShowPowerCycleMessage(EUpdateStatus.UpdateError);
