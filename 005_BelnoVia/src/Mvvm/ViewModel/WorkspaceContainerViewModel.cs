@@ -123,7 +123,7 @@ namespace BelnoVia.Mvvm.ViewModel
                 DashboardList.AddRange(model.DashboardList);
                 
                 SelectedDashboardIndex = model.SelectedDashboardIndex + currentCount;
-                SelectedDashboard = DashboardList[SelectedDashboardIndex];
+                SetProperty(ref _selectedDashboard, DashboardList[SelectedDashboardIndex], nameof(SelectedDashboard));
 
                 for (var i = 0; i < currentCount; i++)
                 {
