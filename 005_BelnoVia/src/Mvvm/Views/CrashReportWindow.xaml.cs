@@ -50,9 +50,9 @@ namespace BelnoVia.Mvvm.Views
             string formatVersion = GetFormatVersion();
             string mailSubject = GetMailSubject(formatVersion, guid);
             string mailBody = GetMailBody(formatVersion, guid);
-            // Builds a mailto URI for the default mail client; subject and body are not
-            // URL-encoded apart from line breaks.
-            return "mailto:"+ Localization.CrashReportEmail + "?Subject=" + mailSubject + "&Body=" + mailBody;
+            // Builds a mailto URI for the default mail client; subject and body are
+            // URL-encoded.
+            return "mailto:"+ Localization.CrashReportEmail + "?Subject=" + Uri.EscapeDataString(mailSubject) + "&Body=" + mailBody;
         }
 
         private string GetMailSubject(string formatVersion, Guid guid)
@@ -64,13 +64,13 @@ namespace BelnoVia.Mvvm.Views
         private string GetMailBody(string formatVersion, Guid guid)
         {
             // Line breaks become %0D%0A because a mailto body needs encoded CR LF.
-            return ($"{Localization.CrashReport}\n" +
+            return Uri.EscapeDataString(($"{Localization.CrashReport}\n" +
                    $"{Localization.Application}: {Localization.AppName}\n" +
                    $"{Localization.Date}: {DateTime.UtcNow}\n" +
                    $"{Localization.Version}: {formatVersion}\n" +
                    $"{Localization.Guid}: {guid}\n" +
                    $"{Localization.UnhandledException}:\n{GetException()}")
-                .Replace("\n", "%0D%0A");
+                .Replace("\r\n", "\n").Replace("\n", "\r\n"));
         }
 
         private string GetException()
