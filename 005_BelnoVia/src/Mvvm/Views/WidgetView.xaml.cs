@@ -96,9 +96,9 @@ namespace BelnoVia.Mvvm.Views
         {
             if (MovingObject != null)
             {
-                // On release the move is snapped to the grid and committed to the view model; in
-                // resize mode this just re-places the widget unsnapped and without committing.
-                MoveWidget(e, _mode == EMouseMode.Move);
+                // On release the move is snapped to the grid and committed to the view model; a
+                // resize leaves the widget where it is.
+                if (_mode == EMouseMode.Move) MoveWidget(e, true);
 
                 // The canvas is only enlarged after a move, and only when the dropped widget
                 // reaches past the current grid size.
@@ -159,9 +159,9 @@ namespace BelnoVia.Mvvm.Views
         private bool EnlargeCanvas(object sender, MouseEventArgs e)
         {
             var gridDashboard = ((UIElement)sender).FindParentElement<Grid>();
-            // Width is checked first and the || stops there when it grows, so the height candidate
-            // then stays at the value of the previous call.
-            return gridDashboard != null && (UpdateWidth(e, gridDashboard) || UpdateHeight(e, gridDashboard));
+            // Both checks always run (non-short-circuit |), so each candidate comes from this
+            // call.
+            return gridDashboard != null && (UpdateWidth(e, gridDashboard) | UpdateHeight(e, gridDashboard));
         }
 
         private bool UpdateHeight(MouseEventArgs e, Grid canvas)
@@ -322,6 +322,7 @@ namespace BelnoVia.Mvvm.Views
             {
                 //let the scroll viewer handle it
                 ((Control) sender).RaiseEvent(eventArg);
+                e.Handled = true;
                 // Returning here keeps the same wheel from also scrolling the parent.
                 return;
             }
