@@ -37,7 +37,7 @@ namespace BelnoVia.Resources
             return
             Array.ConvertAll(targetTypes, targetType =>
             {
-                if (targetType == typeof(double) || value is double)
+                if (value is double)
                 {
                     // This is the inverse of Convert, rounded to a whole number. For example,
                     // position 0.5 gives -12.5 + 12.5 × 9 = 100.
