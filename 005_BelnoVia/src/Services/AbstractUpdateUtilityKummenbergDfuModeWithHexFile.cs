@@ -109,14 +109,14 @@ namespace BelnoVia.Services
             {
                 process.Start();
 
-                // Output is redirected but read only after exit, so very large output could fill
-                // the pipe before WaitForExit returns.
-                var standardOut = process.StandardOutput;
+                // Output is redirected and read to the end before waiting, so the pipe cannot
+                // fill and block the process.
+                var standardOut = process.StandardOutput.ReadToEnd();
                 
                 process.WaitForExit();
                 if (process.ExitCode != 0)
                 {
-                    Logger.Error("Firmware update failed: " + Environment.NewLine + standardOut.ReadToEnd());
+                    Logger.Error("Firmware update failed: " + Environment.NewLine + standardOut);
                 }
                 else
                 {
