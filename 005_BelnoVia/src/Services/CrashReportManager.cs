@@ -36,7 +36,18 @@ namespace BelnoVia.Services
         {
             // ExceptionObject is cast directly, so a non-Exception object thrown here would fail
             // in the cast.
-            StoreException((Exception)e.ExceptionObject);
+            Exception ex = (Exception)e.ExceptionObject;
+            if (System.Threading.Thread.CurrentThread.GetApartmentState() == System.Threading.ApartmentState.STA)
+            {
+                StoreException(ex);
+                return;
+            }
+
+            // The crash dialog needs an STA thread, so it is shown on a dedicated one.
+            var dialogThread = new System.Threading.Thread(() => StoreException(ex));
+            dialogThread.SetApartmentState(System.Threading.ApartmentState.STA);
+            dialogThread.Start();
+            dialogThread.Join();
         }
 
         /// <summary>
