@@ -17,8 +17,12 @@ namespace EvmeVo.Device.ElE4
 		public bool Connect(IDevicePort port)
 		{
 			if (!Transporter.Connect(port)) return false;
-			// A failed start message returns false while leaving the transporter connected.
-			if (!Transporter.SendStartMessage()) return false;
+			// A failed start message disconnects the transporter and returns false.
+			if (!Transporter.SendStartMessage())
+			{
+				Transporter.Disconnect();
+				return false;
+			}
 			var serialNumber = Transporter.GetElectronicSerialNumber();
 
 			// A null serial number is replaced by a placeholder, not rejected.
