@@ -152,9 +152,9 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
         {
             Model = new FaceDetectionWidgetModel(new[]
             {
-                new ActionButtonContextMenuItem(Resources.Localization.LoadCameraMatrix, 99),
-                new ActionButtonContextMenuItem(Resources.Localization.LoadAutofocusCalibration, 98),
-                new ActionButtonContextMenuItem(Resources.Localization.OpenSettings, 97)
+                new ActionButtonContextMenuItem(Resources.Localization.LoadCameraMatrix, FaceDetectionSetupConstants.LoadCameraMatrixId),
+                new ActionButtonContextMenuItem(Resources.Localization.LoadAutofocusCalibration, FaceDetectionSetupConstants.LoadAutofocusCalibrationId),
+                new ActionButtonContextMenuItem(Resources.Localization.OpenSettings, FaceDetectionSetupConstants.OpenSettings)
             }, null, null, false, false);
 
             // A one-shot 5 s timer, used to pause face following after a manual click.
@@ -215,13 +215,13 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
         {
             switch (actionItemId)
             {
-                case 99:
+                case FaceDetectionSetupConstants.LoadCameraMatrixId:
                     LoadMatrix();
                     break;
-                case 98:
+                case FaceDetectionSetupConstants.LoadAutofocusCalibrationId:
                     LoadAutofocusParameters();
                     break;
-                case 97:
+                case FaceDetectionSetupConstants.OpenSettings:
                     SetSettingsOpen(!Model.SettingsOpen);
                     break;
             }

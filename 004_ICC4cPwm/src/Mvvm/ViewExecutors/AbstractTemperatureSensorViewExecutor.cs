@@ -21,13 +21,14 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 
         public override void ExecuteMenuItem(int actionItemId)
         {
-            // Menu item ids: 0 reads the threshold, 6 toggles settings; other ids are ignored.
+            // The read item reads the threshold, the settings item toggles settings; other ids are
+            // ignored.
             switch (actionItemId)
             {
-                case 0:
+                case EActionItemId.ReadValuesFromDevice:
                     GetTemperatureThreshold();
                     break;
-                case 6:
+                case EActionItemId.OpenSettings:
                     OpenSettings();
                     break;
             }

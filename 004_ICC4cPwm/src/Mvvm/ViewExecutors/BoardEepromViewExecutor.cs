@@ -220,7 +220,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 
         public override async void ExecuteMenuItem(int actionItemId)
         {
-            if (actionItemId == 0)
+            if (actionItemId == EActionItemId.ReadValuesFromDevice)
             {
                 // The read is awaited here so that a failure hides the progress indicator and is
                 // reported to the user.
@@ -241,7 +241,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
         {
             ActionButtonContextMenuItem[] actionButtonContextMenuItems = new[]
             {
-                new ActionButtonContextMenuItem(GeneralModuleUi.Resources.Localization.MenuItems_ReadValuesFromDevice, 0)
+                new ActionButtonContextMenuItem(GeneralModuleUi.Resources.Localization.MenuItems_ReadValuesFromDevice, EActionItemId.ReadValuesFromDevice)
             };
 
             Model = new BoardEepromModel(actionButtonContextMenuItems, new ObservableCollection<EepromParameter>(), new List<EepromParameter>(), false);

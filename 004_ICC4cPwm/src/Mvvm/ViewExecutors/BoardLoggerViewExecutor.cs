@@ -33,7 +33,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
         {
             ActionButtonContextMenuItem[] actionButtonContextMenuItems = new[]
             {
-                new ActionButtonContextMenuItem(GeneralModuleUi.Resources.Localization.MenuItems_ReadValuesFromDevice, 0)
+                new ActionButtonContextMenuItem(GeneralModuleUi.Resources.Localization.MenuItems_ReadValuesFromDevice, EActionItemId.ReadValuesFromDevice)
             };
 
             // The sample frequency starts at 100 until it is read from the device.
@@ -42,7 +42,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
 
         public override void ExecuteMenuItem(int actionItemId)
         {
-            if (actionItemId == 0)
+            if (actionItemId == EActionItemId.ReadValuesFromDevice)
             {
                 ReadValuesFromDevice();
             }

@@ -16,8 +16,8 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors
         {
             ActionButtonContextMenuItem[] actionButtonContextMenuItems = new[]
             {
-                new ActionButtonContextMenuItem(GeneralModuleUi.Resources.Localization.MenuItems_ReadValuesFromDevice, 0),
-                new ActionButtonContextMenuItem(Localization.MenuItems_OpenSettings, 6)
+                new ActionButtonContextMenuItem(GeneralModuleUi.Resources.Localization.MenuItems_ReadValuesFromDevice, EActionItemId.ReadValuesFromDevice),
+                new ActionButtonContextMenuItem(Localization.MenuItems_OpenSettings, EActionItemId.OpenSettings)
             };
 
             // Menu id 6 opens the settings; the base class handles these ids.

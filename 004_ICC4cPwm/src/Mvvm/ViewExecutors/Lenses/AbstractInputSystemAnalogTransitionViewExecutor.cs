@@ -38,7 +38,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         {
             switch (actionItemId)
             {
-                case 0:
+                case EActionItemId.ReadValuesFromDevice:
                     GetValuesFromDevice();
                     break;
             }

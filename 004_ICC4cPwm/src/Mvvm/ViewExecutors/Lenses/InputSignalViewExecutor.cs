@@ -9,6 +9,7 @@ using ICC_4c_Pwm.Mvvm.Models.Lenses;
 using ICC_4c_Pwm.Resources;
 using ICC_4c_Pwm.Utils;
 using ICC4cPwmSdk.Dtos;
+using GeneralModuleUi;
 using GeneralModuleUi.Services;
 using GeneralModuleUi.Mvvm.Module.Model;
 using GeneralModuleUi.Mvvm.Module.ViewExecutor;
@@ -28,8 +29,8 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses {
     public override void PostConstructor() {
       // The initial selection is static input, matching the fallback in GetActiveSystem.
       Model = new InputSignalModel(new[] {
-        new ActionButtonContextMenuItem(GeneralLocalization.MenuItems_ReadValuesFromDevice, 0),
-        new ActionButtonContextMenuItem(LocalizationResources.MenuItems_ConfigureLimits, 8)
+        new ActionButtonContextMenuItem(GeneralLocalization.MenuItems_ReadValuesFromDevice, EActionItemId.ReadValuesFromDevice),
+        new ActionButtonContextMenuItem(LocalizationResources.MenuItems_ConfigureLimits, GeneralModuleUiConstants.ConfigureLimitsMenuItemId)
       }, ImmutableList.Create(LocalizationResources.InputSystemType_StaticInput,
        LocalizationResources.InputSystemType_SignalGenerator,
        LocalizationResources.InputSystemType_AnalogInput,
@@ -39,9 +40,9 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses {
 
     public override void ExecuteMenuItem(int actionItemId) {
       base.ExecuteMenuItem(actionItemId);
-      // Id 8 matches the id given to the configure-limits menu item in PostConstructor and
+      // The same id is given to the configure-limits menu item in PostConstructor and
       // AddLimitsConfigurationActionIntoList.
-      if (actionItemId == 8) {
+      if (actionItemId == GeneralModuleUiConstants.ConfigureLimitsMenuItemId) {
         Model.IsConfigurationVisible = true;
         PropagateModelChange(Model);
       }
@@ -93,7 +94,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses {
 
     public void AddLimitsConfigurationActionIntoList() {
       // Each call appends another copy of the item, so repeated calls list it more than once.
-      Model.ActionList = Model.ActionList.Add(new ActionButtonContextMenuItem(LocalizationResources.MenuItems_ConfigureLimits, 8));
+      Model.ActionList = Model.ActionList.Add(new ActionButtonContextMenuItem(LocalizationResources.MenuItems_ConfigureLimits, GeneralModuleUiConstants.ConfigureLimitsMenuItemId));
     }
 
     public void SetIsUnknownXpr(bool isUnknownXpr) {

@@ -21,9 +21,9 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
 
         public override void ExecuteMenuItem(int actionItemId)
         {
-            // Item 0 is the refresh action. It is ignored while the lens type is unknown. The
+            // The refresh action is ignored while the lens type is unknown. The
             // returned task is not awaited, so the menu handler returns before the read finishes.
-            if (actionItemId == 0 && !Model.IsUnknownXpr)
+            if (actionItemId == EActionItemId.ReadValuesFromDevice && !Model.IsUnknownXpr)
             {
                 GetValuesFromDevice();
             }

@@ -31,7 +31,7 @@ public class InputSystemArbitraryVectorViewExecutor :
     {
         switch (actionItemId)
         {
-            case 0:
+            case EActionItemId.ReadValuesFromDevice:
                 // Reading back is skipped when the device type is unknown.
                 if (!Model.IsUnknownXpr)
                 {

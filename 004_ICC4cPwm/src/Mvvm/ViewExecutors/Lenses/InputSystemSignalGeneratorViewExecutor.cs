@@ -45,9 +45,8 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         /// <inheritdoc />
         public override void ExecuteMenuItem(int actionItemId)
         {
-            // Menu item 0 is the read action; it is skipped while the connected device is flagged
-            // as unknown.
-            if (actionItemId == 0 && !this.Model.IsUnknownXpr)
+            // The read action is skipped while the connected device is flagged as unknown.
+            if (actionItemId == EActionItemId.ReadValuesFromDevice && !this.Model.IsUnknownXpr)
             {
                 // Not awaited, so the menu handler returns at once and the model is filled in when
                 // the read finishes.

@@ -33,7 +33,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         /// <inheritdoc />
         public override void ExecuteMenuItem(int actionItemId)
         {
-            if (actionItemId == 0 && !this.Model.IsUnknownXpr)
+            if (actionItemId == EActionItemId.ReadValuesFromDevice && !this.Model.IsUnknownXpr)
             {
                 this.ReadValuesFromDevice();
             }
