@@ -238,7 +238,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
         public async Task DisconnectAll()
         {
             await DisconnectCollection(
-                    Store.GetState().ToolboxState.Electronics.List.Where(foo => !foo.IsSetup), null, true, false);
+                    Store.GetState().ToolboxState.Electronics.List.Where(electronic => !electronic.IsSetup), null, true, false);
         }
 
         private async Task DisconnectCollection(IEnumerable<ElectronicItemState> electronics,
@@ -286,7 +286,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
         private async Task DisconnectRelatedSetups(ElectronicItemState electronic)
         {
             List<ElectronicItemState> setups = Store.GetState().ToolboxState.Electronics.List.Where(setup => setup.IsSetup)
-                    .Where(foo => foo.RequiredDevices.Contains(electronic.Id)).ToList();
+                    .Where(setup => setup.RequiredDevices.Contains(electronic.Id)).ToList();
 
             if (setups.Count() != 0)
             {

@@ -203,7 +203,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
 				.ToList();
 			
 			var productsToAdd = newProducts
-				.Where(product => !oldProductDtos.Any(foo => foo.Properties.Equals(product)))
+				.Where(product => !oldProductDtos.Any(oldProduct => oldProduct.Properties.Equals(product)))
 				.ToList();
 
 			// Removal runs before widgets are closed and before additions, so a product that left

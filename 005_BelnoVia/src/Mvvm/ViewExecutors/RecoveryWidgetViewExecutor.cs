@@ -130,12 +130,12 @@ namespace BelnoVia.Mvvm.ViewExecutors {
 
         /// <summary>
         /// Returns the port count and passes the DFU device count out; used both before and after
-        /// recovery despite the out parameter's name.
+        /// recovery.
         /// </summary>
-        private int GetDevicesStatus(out int dfuDevicesBeforeRecover) {
-            var cnt = _electronicsManager.GetAvailablePorts().Count();
-            dfuDevicesBeforeRecover = GetSupportedUpdateManager()?.GetDfuDevices()?.Count() ?? 0;
-            return cnt;
+        private int GetDevicesStatus(out int dfuDevices) {
+            var ports = _electronicsManager.GetAvailablePorts().Count();
+            dfuDevices = GetSupportedUpdateManager()?.GetDfuDevices()?.Count() ?? 0;
+            return ports;
         }
     }
 }

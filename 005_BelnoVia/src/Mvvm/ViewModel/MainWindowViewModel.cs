@@ -180,11 +180,11 @@ namespace BelnoVia.Mvvm.ViewModel
                         // bound views keep their items and animate only the changes. An item whose
                         // id stays but whose content changed is not replaced.
                         var itemsToDelete = Notifications.Where(notification =>
-                            model.NotificationPropertiesState.Notifications.All(foo =>
-                                foo.NotificationId != notification.NotificationId)).ToList();
+                            model.NotificationPropertiesState.Notifications.All(other =>
+                                other.NotificationId != notification.NotificationId)).ToList();
                         var itemsToAdd = model.NotificationPropertiesState.Notifications.Where(notification =>
-                            Notifications.All(foo =>
-                                foo.NotificationId != notification.NotificationId)).ToList();
+                            Notifications.All(other =>
+                                other.NotificationId != notification.NotificationId)).ToList();
 
                         foreach (var item in itemsToDelete)
                         {

@@ -17,7 +17,7 @@ namespace BelnoVia.Mvvm.ViewModel
     /// </summary>
     public class WorkspaceContainerViewModel : AbstractViewModel<IWorkspaceContainerViewExecutor, WorkspaceContainerModel, ReduxState>
     {
-        private int _selectedDashboardIndexDashboardIndex;
+        private int _selectedDashboardIndex;
         private DashboardModel _selectedDashboard;
         private int _lastIndex;
         
@@ -42,7 +42,7 @@ namespace BelnoVia.Mvvm.ViewModel
 
         public int SelectedDashboardIndex
         {
-            get => _selectedDashboardIndexDashboardIndex;
+            get => _selectedDashboardIndex;
             set => SelectedDashboardIndexChanged(value);
         }
 
@@ -57,7 +57,7 @@ namespace BelnoVia.Mvvm.ViewModel
                 _lastIndex = value;
             }
 
-            SetProperty(ref _selectedDashboardIndexDashboardIndex, value);
+            SetProperty(ref _selectedDashboardIndex, value);
         }
 
         private void AddDashboard()

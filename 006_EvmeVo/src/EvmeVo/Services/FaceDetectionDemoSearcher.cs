@@ -37,7 +37,7 @@ namespace EvmeVo.Services
             }
             // Only DirectShow video inputs whose name contains this text count as demo cameras;
             // all system cameras are still passed on so their indexes can be found.
-            var demoCameras = systemCameras.Where(foo => foo.Name.Contains("Novatek UVC Cam")).ToList();
+            var demoCameras = systemCameras.Where(camera => camera.Name.Contains("Novatek UVC Cam")).ToList();
             Logger.Info("FaceDetectionDemoSearcher Demo cameras:");
             foreach (var item in demoCameras)
             {

@@ -28,25 +28,25 @@ public abstract class AbstractCurrentStepViewModel<TViewExecutor, TModel, TViewM
     {
         // Divides by the step size, so the step must be non-zero before this runs; the view
         // model's step starts at 0 until the model supplies one. Example: 12.34 with step 0.5
-        // gives temp 25 and a snap of 12.5.
-        var temp = Math.Round(value / currentStepSize);
-        var foo = temp * currentStepSize;
+        // gives 25 steps and a snap of 12.5.
+        var steps = Math.Round(value / currentStepSize);
+        var snappedValue = steps * currentStepSize;
         // A value that rounds past the upper bound is moved one step down, for example 299.9 with
         // step 0.5 snaps to 300 and stays at 300 only if 300 is the max.
-        if (foo > maxCurrent)
+        if (snappedValue > maxCurrent)
         {
-            foo = (temp - 1) * currentStepSize;
+            snappedValue = (steps - 1) * currentStepSize;
         }
 
         // The lower bound is checked after the upper one, so when both bounds fall inside one step
         // the lower-bound correction wins.
-        if (foo < minCurrent)
+        if (snappedValue < minCurrent)
         {
-            foo = (temp + 1) * currentStepSize;
+            snappedValue = (steps + 1) * currentStepSize;
         }
 
         // The result is rounded to three decimals to drop floating error from the multiply, so 0.1
         // * 3 gives 0.3 and not 0.30000000000000004.
-        return (float) Math.Round(foo, 3);
+        return (float) Math.Round(snappedValue, 3);
     }
 }

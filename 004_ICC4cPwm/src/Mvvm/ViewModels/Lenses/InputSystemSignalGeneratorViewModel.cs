@@ -390,14 +390,14 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
             // Current values are snapped to the step and bounds. Other units keep three decimals,
             // for example 1.23456 becomes 1.235. double.Parse uses the current culture and throws
             // on text it cannot read.
-            var value1 = _selectedOption == 0
+            var limit = _selectedOption == 0
                 ? RoundToStepSize((float)double.Parse(value), CurrentStepSize, _minCurrent, _maxCurrent)
                 : (float)Math.Round(double.Parse(value) * 1000) / 1000;
             // A lower limit above the current upper limit is dropped without notice, so the pair
             // is never stored inverted.
-            if (_upperLimit.Value < Convert.ToSingle(value1)) { return; }
+            if (_upperLimit.Value < limit) { return; }
 
-            if (SetProperty(ref _lowerLimit, value1.ToString(CultureInfo.CurrentCulture)))
+            if (SetProperty(ref _lowerLimit, limit.ToString(CultureInfo.CurrentCulture)))
             {
                 // A NaN value is kept for display but never sent to the device.
                 if (float.IsNaN(_lowerLimit.Value)) { return; }
@@ -517,13 +517,13 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
         get => _upperLimit.Representation;
         set
         {
-            var value1 = _selectedOption == 0
+            var limit = _selectedOption == 0
                 ? RoundToStepSize((float)double.Parse(value), CurrentStepSize, _minCurrent, _maxCurrent)
                 : (float)Math.Round(double.Parse(value) * 1000) / 1000;
             // This mirrors the lower-limit check: an upper limit below the lower limit is dropped.
-            if (_lowerLimit.Value > Convert.ToSingle(value1)) { return; }
+            if (_lowerLimit.Value > limit) { return; }
 
-            if (SetProperty(ref _upperLimit, value1.ToString(CultureInfo.CurrentCulture)))
+            if (SetProperty(ref _upperLimit, limit.ToString(CultureInfo.CurrentCulture)))
             {
                 if (float.IsNaN(_upperLimit.Value)) { return; }
 
