@@ -45,9 +45,8 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
         /// <inheritdoc />
         public override void ExecuteMenuItem(int actionItemId)
         {
-            // Menu item 0 is the read action; it is skipped while the connected device is flagged
-            // as unknown.
-            if (actionItemId == 0 && !this.Model.IsUnknownXpr)
+            // The read action is skipped while the connected device is flagged as unknown.
+            if (actionItemId == EActionItemId.ReadValuesFromDevice && !this.Model.IsUnknownXpr)
             {
                 // Not awaited, so the menu handler returns at once and the model is filled in when
                 // the read finishes.
@@ -98,6 +97,7 @@ namespace ICC_4c_Pwm.Mvvm.ViewExecutors.Lenses
             // into a magnitude and a flag; zero counts as the positive direction.
             this.Model.StairsNumber = Math.Abs(tmpModel.StairsNubmer);
             this.Model.StairDirection = tmpModel.StairsNubmer >= 0;
+            this.UpdatePlot();
             // Propagate only after every field is set, so the view never sees a half-updated
             // model.
             this.PropagateModelChange(this.Model);

@@ -390,14 +390,14 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
             // Current values are snapped to the step and bounds. Other units keep three decimals,
             // for example 1.23456 becomes 1.235. double.Parse uses the current culture and throws
             // on text it cannot read.
-            var value1 = _selectedOption == 0
+            var limit = _selectedOption == 0
                 ? RoundToStepSize((float)double.Parse(value), CurrentStepSize, _minCurrent, _maxCurrent)
                 : (float)Math.Round(double.Parse(value) * 1000) / 1000;
             // A lower limit above the current upper limit is dropped without notice, so the pair
             // is never stored inverted.
-            if (_upperLimit.Value < Convert.ToSingle(value1)) { return; }
+            if (_upperLimit.Value < limit) { return; }
 
-            if (SetProperty(ref _lowerLimit, value1.ToString(CultureInfo.CurrentCulture)))
+            if (SetProperty(ref _lowerLimit, limit.ToString(CultureInfo.CurrentCulture)))
             {
                 // A NaN value is kept for display but never sent to the device.
                 if (float.IsNaN(_lowerLimit.Value)) { return; }
@@ -517,13 +517,13 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
         get => _upperLimit.Representation;
         set
         {
-            var value1 = _selectedOption == 0
+            var limit = _selectedOption == 0
                 ? RoundToStepSize((float)double.Parse(value), CurrentStepSize, _minCurrent, _maxCurrent)
                 : (float)Math.Round(double.Parse(value) * 1000) / 1000;
             // This mirrors the lower-limit check: an upper limit below the lower limit is dropped.
-            if (_lowerLimit.Value > Convert.ToSingle(value1)) { return; }
+            if (_lowerLimit.Value > limit) { return; }
 
-            if (SetProperty(ref _upperLimit, value1.ToString(CultureInfo.CurrentCulture)))
+            if (SetProperty(ref _upperLimit, limit.ToString(CultureInfo.CurrentCulture)))
             {
                 if (float.IsNaN(_upperLimit.Value)) { return; }
 
@@ -584,13 +584,29 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
             IsRunning = model.IsRunning;
         }
 
+        // The unit comes first, so the limits below are snapped and validated in it. A unit that
+        // comes with the model keeps the model's limits: only a unit the user picks resets them to
+        // the quarter-range defaults, so the field is set before SetSelectedOption applies the
+        // unit's bounds.
+        if (SelectedOption != (int)model.SelectedUnitOption)
+        {
+            _selectedOption = (int)model.SelectedUnitOption;
+            SetSelectedOption(_selectedOption);
+            RaisePropertyChanged(nameof(SelectedOption));
+        }
+
         // Small float differences are ignored, so values the view sets do not start another device
         // write when they come back from the model.
         if (Math.Abs(_lowerLimit.Value - model.LowerLimit) > 0.0001)
         {
             // Setting through the public setter runs the same parsing, snapping and order checks
-            // as user input. While the lower limit is above the old upper limit it can be
-            // rejected, because the upper limit is applied after it.
+            // as user input. When the new lower limit is above the old upper limit, the upper
+            // limit is applied first so the lower limit is not rejected.
+            if (model.LowerLimit > _upperLimit.Value)
+            {
+                UpperLimit = model.UpperLimit.ToString(CultureInfo.CurrentCulture);
+            }
+
             LowerLimit = model.LowerLimit.ToString(CultureInfo.CurrentCulture);
         }
 
@@ -612,13 +628,6 @@ public class InputSystemSignalGeneratorViewModel : AbstractCurrentStepViewModel<
         if (_shape != (int)model.Shape)
         {
             Shape = (int)model.Shape;
-        }
-
-        // The unit is applied after the limits. A unit change then overwrites the limits in state
-        // with the quarter-range defaults.
-        if (SelectedOption != (int)model.SelectedUnitOption)
-        {
-            SelectedOption = (int)model.SelectedUnitOption;
         }
 
         if (Math.Abs(_dutyCycle.Value - model.DutyCycle) > 0.0001)
