@@ -69,7 +69,7 @@ namespace BelnoVia.Tests.EvmeVo
         }
 
         [Fact]
-        public async Task GenICamSearchGivesEachCameraOfAnInterfaceItsOwnAddress()
+        public async Task GenICamSearchGivesEachCameraOfAnInterfaceItsOwnAddressAndClosesOneFoundTwice()
         {
             var system = new BGAPI2.System {DisplayName = "GEV producer", Version = "Vendor"};
             var gigE = new Interface();
@@ -82,12 +82,19 @@ namespace BelnoVia.Tests.EvmeVo
             }
 
             SystemList.Instance["GEV producer"] = system;
+            // A second producer sees cam1 again.
+            var other = new BGAPI2.System {DisplayName = "Other producer"};
+            var again = new BGAPI2.Device {Id = "cam1", Vendor = "Vendor", Model = "M", SerialNumber = "cam1", TLType = "GEV"};
+            other.Interfaces["eth0"] = new Interface {Devices = {["cam1"] = again}};
+            SystemList.Instance["Other producer"] = other;
             try
             {
                 var cameras = await new GenICamEthernetDeviceSearcher().SearchDevices();
 
                 Assert.Equal(new[] {"192.168.0.1", "192.168.0.2"}, cameras.Select(camera => camera.IpPair.IpAddress));
                 Assert.All(cameras, camera => Assert.Equal("GenICamCamera", camera.ElectronicItem.Properties.Type.Type));
+                Assert.Equal(new[] {"GEV producer", "Other producer"}, ((EthernetCameraDeviceDetailDto) cameras[0]).AvailableGenTlProducers);
+                Assert.False(again.IsOpen);
             }
             finally
             {

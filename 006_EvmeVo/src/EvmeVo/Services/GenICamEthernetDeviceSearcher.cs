@@ -78,8 +78,7 @@ namespace EvmeVo.Services
                                     {
                                         presetCamera.GenTlProducer = system.DisplayName;
                                     }
-                                    // A duplicate returns before Close, so the device opened above
-                                    // stays open.
+                                    device.Close();
                                     continue;
                                 }
                                 if (device.TLType == "GEV")
