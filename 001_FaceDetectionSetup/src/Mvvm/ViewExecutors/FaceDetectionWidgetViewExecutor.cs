@@ -564,14 +564,23 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
                     _started = true;
                 }
 
-                var (xT, yT) = GetCoordinates(pixelX, pixelY);
-                (xT, yT) = Model.IsGenIcam ? (xT, yT) : CorrectForCameraMirrorOffset(xT, yT);
-                var (xMirror, yMirror) = GetMirrorCoordinates(xT, yT);
+                try
+                {
+                    var (xT, yT) = GetCoordinates(pixelX, pixelY);
+                    (xT, yT) = Model.IsGenIcam ? (xT, yT) : CorrectForCameraMirrorOffset(xT, yT);
+                    var (xMirror, yMirror) = GetMirrorCoordinates(xT, yT);
 
-                SetMirrorCoordinates(xMirror, yMirror);
-                // Autofocus runs in the background. _started is reset at its end in every case,
-                // because the catch blocks swallow all failures.
-                Task.Run(() => DoAutofocus(pixelX, pixelY, controller));
+                    SetMirrorCoordinates(xMirror, yMirror);
+                }
+                catch
+                {
+                    lock (_autofocus) _started = false;
+                    throw;
+                }
+                // Autofocus runs in the background. _started is reset when it ends, even when it
+                // fails.
+                Task.Run(() => DoAutofocus(pixelX, pixelY, controller))
+                    .ContinueWith(_ => { lock (_autofocus) _started = false; });
             }
             else
             {
@@ -677,11 +686,6 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
             // The angle computed by the last GetMirrorCoordinates call is applied. Face moves made
             // during autofocus may already have replaced it.
             _rotationAngle = _nextRotationAngle;
-
-            lock (_autofocus)
-            {
-                _started = false;
-            }
         }
 
         private static void RemoveBinningIfAllowed(IFaceDetectionSetupController controller,
