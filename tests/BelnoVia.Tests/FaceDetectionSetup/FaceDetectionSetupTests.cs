@@ -31,7 +31,8 @@ namespace BelnoVia.Tests.FaceDetectionSetup
     /// The face-detection module loaded as the program loads it, with a setup that the demo
     /// searcher builds (lens driver, MR-E-2 board, wide and mirror camera) of simulated devices,
     /// resolved as the platform hands it over. The saved camera calibration has a focal length of
-    /// 1000 px and its centre at (800, 500), so pixel (800 + 1000 x, 500 - 1000 y) is target (x, y).
+    /// 1000 px and its centre at (800, 500), so pixel (800 + 1000 x, 500 - 1000 y) is target (x, y),
+    /// which the mirror, beside the wide camera, reaches at (x - 0.0182, y - 0.0151).
     /// </summary>
     [Collection("Face detection")]
     public class FaceDetectionSetupTests
@@ -121,9 +122,9 @@ namespace BelnoVia.Tests.FaceDetectionSetup
 
             Assert.True(_wide.IsRunning && _mirror.IsRunning);
             Assert.Equal(new[] { (20f, 0f, 1000f), (20f, 0f, 1000f) }, new[] { EAxis.XAxis, EAxis.YAxis }.Select(axis => _board.AnglePid[axis]));
-            // The calibration's centre is straight ahead.
+            // The calibration's centre is straight ahead of the wide camera.
             executor.MoveMirrorToClickedPosition(800, 500);
-            AssertMirrorAt(0, 0);
+            AssertMirrorAt(-0.0153f, -0.0177f);
         }
 
         /// <summary>
@@ -144,10 +145,10 @@ namespace BelnoVia.Tests.FaceDetectionSetup
             executor.SetFaceDetectionEnabled(true);
 
             // The face's centre (1100, 700) is target (0.3, -0.2): the mirror at 45° about y sends
-            // the beam there when its normal bisects the beam and the target direction.
+            // the beam to (0.2818, -0.2151) when its normal bisects the beam and that direction.
             ShowFace(Rfb, 1050, 650, 1150, 750);
 
-            AssertMirrorAt(0.2359f, -0.2816f);
+            AssertMirrorAt(0.2181f, -0.3003f);
             Assert.Equal(EMrE2ControlModeSystems.AngleControl, _board.ControlMode[EAxis.XAxis]);
             Assert.Equal(EmrE2InputStageSystems.Software, _board.InputStage[EAxis.YAxis]);
         }
@@ -159,10 +160,24 @@ namespace BelnoVia.Tests.FaceDetectionSetup
             executor.SetFaceDetectionEnabled(true);
 
             executor.MoveMirrorToClickedPosition(600, 400);
-            AssertMirrorAt(-0.1719f, 0.1082f);
+            AssertMirrorAt(-0.1860f, 0.0911f);
             ShowFace(Rfb, 1050, 650, 1150, 750);
 
             Assert.Empty(_board.InputSignalAngle);
+        }
+
+        [Fact]
+        public void AMoveWithoutAutofocusAimsTheMirrorWhereAnAutofocusedMoveAimsIt()
+        {
+            var executor = OpenWidget();
+            executor.SetAutofocuEnabled(true);
+            executor.MoveMirrorToClickedPosition(600, 400);
+            var autofocused = MirrorAngles;
+
+            executor.SetAutofocuEnabled(false);
+            executor.MoveMirrorToClickedPosition(600, 400);
+
+            AssertMirrorAt(autofocused.x, autofocused.y);
         }
 
         [Fact]
@@ -187,7 +202,7 @@ namespace BelnoVia.Tests.FaceDetectionSetup
             Assert.Equal(ENotificationType.Success, _notifications.Single().type);
             Assert.Equal(File.ReadAllText(_files.Path), File.ReadAllText(Saved + "camera_calibration.csv"));
             executor.MoveMirrorToClickedPosition(600, 400);
-            AssertMirrorAt(0, 0);
+            AssertMirrorAt(-0.0153f, -0.0177f);
         }
 
         [Fact]
@@ -215,7 +230,7 @@ namespace BelnoVia.Tests.FaceDetectionSetup
 
             Assert.Equal((global::FaceDetectionSetup.Resources.Localization.CalibrationLoadedFailed, ENotificationType.Error), _notifications.Single());
             executor.MoveMirrorToClickedPosition(800, 500);
-            AssertMirrorAt(0, 0);
+            AssertMirrorAt(-0.0153f, -0.0177f);
         }
 
         [Fact]
@@ -231,7 +246,7 @@ namespace BelnoVia.Tests.FaceDetectionSetup
             executor.SetSettingsOpen(false);
 
             ShowFace(Slim, 750, 650, 850, 750);
-            AssertMirrorAt(0.2359f, -0.2816f);
+            AssertMirrorAt(0.2181f, -0.3003f);
             Assert.True(executor.Model.FaceDetectionEnabled);
         }
 

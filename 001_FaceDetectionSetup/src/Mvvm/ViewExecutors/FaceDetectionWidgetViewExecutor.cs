@@ -585,6 +585,7 @@ namespace FaceDetectionSetup.Mvvm.ViewExecutors
             else
             {
                 var (xT, yT) = GetCoordinates(pixelX, pixelY);
+                (xT, yT) = Model.IsGenIcam ? (xT, yT) : CorrectForCameraMirrorOffset(xT, yT);
                 var (xMirror, yMirror) = GetMirrorCoordinates(xT, yT);
                 SetMirrorCoordinates(xMirror, yMirror);
                 // Without autofocus the view angle is updated at once.
