@@ -2,7 +2,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using BelnoVia.Mvvm.ViewExecutors;
 using BelnoVia.Redux.Actions;
+using BGAPI2;
 using EvmeVo.Services;
+using OptoProductModuleApi.Device;
 using Unity;
 using Xunit;
 
@@ -34,6 +36,34 @@ namespace BelnoVia.Tests.BelnoVia
             }
 
             Assert.Equal(new[] {"DVLP1234", "DVLP1234 (2)"}, program.State().ToolboxState.Electronics.List.Select(electronic => electronic.Id.Name));
+        }
+
+        /// <summary>
+        /// The lens driver of a setup is disconnected, as a port that stops answering is: the setup
+        /// goes first with its widgets, and the camera left is selected once the driver is let go.
+        /// </summary>
+        [Fact]
+        public async Task DisconnectingAMemberOfASetupDisconnectsTheSetupAndSelectsTheNextElectronic()
+        {
+            var camera = new BGAPI2.Device {Id = "cam1", Vendor = "Vendor", Model = "M", SerialNumber = "CAM1", TLType = "USB3"};
+            SystemList.Instance["Producer"] = new BGAPI2.System {DisplayName = "Producer", Interfaces = {["usb"] = new Interface {Devices = {["cam1"] = camera}}}};
+            try
+            {
+                var program = Program.Start();
+                await program.ConnectSetup(found => found.ElectronicItem.Properties.Type.Type == "GenICamGardasoftSetup"
+                    && found.ComDevices.Single().ElectronicItem.Properties.Type.Type == "Gardasoft-Driver");
+                var connected = program.State().ToolboxState.Electronics.List;
+
+                await program.Resolve<IElectronicsViewExecutor>().Disconnect(connected[0], false);
+
+                Assert.Equal(new[] {connected[1]}, program.State().ToolboxState.Electronics.List);
+                Assert.Equal(connected[1], program.State().ToolboxState.Electronics.Selected);
+                Assert.Null(program.Resolve<IPlatformContextResolver>().Resolve<IDeviceControllerResolver>(connected[0].Properties.Type).Get(connected[0].Id));
+            }
+            finally
+            {
+                SystemList.Instance.Clear();
+            }
         }
     }
 }

@@ -244,17 +244,20 @@ namespace BelnoVia.Mvvm.ViewExecutors
         private async Task DisconnectCollection(IEnumerable<ElectronicItemState> electronics,
                 ElectronicItemState selected, bool removeWidgets, bool skipAsking)
         {
-            await Dispatch(GetActionsForEachElectronic(electronics, selected, removeWidgets, skipAsking));
+            List<Task> disconnects = new List<Task>();
+            List<global::Redux.IAction> actions =
+                    GetActionsForEachElectronic(electronics, selected, removeWidgets, skipAsking, disconnects).ToList();
+            await Task.WhenAll(disconnects);
+            await Dispatch(actions);
             _productViewExecutor.RefreshProduct();
         }
 
         /// <summary>
-        /// This is a lazy iterator. Dialogs, related-setup teardown and manager disconnects run
-        /// only as the dispatch walks it, one device at a time, interleaved with the yielded
-        /// actions.
+        /// This is a lazy iterator. Dialogs run, and related-setup teardown and manager disconnects
+        /// start, only as it is walked, one device at a time; their tasks go into disconnects.
         /// </summary>
         private IEnumerable<global::Redux.IAction> GetActionsForEachElectronic(IEnumerable<ElectronicItemState> electronics,
-                ElectronicItemState selected, bool removeWidgets, bool skipAsking)
+                ElectronicItemState selected, bool removeWidgets, bool skipAsking, List<Task> disconnects)
         {
             bool wasDeleted = false;
 
@@ -265,8 +268,8 @@ namespace BelnoVia.Mvvm.ViewExecutors
                 if (skipAsking || !removeWidgets || GetDialogResult(electronic))
                 {
                     wasDeleted = true;
-                    DisconnectRelatedSetups(electronic);
-                    DisconnectSingleElectronic(electronic, removeWidgets);
+                    disconnects.Add(DisconnectRelatedSetups(electronic));
+                    disconnects.Add(DisconnectSingleElectronic(electronic, removeWidgets));
                     yield return new DisconnectElectronicAction(electronic);
                 }
             }
@@ -294,7 +297,7 @@ namespace BelnoVia.Mvvm.ViewExecutors
             }
         }
 
-        private async void DisconnectSingleElectronic(ElectronicItemState electronic, bool removeWidgets)
+        private async Task DisconnectSingleElectronic(ElectronicItemState electronic, bool removeWidgets)
         {
             if (removeWidgets)
             {
